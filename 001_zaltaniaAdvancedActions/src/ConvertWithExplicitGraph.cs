@@ -1,0 +1,46 @@
+using System;
+using Wellenor.Common;
+using Wellenor.Plugins;
+using System.Xml;
+
+namespace zaltania.AdvancedActions
+{
+    [Serializable]
+    class ConvertWithExplicitGraph : ConvertWithGraph
+    {
+        private string _connectionsXml = string.Empty;
+        #region BaseAction Members
+
+        protected override string GetDescription()
+        {
+            return "Convert DVR-MS with an explicit graph";
+        }
+
+        public string ConnectionsXml
+        {
+            get { return _connectionsXml; }
+            set
+            {
+                // Parsing here makes an invalid XML string throw when it is assigned, although the
+                // value is stored before the parse.
+                _connectionsXml = value;
+                XmlDocument xd = new XmlDocument();
+                xd.LoadXml(_connectionsXml);
+            }
+        }
+
+        protected override void ConfigGraphConvertor(GraphConvertor gc)
+        {
+            // Keeps any configuration done by the base hook before the connections are added.
+            base.ConfigGraphConvertor(gc);
+
+            // The XML is parsed again for each run so the convertor receives a document built from
+            // the current string.
+            XmlDocument xd = new XmlDocument();
+            xd.LoadXml(ConnectionsXml);
+            gc.ConnectXml = xd;
+        }
+        #endregion
+    }
+
+}

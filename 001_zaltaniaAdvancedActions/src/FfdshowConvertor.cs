@@ -1,0 +1,92 @@
+using System;
+using System.IO;
+using System.Runtime.InteropServices;
+using Wellenor.Common;
+using DirectShowLib;
+using DirectShowLib.DES;
+using DirectShowLib.Utils;
+using MediaType=DirectShowLib.MediaType;
+using zaltaNia.DvrmsToolbox.Shared;
+
+namespace zaltania.AdvancedActions
+{
+	public class FfdshowConvertor: GraphConvertor
+	{
+	    public bool AddAc3Filter
+        {
+            get { return _addAc3Filter; }
+            set { _addAc3Filter = value; }
+        }
+
+	    private bool _addAc3Filter;
+		protected Guid ffdshow = new Guid("4DB2B5D9-4556-4340-B189-AD20110D953F");
+		protected Guid avimux = new Guid("E2510970-F137-11CE-8B67-00AA00A3F1A6");
+        protected Guid ac3filter = new Guid("A753A1EC-973E-4718-AF8E-A3F554D45C44");
+        protected Guid lame = new Guid("{B8D27088-FF5F-4B7C-98DC-0E91A1696286}");
+
+
+	    /// <summary>
+	    /// Fails at construction if the input file is missing, rather than later while the graph
+	    /// runs.
+	    /// </summary>
+	    public FfdshowConvertor(string inputFile, string outputFile):base(inputFile,outputFile)
+		{
+            if(!File.Exists(inputFile)) throw new FileNotFoundException("File not found",inputFile);
+		}
+
+        public FfdshowConvertor(string GraphPath) : base(GraphPath)
+        {
+        }
+
+        protected override void AddAdditionalFilters(DisposalCleanup dc, IGraphBuilder graph)
+        {
+            base.AddAdditionalFilters(dc, graph);
+            // The AC3 filter is only optional: a failure to add it is logged and the conversion
+            // goes on without it.
+            if (AddAc3Filter)
+            {
+                try
+                {
+                    var ac3Flt = FilterGraphTools.AddFilterFromClsid(graph, ac3filter, "AC3 Filter");
+                    dc.Add(ac3Flt);
+                }
+                catch (Exception exc)
+                {
+                    lows.Info("Error adding Ac3 Filter: {0}", exc.Message);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Property pages are offered only for the ffdshow, lame and AC3 filters; all other filters
+        /// in the graph are left unchanged.
+        /// </summary>
+        protected override void SetFilterProperties(DisposalCleanup dc,IBaseFilter bFilter)
+        {
+            int hr = bFilter.GetClassID(out var gFilterGuid);
+            DsError.ThrowExceptionForHR(hr);
+            if(gFilterGuid == ffdshow || gFilterGuid == lame || gFilterGuid == ac3filter) base.SetFilterProperties(dc,bFilter);
+        }
+
+        protected override void SetFilterValues(DisposalCleanup dc, IBaseFilter bFilter)
+        {
+            int hr = bFilter.GetClassID(out var gFilterGuid);
+            DsError.ThrowExceptionForHR(hr);
+            // Only the filter with the avimux class ID gets a Title property written into its
+            // media property bag before the run.
+            if (gFilterGuid == avimux)
+            {
+                var imuxPrp = bFilter as IPersistMediaPropertyBag;
+                if (imuxPrp != null)
+                {
+                    IMediaPropertyBag pb = (IMediaPropertyBag) new MediaPropertyBag();
+                    dc.Add(pb);
+                    string psName = "Title";
+                    object pVar = "The Title"; ;
+                    pb.Write(psName, ref pVar);
+                    imuxPrp.Save(pb, true, true);
+                }
+            }
+        }
+    }
+}
