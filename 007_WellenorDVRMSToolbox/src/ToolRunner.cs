@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Diagnostics;
-using Wellenor.Common.Serialization;
 using Wellenor.Common;
 using System.Collections.Generic;
 using Wellenor.Common.DVRMSFileWatcher;

@@ -1136,8 +1136,8 @@ namespace Wellenor.Common
 		{
 			string strKeyPath = string.Empty;
 
-			//If 32 bit or ForWriting - Write or read the 32bit key
-			if (System.Runtime.InteropServices.Marshal.SizeOf(IntPtr.Zero) == 4 || ForWriting)
+			//If 32 bit - Write or read the 32bit key
+			if (System.Runtime.InteropServices.Marshal.SizeOf(IntPtr.Zero) == 4)
 			{
 				if (GetParent || this.keyName == string.Empty)
 				{

@@ -12,6 +12,7 @@ using Wellenor.Common;
 using Wellenor.Common.DVRMSFileWatcher;
 using System.Security.Permissions;
 using zaltaNia.DvrmsToolbox.Shared;
+using zaltaNia.DvrmsToolbox.Net;
 
 namespace zaltaNia.DvrmsToolbox.Shared
 {
@@ -43,17 +44,20 @@ namespace zaltaNia.DvrmsToolbox.Shared
                 sinkProvider.TypeFilterLevel = TypeFilterLevel.Full;
 
                 ipcServerChannel = new IpcServerChannel(props, sinkProvider);
-                tcpServerChannel = new TcpServerChannel(props, sinkProvider);
+                // Each channel gets its own provider: a channel appends its dispatch sink to the
+                // provider chain it is given.
+                BinaryServerFormatterSinkProvider tcpSinkProvider = new BinaryServerFormatterSinkProvider();
+                tcpSinkProvider.TypeFilterLevel = TypeFilterLevel.Full;
+                tcpServerChannel = new TcpServerChannel(props, tcpSinkProvider);
 
                 ChannelServices.RegisterChannel(ipcServerChannel, false);
                 ChannelServices.RegisterChannel(tcpServerChannel, false);
 
                 RemotingConfiguration.RegisterWellKnownServiceType(typeof(AddinRemoteServices), "AddinRemoteServices.rem", WellKnownObjectMode.Singleton);
 
-                ipcServerChannel.StartListening(null);
+                // The channels listen from their construction.
                 FileLogger.Log("Ipc Server Listening on {0}", ipcServerChannel.GetChannelUri());
 
-                tcpServerChannel.StartListening(null);
                 FileLogger.Log("Tcp Server Listening on {0}", tcpServerChannel.GetChannelUri());
             }
             catch (Exception ex)

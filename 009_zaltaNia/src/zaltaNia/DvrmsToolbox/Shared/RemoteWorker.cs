@@ -111,6 +111,11 @@ namespace zaltaNia.DvrmsToolbox.Shared
 			// The flag makes a second Dispose call do nothing.
 			if (disposing && !disposed)
 			{
+				if (pi != null)
+				{
+					pi.Dispose();
+					pi = null;
+				}
 				if (pollTimer != null)
 				{
 					pollTimer.Dispose();

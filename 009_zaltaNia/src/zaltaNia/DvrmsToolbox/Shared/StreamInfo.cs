@@ -16,7 +16,7 @@ namespace zaltaNia.DvrmsToolbox.Shared
         private Guid _subType;
         private VideoInfoHeader2 _vih;
         private WaveFormatEx _aih;
-        private List<MetadataItem> _oinfo = new List<MetadataItem>();
+        private List<AsfMetadataItem> _oinfo = new List<AsfMetadataItem>();
         private string _simpleType;
         private CultureInfo _ci;
         private double _duration;
@@ -84,7 +84,7 @@ namespace zaltaNia.DvrmsToolbox.Shared
         /// <summary>
         /// Read-only reference to a list created with the object, so it is never null.
         /// </summary>
-        public List<MetadataItem> OtherInfo
+        public List<AsfMetadataItem> OtherInfo
         {
             get
             {

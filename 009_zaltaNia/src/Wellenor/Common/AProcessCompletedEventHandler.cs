@@ -1,0 +1,4 @@
+namespace Wellenor.Common
+{
+	public delegate void AProcessCompletedEventHandler(object sender, AProcessCompletedEventArgs e);
+}

@@ -1,0 +1,4 @@
+namespace Wellenor.Common
+{
+	public delegate void AProgressChangedEventHandler(object sender, AProgressChangedEventArgs e);
+}

@@ -1,0 +1,4 @@
+namespace Wellenor.Common
+{
+	public delegate void ConversionCompletedEventHandler(object sender, ConversionCompletedEventArgs e);
+}

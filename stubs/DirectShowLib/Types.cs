@@ -1,0 +1,322 @@
+// Stand-in for DirectShowLib (outside library): the structures, enumerations and small value
+// wrappers the project's code uses. Layout classes follow the Windows SDK structures field for
+// field, so Marshal.PtrToStructure/StructureToPtr read and write the native layout.
+
+using System;
+using System.Runtime.InteropServices;
+
+namespace DirectShowLib
+{
+    /// <summary>
+    /// AM_MEDIA_TYPE. The stand-in's pins never attach a format block: formatPtr stays
+    /// IntPtr.Zero and formatSize 0.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential)]
+    public class AMMediaType
+    {
+        public Guid majorType;
+        public Guid subType;
+        [MarshalAs(UnmanagedType.Bool)]
+        public bool fixedSizeSamples;
+        [MarshalAs(UnmanagedType.Bool)]
+        public bool temporalCompression;
+        public int sampleSize;
+        public Guid formatType;
+        public IntPtr unkPtr;
+        public int formatSize;
+        public IntPtr formatPtr;
+    }
+
+    /// <summary>
+    /// BITMAPINFOHEADER.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential, Pack = 2)]
+    public class BitmapInfoHeader
+    {
+        public int Size;
+        public int Width;
+        public int Height;
+        public short Planes;
+        public short BitCount;
+        public int Compression;
+        public int ImageSize;
+        public int XPelsPerMeter;
+        public int YPelsPerMeter;
+        public int ClrUsed;
+        public int ClrImportant;
+    }
+
+    /// <summary>
+    /// RECT as used inside the video headers.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential)]
+    public struct DsRect
+    {
+        public int left;
+        public int top;
+        public int right;
+        public int bottom;
+    }
+
+    /// <summary>
+    /// VIDEOINFOHEADER2 (also the start of MPEG2VIDEOINFO).
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential)]
+    public class VideoInfoHeader2
+    {
+        public DsRect SrcRect;
+        public DsRect TargetRect;
+        public int BitRate;
+        public int BitErrorRate;
+        public long AvgTimePerFrame;
+        public AMInterlace InterlaceFlags;
+        public int CopyProtectFlags;
+        public int PictAspectRatioX;
+        public int PictAspectRatioY;
+        public int ControlFlags;
+        public int Reserved2;
+        public BitmapInfoHeader BmiHeader;
+    }
+
+    /// <summary>
+    /// WAVEFORMATEX.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential, Pack = 2)]
+    public class WaveFormatEx
+    {
+        public short wFormatTag;
+        public short nChannels;
+        public int nSamplesPerSec;
+        public int nAvgBytesPerSec;
+        public short nBlockAlign;
+        public short wBitsPerSample;
+        public short cbSize;
+    }
+
+    /// <summary>
+    /// FILTER_INFO.
+    /// </summary>
+    public struct FilterInfo
+    {
+        public string achName;
+        public IFilterGraph pGraph;
+    }
+
+    /// <summary>
+    /// PIN_INFO.
+    /// </summary>
+    public struct PinInfo
+    {
+        public IBaseFilter filter;
+        public PinDirection dir;
+        public string name;
+    }
+
+    /// <summary>
+    /// CAUUID: a counted array of GUIDs in task memory (property page ids).
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential)]
+    public struct DsCAUUID
+    {
+        public int cElems;
+        public IntPtr pElems;
+    }
+
+    /// <summary>
+    /// A 64-bit value passed by reference (REFERENCE_TIME / LONGLONG*); a null DsLong means
+    /// "no value".
+    /// </summary>
+    public class DsLong
+    {
+        private readonly long _value;
+
+        public DsLong(long value)
+        {
+            _value = value;
+        }
+
+        public long ToInt64()
+        {
+            return _value;
+        }
+
+        public static implicit operator DsLong(long value)
+        {
+            return new DsLong(value);
+        }
+
+        public static implicit operator long(DsLong value)
+        {
+            return value._value;
+        }
+
+        public override string ToString()
+        {
+            return _value.ToString();
+        }
+    }
+
+    /// <summary>
+    /// A GUID passed by reference.
+    /// </summary>
+    public class DsGuid
+    {
+        private readonly Guid _guid;
+
+        public DsGuid(string guid)
+        {
+            _guid = new Guid(guid);
+        }
+
+        public DsGuid(Guid guid)
+        {
+            _guid = guid;
+        }
+
+        public Guid ToGuid()
+        {
+            return _guid;
+        }
+
+        public static implicit operator DsGuid(Guid guid)
+        {
+            return new DsGuid(guid);
+        }
+
+        public static implicit operator Guid(DsGuid guid)
+        {
+            return guid._guid;
+        }
+
+        public override string ToString()
+        {
+            return _guid.ToString();
+        }
+    }
+
+    public enum PinDirection
+    {
+        Input = 0,
+        Output = 1
+    }
+
+    public enum PinConnectedStatus
+    {
+        Unconnected,
+        Connected
+    }
+
+    /// <summary>
+    /// FILTER_STATE.
+    /// </summary>
+    public enum FilterState
+    {
+        Stopped = 0,
+        Paused = 1,
+        Running = 2
+    }
+
+    /// <summary>
+    /// Graph event codes (EC_*).
+    /// </summary>
+    public enum EventCode
+    {
+        Complete = 0x01,
+        UserAbort = 0x02,
+        ErrorAbort = 0x03,
+        Time = 0x04,
+        Repaint = 0x05,
+        StErrStopped = 0x06,
+        StErrStPlaying = 0x07,
+        ErrorStPlaying = 0x08,
+        PaletteChanged = 0x09,
+        VideoSizeChanged = 0x0A,
+        QualityChange = 0x0B,
+        ShuttingDown = 0x0C,
+        ClockChanged = 0x0D,
+        Paused = 0x0E
+    }
+
+    [Flags]
+    public enum AMSeekingSeekingFlags
+    {
+        NoPositioning = 0x00,
+        AbsolutePositioning = 0x01,
+        RelativePositioning = 0x02,
+        IncrementalPositioning = 0x03,
+        PositioningBitsMask = 0x03,
+        SeekToKeyFrame = 0x04,
+        ReturnTime = 0x08,
+        Segment = 0x10,
+        NoFlush = 0x20
+    }
+
+    [Flags]
+    public enum AMSeekingSeekingCapabilities
+    {
+        None = 0,
+        CanSeekAbsolute = 0x001,
+        CanSeekForwards = 0x002,
+        CanSeekBackwards = 0x004,
+        CanGetCurrentPos = 0x008,
+        CanGetStopPos = 0x010,
+        CanGetDuration = 0x020,
+        CanPlayBackwards = 0x040,
+        CanDoSegments = 0x080,
+        Source = 0x100
+    }
+
+    /// <summary>
+    /// AMINTERLACE_* flags of VIDEOINFOHEADER2.dwInterlaceFlags.
+    /// </summary>
+    [Flags]
+    public enum AMInterlace
+    {
+        None = 0,
+        IsInterlaced = 0x00000001,
+        OneFieldPerSample = 0x00000002,
+        Field1First = 0x00000004,
+        Unused = 0x00000008,
+        FieldPatternMask = 0x00000030,
+        FieldPatField2Only = 0x00000010,
+        FieldPatBothRegular = 0x00000020,
+        FieldPatBothIrregular = 0x00000030,
+        DisplayModeMask = 0x000000C0,
+        DisplayModeWeaveOnly = 0x00000040,
+        DisplayModeBobOrWeave = 0x00000080
+    }
+
+    /// <summary>
+    /// InterleavingMode of IConfigInterleaving (AVI mux).
+    /// </summary>
+    public enum InterleavingMode
+    {
+        None = 0,
+        Capture = 1,
+        Full = 2,
+        NoneBuffered = 3
+    }
+
+    /// <summary>
+    /// Window styles for IVideoWindow.put_WindowStyle (WS_*).
+    /// </summary>
+    [Flags]
+    public enum WindowStyle
+    {
+        Overlapped = 0x00000000,
+        ClipSiblings = 0x04000000,
+        ClipChildren = 0x02000000,
+        Visible = 0x10000000,
+        Child = 0x40000000,
+        Popup = unchecked((int)0x80000000)
+    }
+
+    /// <summary>
+    /// OLE Automation boolean used by IVideoWindow.
+    /// </summary>
+    public enum OABool
+    {
+        False = 0,
+        True = -1
+    }
+}
