@@ -473,6 +473,7 @@ namespace DVRMStoMPEGGUI
             this.Menu = this.mainMenu1;
             this.Name = "Form1";
             this.Text = "DVRMSToolboxGUI";
+            this.Closing += new System.ComponentModel.CancelEventHandler(this.Form1_Closing);
             this.tabControl1.ResumeLayout(false);
             this.tpFile.ResumeLayout(false);
             this.tpFile.PerformLayout();
