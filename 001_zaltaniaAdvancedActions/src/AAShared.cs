@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using zaltaNia.DvrmsToolbox.Shared;
+using MediaFoundation;
 
 namespace zaltania.AdvancedActions
 {

@@ -6,7 +6,7 @@ using System.Xml;
 namespace zaltania.AdvancedActions
 {
     [Serializable]
-    class ConvertWithExplicitGraph : ConvertWithGraph
+    public class ConvertWithExplicitGraph : ConvertWithGraph
     {
         private string _connectionsXml = string.Empty;
         #region BaseAction Members

@@ -90,6 +90,7 @@ namespace zaltania.AdvancedActions
 							dump.ProgressChanged += new ProgressChangedEventHandler(dump_ProgressChanged);
 							dump.Convert();
 						}
+						Success = true;
 					}
 					catch (Exception ex)
 					{

@@ -1,5 +1,6 @@
 using System.IO;
 using DirectShowLib;
+using Utils = DirectShowLib.Utils;
 using Wellenor.Common;
 using Wellenor.Plugins;
 using System;

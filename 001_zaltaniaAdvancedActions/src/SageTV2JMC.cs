@@ -57,7 +57,7 @@ namespace zaltania.AdvancedActions
                 string urlFile = System.Web.HttpUtility.UrlEncode(inputFile);
                 string sageXQueryUrl = string.Format(sets.SageXQueryUrl, urlFile);
 
-                XmlDocument xdoc = DownloadFromSage(sageXQueryUrl, sets.SageServer, sets.SageUsername, sets.SagePassword, false);
+                XmlDocument xdoc = lows.DownloadFromSage(sageXQueryUrl, sets.SageServer, sets.SageUsername, sets.SagePassword, false);
                 // A failed or empty download returns an empty document, not null. In that case no
                 // sidecar is written, but Success is still set to true.
                 if (xdoc != null && xdoc.HasChildNodes)
@@ -192,47 +192,6 @@ namespace zaltania.AdvancedActions
             return retVal;
         }
 
-
-        /// <summary>
-        /// XmlResolver is null, so DTDs and external entities are not fetched while loading. With
-        /// throwEx false, errors are only logged, and whatever was loaded is returned, possibly
-        /// nothing.
-        /// </summary>
-        private static XmlDocument DownloadFromSage(string requestUrl, string serverPath, string username, string password,bool throwEx)
-        {
-            XmlDocument recInfo = new XmlDocument();
-            recInfo.XmlResolver = null;
-
-            try
-            {
-                using (DtbWebClient wc = new DtbWebClient())
-                {
-                    wc.Credentials = new NetworkCredential(username, password);
-
-                    byte[] res = wc.DownloadData(serverPath + requestUrl);
-                    if (res.Length > 0)
-                    {
-                        using (MemoryStream ms = new MemoryStream(res))
-                        {
-                            recInfo.Load(ms);
-                        }
-                    }
-                }
-            }
-            catch (Exception ex)
-            {
-                if (throwEx)
-                {
-                    throw new Exception(string.Format("Error retrieving xml from webserver: {0}", ex.Message), ex);
-                }
-                else
-                {
-                    lows.Info("Error retrieving xml from webserver: {0}", ex.Message);
-                }
-            }
-            
-            return recInfo;
-        }
 
         private void WriteField(XmlTextWriter xtw, string fName, string fValue)
         {

@@ -33,7 +33,8 @@ namespace zaltania.AdvancedActions
         AC3 = 4,
         AAC = 8,
         WMA = 16,
-        MPEG = 32
+        MPEG = 32,
+        Uncompressed = 64
     }
 
     public enum LameAudioMode

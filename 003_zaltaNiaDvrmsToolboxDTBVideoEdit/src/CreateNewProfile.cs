@@ -188,7 +188,7 @@ namespace zaltaNia.DvrmsToolbox.DTBVideoEditor
                     }
                     if (!string.IsNullOrEmpty(_vc.PrxPath))
                     {
-                        if(_vc.TargetContainer == Container.MKV)
+                        if(_vc.TargetContainer == zaltania.AdvancedActions.Container.MKV)
                             s.AppendFormat(@"<data name=""PrxPath"" value=""{0}""/>", _vc.PrxPath);
                     }
                     if (_vc.OutFrameRate != 0)

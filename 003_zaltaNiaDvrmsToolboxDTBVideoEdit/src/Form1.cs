@@ -184,7 +184,7 @@ namespace zaltaNia.DvrmsToolbox.DTBVideoEditor
                             break;
                         case "AVC":
                             flt = txtH264Filter.Text;
-                            currentVideo = zaltania.AdvancedActions.VideoFormat.H264;
+                            currentVideo = zaltania.AdvancedActions.VideoFormat.x264;
                             break;
                         case "VC-1":
                             flt = txtVC1Filter.Text;
@@ -332,7 +332,7 @@ namespace zaltaNia.DvrmsToolbox.DTBVideoEditor
 
                     // A span starting at or before the end of the previous span gets no green gap
                     // before it. The red rectangle then starts at the previous end.
-                    if (element[0] <= start)
+                    if (newStart <= start)
                     {
                         // The width passed is the end coordinate rather than a length, so red runs
                         // from start onward by newEnd pixels. Anything drawn past the bar is
@@ -693,7 +693,7 @@ namespace zaltaNia.DvrmsToolbox.DTBVideoEditor
                 wc.Mp3Config.quality = (Mp3Quality)Enum.Parse(typeof(Mp3Quality), cbMP3Quality.Text);
                 wc.Mux = true;
                 wc.TargetContainer = (zaltania.AdvancedActions.Container)Enum.Parse(typeof(zaltania.AdvancedActions.Container), cbContainer.Text);
-                wc.Sync = zaltania.AdvancedActions.SyncSource.System;
+                wc.Sync = zaltania.AdvancedActions.SyncSource.SystemClock;
                 wc.ForceStereo = chkForceStereo.Checked;
 
                 // Index 0 of the language and audio-type lists is treated as no preference, so
@@ -826,7 +826,7 @@ namespace zaltaNia.DvrmsToolbox.DTBVideoEditor
                 ErrorMessage("The \"Dump\" container only supports one stream");
                 return;
             }
-            else if (cbContainer.Text == "MP4" && ((cbVideoFormat.Text != "x264" && cbVideoFormat.Text != "None" && currentVideo != zaltania.AdvancedActions.VideoFormat.H264) || (cbAudioFormat.Text != "AAC" && currentAudio != zaltania.AdvancedActions.AudioFormat.AAC)))
+            else if (cbContainer.Text == "MP4" && ((cbVideoFormat.Text != "x264" && cbVideoFormat.Text != "None" && currentVideo != zaltania.AdvancedActions.VideoFormat.x264) || (cbAudioFormat.Text != "AAC" && currentAudio != zaltania.AdvancedActions.AudioFormat.AAC)))
             {
                 ErrorMessage("The \"MP4\" container only supports H.264 or No video and AAC audio");
                 return;
@@ -1404,7 +1404,7 @@ namespace zaltaNia.DvrmsToolbox.DTBVideoEditor
                         throw new ApplicationException("Cannot have duplicate edit points");
                     }
 
-                    if (data[0] > dbls[0] && data[1] < dbls[1] ||
+                    if (data[0] >= dbls[0] && data[1] <= dbls[1] ||
                         data[1] > dbls[0] && data[0] < dbls[0] ||
                         data[1] > dbls[1] && data[0] < dbls[1] ||
                         data[0] < dbls[0] && data[1] > dbls[0])

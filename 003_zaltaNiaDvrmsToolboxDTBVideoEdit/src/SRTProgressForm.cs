@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Forms;
-using zaltania.DvrmsToolbox.Shared;
+using zaltaNia.DvrmsToolbox.Shared;
 using Wellenor.Common;
 
 namespace zaltaNia.DvrmsToolbox.DTBVideoEditor

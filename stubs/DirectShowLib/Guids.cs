@@ -29,6 +29,16 @@ namespace DirectShowLib
         public static readonly Guid Mpeg2Audio = new Guid("E06D802B-DB46-11CF-B4D1-00805F6CBBEA");
         public static readonly Guid DolbyAC3 = new Guid("E06D802C-DB46-11CF-B4D1-00805F6CBBEA");
         public static readonly Guid MPEG1Audio = new Guid("E436EB87-524F-11CE-9F53-0020AF0BA770");
+        public static readonly Guid Mpeg2Video = new Guid("E06D8026-DB46-11CF-B4D1-00805F6CBBEA");
+        public static readonly Guid H264 = new Guid("34363248-0000-0010-8000-00AA00389B71");
+    }
+
+    /// <summary>
+    /// Filter categories (CLSID_*Category) the code looks filters up in.
+    /// </summary>
+    public static class FilterCategory
+    {
+        public static readonly Guid LegacyAmFilterCategory = new Guid("083863F1-70DE-11D0-BD40-00A0C911CE86");
     }
 
     /// <summary>

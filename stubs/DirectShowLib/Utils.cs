@@ -1,7 +1,8 @@
 // Stand-in for DirectShowLib (outside library): its helper classes DsError, DsUtils, DsFindPin,
 // DsROTEntry and DirectShowLib.Utils.FilterGraphTools, working on the stand-in graph and filters
 // of this assembly (see FilterGraph.cs and Filters.cs for their rules). Every filter class counts
-// as installed. Pin look-ups make the pin when the filter lacks it.
+// as installed; CreateComObjectFromClsid makes only the classes a managed stand-in COM server is
+// registered for (see there). Pin look-ups make the pin when the filter lacks it.
 //
 // Graph files: SaveGraphFile writes, and LoadGraphFile reads, the stand-in's own text format
 // (first line "STAND-IN FILTER GRAPH 1", then FILTER, PIN and CONNECT lines, tab separated).
@@ -11,8 +12,10 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Text;
+using Microsoft.Win32;
 
 namespace DirectShowLib
 {
@@ -299,12 +302,34 @@ namespace DirectShowLib.Utils
         }
 
         /// <summary>
-        /// Every class counts as installed, so this never returns null here: it makes a stand-in
-        /// filter of that class (not added to any graph).
+        /// Makes the COM object of a class outside any graph; null when the class is missing.
+        /// Mono has no COM, so a class is there only when a managed stand-in server is registered
+        /// for it: HKEY_CLASSES_ROOT\CLSID\{clsid}\InprocServer32 names the server's file (as
+        /// regsvr32 leaves it) and the server has a public class carrying that Guid. Any other
+        /// class is missing as a COM object (a plain stand-in filter is no COM object: callers
+        /// that release what they get with Marshal.ReleaseComObject would throw). Filters made
+        /// in graphs and IsThisComObjectInstalled keep the rule that every class is installed.
         /// </summary>
         public static object CreateComObjectFromClsid(Guid clsid)
         {
-            return new StandInFilter(clsid, null);
+            string server;
+            using (RegistryKey key = Registry.ClassesRoot.OpenSubKey(@"CLSID\" + clsid.ToString("B") + @"\InprocServer32"))
+            {
+                server = key == null ? null : key.GetValue(string.Empty) as string;
+            }
+            if (string.IsNullOrEmpty(server) || !File.Exists(server))
+            {
+                return null;
+            }
+            foreach (Type type in Assembly.LoadFrom(server).GetExportedTypes())
+            {
+                GuidAttribute guid = (GuidAttribute)Attribute.GetCustomAttribute(type, typeof(GuidAttribute));
+                if (type.IsClass && !type.IsAbstract && guid != null && new Guid(guid.Value) == clsid)
+                {
+                    return Activator.CreateInstance(type);
+                }
+            }
+            return null;
         }
 
         /// <summary>

@@ -1,6 +1,6 @@
 // Stand-in for MediaFoundation (outside library, the managed Media Foundation wrapper): the
-// frame-rate helper and the property key type the project's code uses. The CLSID class stays in
-// 009_zaltaNia.
+// frame-rate helper, the property key type and the property store of a Media Foundation DSP that
+// the project's code uses. The CLSID class stays in 009_zaltaNia.
 
 using System;
 using System.Runtime.InteropServices;
@@ -80,5 +80,28 @@ namespace MediaFoundation
             fmtid = f;
             pID = p;
         }
+    }
+
+    /// <summary>
+    /// PROPVARIANT, for the values the code stores: an unsigned 64-bit value (VT_UI8).
+    /// </summary>
+    public class PropVariant
+    {
+        public readonly ulong Value;
+
+        public PropVariant(ulong value)
+        {
+            Value = value;
+        }
+    }
+
+    /// <summary>
+    /// The property store of a Media Foundation DSP (Frame Rate Converter and the like).
+    /// </summary>
+    public interface IPropertyStore
+    {
+        int SetValue(PropertyKey key, PropVariant propvar);
+
+        int Commit();
     }
 }

@@ -288,6 +288,16 @@ namespace Wellenor.Common
 			set { _fileFilter = value; }
 		}
 
+		/// <summary>
+		/// Address WakeUp sends its magic packets to: the broadcast address unless set otherwise.
+		/// </summary>
+		[SaveInRegistry(false, "255.255.255.255")]
+		public string WolAddress
+		{
+			get;
+			set;
+		}
+
 		[SaveInRegistry(true, "MPEG files (*.mpg)|*.mpg|Microsoft DVR files (*.dvr-ms)|*.dvr-ms|Windows Media files (*.wmv)|*.wmv|AVI files (*.avi)|*.avi|MKV files (*.mkv)|*.mkv|MP4 files (*.mp4)|*.mp4|Windows TV file (*.wtv)|*.wtv")]
 		public string SaveFileFilter
 		{
@@ -483,7 +493,7 @@ namespace Wellenor.Common
 					_mac[i] = Convert.ToByte(macparts[i], 16);
 				}
 				System.Net.Sockets.UdpClient _UdpClient = new System.Net.Sockets.UdpClient();
-				_UdpClient.Connect(System.Net.IPAddress.Broadcast, 40000);
+				_UdpClient.Connect(System.Net.IPAddress.Parse(new BaseSettings().WolAddress), 40000);
 				byte[] packet = new byte[17 * 6];
 
 				for (int i = 0; i < 6; i++)

@@ -1,0 +1,212 @@
+// Stand-in for the SageTV web server (the SageTV media server's web interface with the sagex
+// API), which the code reaches at Settings.SageServer. A small HttpListener server on 127.0.0.1
+// that answers, from a catalogue file, the queries the code sends:
+// - /sagex/api?c=GetMediaFileForFilePath&1=<file> (Settings.SageXQueryUrl): the <MediaFile>
+//   record of the recording stored under that file path;
+// - /sage/DetailedInfo?xml=yes&FileName=<file> (Settings.SageFileQueryUrl): the recording's
+//   <sageShowInfo> record;
+// - /sage/Home?xml=... (the settings window's "Test Config"): a <sageShowInfo> listing every
+//   recording of the catalogue.
+// A file the catalogue does not hold, or any other path, gives 404.
+//
+// The catalogue file (read again for every request, so a run can rewrite it):
+//   <Catalogue user="sage" password="frey">          user/password: optional; when set, every
+//     <Recording path="/recordings/show.ts">           request must carry them (HTTP basic).
+//       <MediaFile>...</MediaFile>                    the sagex record, returned as it is
+//       <sageShowInfo>...</sageShowInfo>              optional, the DetailedInfo answer
+//     </Recording>
+//   </Catalogue>
+// File paths are compared ignoring case, as SageTV does on Windows.
+//
+// Start: mono bin/SageTVServer.exe <catalogue.xml> [port]   (port 8080 when not given; serves
+// until killed).
+
+using System;
+using System.IO;
+using System.Net;
+using System.Text;
+using System.Threading;
+using System.Xml;
+
+namespace SageTV
+{
+    public class SageWebServer : IDisposable
+    {
+        private readonly string _catalogue;
+        private readonly HttpListener _listener = new HttpListener();
+        private Thread _thread;
+
+        public SageWebServer(string catalogueFile, int port)
+        {
+            _catalogue = Path.GetFullPath(catalogueFile);
+            Address = string.Format("http://127.0.0.1:{0}", port);
+            _listener.Prefixes.Add(Address + "/");
+            _listener.AuthenticationSchemeSelectorDelegate = delegate(HttpListenerRequest request)
+            {
+                return CatalogueUser().Length > 0 ? AuthenticationSchemes.Basic : AuthenticationSchemes.Anonymous;
+            };
+        }
+
+        /// <summary>
+        /// The address to put in Settings.SageServer (no trailing slash).
+        /// </summary>
+        public string Address { get; private set; }
+
+        public void Start()
+        {
+            _listener.Start();
+            _thread = new Thread(Serve);
+            _thread.IsBackground = true;
+            _thread.Name = "SageTV stand-in";
+            _thread.Start();
+        }
+
+        public void Dispose()
+        {
+            _listener.Close();
+        }
+
+        private string CatalogueUser()
+        {
+            try
+            {
+                XmlDocument catalogue = new XmlDocument();
+                catalogue.XmlResolver = null;
+                catalogue.Load(_catalogue);
+                return catalogue.DocumentElement.GetAttribute("user");
+            }
+            catch (Exception)
+            {
+                return string.Empty;
+            }
+        }
+
+        private void Serve()
+        {
+            while (_listener.IsListening)
+            {
+                HttpListenerContext context;
+                try
+                {
+                    context = _listener.GetContext();
+                }
+                catch (Exception)
+                {
+                    return;
+                }
+                try
+                {
+                    Answer(context);
+                }
+                catch (Exception ex)
+                {
+                    Console.Error.WriteLine("SageTV stand-in: {0}", ex.Message);
+                    Reply(context, 500, null);
+                }
+            }
+        }
+
+        private void Answer(HttpListenerContext context)
+        {
+            XmlDocument catalogue = new XmlDocument();
+            catalogue.XmlResolver = null;
+            catalogue.Load(_catalogue);
+            XmlElement root = catalogue.DocumentElement;
+
+            string user = root.GetAttribute("user");
+            if (user.Length > 0)
+            {
+                HttpListenerBasicIdentity identity = context.User == null ? null : context.User.Identity as HttpListenerBasicIdentity;
+                if (identity == null || identity.Name != user || identity.Password != root.GetAttribute("password"))
+                {
+                    Reply(context, 401, null);
+                    return;
+                }
+            }
+
+            string path = context.Request.Url.AbsolutePath.TrimEnd('/');
+            string query = context.Request.QueryString["c"];
+            if (path.Equals("/sagex/api", StringComparison.OrdinalIgnoreCase) && query == "GetMediaFileForFilePath")
+            {
+                Reply(context, 200, RecordOf(root, context.Request.QueryString["1"], "MediaFile"));
+            }
+            else if (path.Equals("/sage/DetailedInfo", StringComparison.OrdinalIgnoreCase))
+            {
+                Reply(context, 200, RecordOf(root, context.Request.QueryString["FileName"], "sageShowInfo"));
+            }
+            else if (path.Equals("/sage/Home", StringComparison.OrdinalIgnoreCase))
+            {
+                StringBuilder listing = new StringBuilder("<sageShowInfo version=\"1.3\"><showList>");
+                foreach (XmlElement recording in root.SelectNodes("Recording"))
+                {
+                    XmlNode title = recording.SelectSingleNode("MediaFile/Airing/Show/ShowTitle");
+                    listing.AppendFormat("<show><title>{0}</title><file>{1}</file></show>",
+                        SecurityElement(title == null ? string.Empty : title.InnerText), SecurityElement(recording.GetAttribute("path")));
+                }
+                listing.Append("</showList></sageShowInfo>");
+                Reply(context, 200, listing.ToString());
+            }
+            else
+            {
+                Reply(context, 404, null);
+            }
+        }
+
+        /// <summary>
+        /// The named record of the recording stored under that file, or null (404).
+        /// </summary>
+        private static string RecordOf(XmlElement root, string file, string record)
+        {
+            if (string.IsNullOrEmpty(file))
+            {
+                return null;
+            }
+            foreach (XmlElement recording in root.SelectNodes("Recording"))
+            {
+                if (string.Equals(recording.GetAttribute("path"), file, StringComparison.OrdinalIgnoreCase))
+                {
+                    XmlNode answer = recording.SelectSingleNode(record);
+                    return answer == null ? null : answer.OuterXml;
+                }
+            }
+            return null;
+        }
+
+        private static string SecurityElement(string text)
+        {
+            return System.Security.SecurityElement.Escape(text);
+        }
+
+        private static void Reply(HttpListenerContext context, int status, string xml)
+        {
+            HttpListenerResponse response = context.Response;
+            if (xml == null && status == 200)
+            {
+                status = 404;
+            }
+            response.StatusCode = status;
+            byte[] body = xml == null ? new byte[0] : Encoding.UTF8.GetBytes("<?xml version=\"1.0\" encoding=\"UTF-8\"?>" + xml);
+            response.ContentType = "text/xml; charset=utf-8";
+            response.ContentLength64 = body.Length;
+            response.OutputStream.Write(body, 0, body.Length);
+            response.Close();
+        }
+
+        public static int Main(string[] args)
+        {
+            if (args.Length < 1)
+            {
+                Console.Error.WriteLine("usage: SageTVServer.exe <catalogue.xml> [port]");
+                return 2;
+            }
+            int port = args.Length > 1 ? int.Parse(args[1]) : 8080;
+            using (SageWebServer server = new SageWebServer(args[0], port))
+            {
+                server.Start();
+                Console.WriteLine("SageTV stand-in at {0}, catalogue {1}", server.Address, server._catalogue);
+                Thread.Sleep(Timeout.Infinite);
+            }
+            return 0;
+        }
+    }
+}
