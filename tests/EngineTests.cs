@@ -168,7 +168,7 @@ namespace DVRMSToolbox.Tests
             return action;
         }
 
-        private static ActionCollection SaveProfile(string name, params BaseAction[] actions)
+        internal static ActionCollection SaveProfile(string name, params BaseAction[] actions)
         {
             ActionCollection profile = new ActionCollection();
             profile.Name = name;

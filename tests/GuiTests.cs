@@ -225,10 +225,7 @@ namespace DVRMSToolbox.Tests
             RunExternal action = new RunExternal();
             action.ProcessName = program;
             action.Arguments = arguments;
-            ActionCollection profile = new ActionCollection();
-            profile.Name = name;
-            profile.Add(action);
-            lows.SaveProfile(profile);
+            EngineTests.SaveProfile(name, action);
         }
 
         private string Recording(string name)

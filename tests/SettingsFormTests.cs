@@ -93,7 +93,7 @@ namespace DVRMSToolbox.Tests
         [Fact]
         public void EditProfileRemovesAnActionAndSavesUnderTheSameName()
         {
-            SaveProfile("Two steps", new FWThrottle(), Run("/bin/echo"));
+            EngineTests.SaveProfile("Two steps", new FWThrottle(), Run("/bin/echo"));
             using (Dialogs dialogs = new Dialogs())
             using (Form1 form = new Form1())
             {
@@ -116,7 +116,7 @@ namespace DVRMSToolbox.Tests
         [Fact]
         public void NewProfileFromSavesACopyUnderTheNewName()
         {
-            SaveProfile("Original", Run("/bin/echo"));
+            EngineTests.SaveProfile("Original", Run("/bin/echo"));
             using (Dialogs dialogs = new Dialogs())
             using (Form1 form = new Form1())
             {
@@ -138,8 +138,8 @@ namespace DVRMSToolbox.Tests
         [Fact]
         public void DeleteProfileRemovesItsFile()
         {
-            SaveProfile("Gone", Run("/bin/echo"));
-            SaveProfile("Kept", Run("/bin/echo"));
+            EngineTests.SaveProfile("Gone", Run("/bin/echo"));
+            EngineTests.SaveProfile("Kept", Run("/bin/echo"));
             using (Dialogs dialogs = new Dialogs())
             using (Form1 form = new Form1())
             {
@@ -154,7 +154,7 @@ namespace DVRMSToolbox.Tests
         [Fact]
         public void SaveWritesEveryTabAndTheWindowShowsItAgain()
         {
-            SaveProfile("Detect", Run("/bin/echo"));
+            EngineTests.SaveProfile("Detect", Run("/bin/echo"));
             string temp = Directory.CreateDirectory(Path.Combine(root, "temp")).FullName;
             string resolution;
             using (Dialogs dialogs = new Dialogs())
@@ -213,7 +213,7 @@ namespace DVRMSToolbox.Tests
         [Fact]
         public void SaveStopsBeforeWritingAnythingWhenTheOutputFolderIsMissing()
         {
-            SaveProfile("Detect", Run("/bin/echo"));
+            EngineTests.SaveProfile("Detect", Run("/bin/echo"));
             using (Dialogs dialogs = new Dialogs())
             using (Form1 form = new Form1())
             {
@@ -337,7 +337,7 @@ namespace DVRMSToolbox.Tests
         public void MeritSaveChangesTheFilterMeritAndTheWindowShowsItAgain()
         {
             Registry.ClassesRoot.DeleteSubKeyTree(FILTERS + MPC.VideoDecoder.ToString("B"), false);
-            SaveProfile("Detect", Run("/bin/echo"));
+            EngineTests.SaveProfile("Detect", Run("/bin/echo"));
             using (Dialogs dialogs = new Dialogs())
             {
                 using (Form1 form = new Form1())
@@ -368,7 +368,7 @@ namespace DVRMSToolbox.Tests
         [Fact]
         public void MpcVideoDecoderCodecsReachTheDecoderUntilTheRelease()
         {
-            SaveProfile("Detect", Run("/bin/echo"));
+            EngineTests.SaveProfile("Detect", Run("/bin/echo"));
             RegisterDecoder(typeof(MPCDecoders.MPCVideoDecoder), true);
             try
             {
@@ -407,7 +407,7 @@ namespace DVRMSToolbox.Tests
         [Fact]
         public void MpcAudioDecoderSettingsReachTheDecoderUntilTheRelease()
         {
-            SaveProfile("Detect", Run("/bin/echo"));
+            EngineTests.SaveProfile("Detect", Run("/bin/echo"));
             RegisterDecoder(typeof(MPCDecoders.MPCAudioDecoder), true);
             try
             {
@@ -474,7 +474,7 @@ namespace DVRMSToolbox.Tests
         [Fact]
         public void MappingsAreAddedAndRemovedAndSaveKeepsTheUnitAndThem()
         {
-            SaveProfile("Detect", Run("/bin/echo"));
+            EngineTests.SaveProfile("Detect", Run("/bin/echo"));
             using (Vera.VeraServer vera = StartVera())
             using (Dialogs dialogs = new Dialogs())
             {
@@ -673,17 +673,6 @@ namespace DVRMSToolbox.Tests
             RunExternal action = new RunExternal();
             action.ProcessName = program;
             return action;
-        }
-
-        private static void SaveProfile(string name, params BaseAction[] actions)
-        {
-            ActionCollection profile = new ActionCollection();
-            profile.Name = name;
-            foreach (BaseAction action in actions)
-            {
-                profile.Add(action);
-            }
-            lows.SaveProfile(profile);
         }
 
         private static string[] Items(ListControl list)
