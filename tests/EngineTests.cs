@@ -207,18 +207,24 @@ namespace DVRMSToolbox.Tests
         }
 
         [Fact]
-        public void MigrateMetaDataCopiesTheRecordingsAttributesIntoTheOutput()
+        public void MigrateMetaDataCopiesEachRecordingsAttributesIntoItsOutput()
         {
-            string source = Path.Combine(recordings, "show.dvr-ms");
-            string target = Path.Combine(recordings, "show.wmv");
-            File.WriteAllBytes(source, CommonTests.BuildAsf("A Show", "Pilot"));
-            File.WriteAllBytes(target, CommonTests.BuildAsf("Converted", "Unknown"));
+            string converted = Path.Combine(root, "converted.wmv");
+            File.WriteAllBytes(converted, CommonTests.BuildAsf("Converted", "Unknown"));
+            SaveProfile("Migrate", Shell(0, "cp '" + converted + "' \"$2\""), new MigrateMetaData { Ordinal = 1 });
 
-            Assert.True(new MigrateMetaData().Migrate(source, target, true));
+            foreach (string show in new string[] { "A Show", "Another Show" })
+            {
+                string source = Path.Combine(recordings, show + ".dvr-ms");
+                string target = Path.Combine(root, show + ".wmv");
+                File.WriteAllBytes(source, CommonTests.BuildAsf(show, "Pilot"));
 
-            Dictionary<string, zaltaNia.DvrmsToolbox.Shared.AsfMetadataItem> attributes = new zaltaNia.DvrmsToolbox.Shared.AsfParse(target).GetAttributes();
-            Assert.Equal("Pilot", attributes["WM/SubTitle"].Value);
-            Assert.Equal(7u, Convert.ToUInt32(attributes["WM/MediaOriginalChannel"].Value));
+                Assert.Equal(0, RunDVRMStoMPEG("/if=" + source, "/of=" + target, "/act=Migrate"));
+                Dictionary<string, zaltaNia.DvrmsToolbox.Shared.AsfMetadataItem> attributes = new zaltaNia.DvrmsToolbox.Shared.AsfParse(target).GetAttributes();
+                Assert.Equal(show, attributes["Title"].Value);
+                Assert.Equal("Pilot", attributes["WM/SubTitle"].Value);
+                Assert.Equal(7u, Convert.ToUInt32(attributes["WM/MediaOriginalChannel"].Value));
+            }
         }
     }
 }

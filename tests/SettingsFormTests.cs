@@ -334,30 +334,42 @@ namespace DVRMSToolbox.Tests
         }
 
         [Fact]
-        public void MeritSaveChangesTheFilterMeritAndTheWindowShowsItAgain()
+        public void MeritSaveChangesTheFilterMeritsAndTheWindowShowsThemAgain()
         {
-            Registry.ClassesRoot.DeleteSubKeyTree(FILTERS + MPC.VideoDecoder.ToString("B"), false);
+            string[] boxes = new string[] { "mcbMpcVideo", "meritComboBox5", "meritComboBox4", "meritComboBox3" };
+            List<string> clsids = new List<string>();
             EngineTests.SaveProfile("Detect", Run("/bin/echo"));
             using (Dialogs dialogs = new Dialogs())
             {
                 using (Form1 form = new Form1())
                 {
-                    MeritComboBox merit = Field<MeritComboBox>(form, "mcbMpcVideo");
-                    Click(merit, "MeritComboBox_Load");
-                    Assert.Equal("SWCompressor", Field<ComboBox>(merit, "cbMerit").Text);
-                    Field<ComboBox>(merit, "cbMerit").SelectedItem = "Preferred";
+                    foreach (string box in boxes)
+                    {
+                        MeritComboBox merit = Field<MeritComboBox>(form, box);
+                        clsids.Add(merit.FilterClsid);
+                        Registry.ClassesRoot.DeleteSubKeyTree(FILTERS + merit.FilterClsid, false);
+                        Click(merit, "MeritComboBox_Load");
+                        Assert.Equal("SWCompressor", Field<ComboBox>(merit, "cbMerit").Text);
+                        Field<ComboBox>(merit, "cbMerit").SelectedItem = "Preferred";
+                    }
                     Click(form, "btnSave_Click");
                 }
-                Assert.Equal(Merit.Preferred, FilterManager.GetMerit(MPC.VideoDecoder.ToString("B")));
+                Assert.All(clsids, clsid => Assert.Equal(Merit.Preferred, FilterManager.GetMerit(clsid)));
                 using (Form1 form = new Form1())
                 {
-                    MeritComboBox merit = Field<MeritComboBox>(form, "mcbMpcVideo");
-                    Click(merit, "MeritComboBox_Load");
-                    Assert.Equal("Preferred", Field<ComboBox>(merit, "cbMerit").Text);
+                    foreach (string box in boxes)
+                    {
+                        MeritComboBox merit = Field<MeritComboBox>(form, box);
+                        Click(merit, "MeritComboBox_Load");
+                        Assert.Equal("Preferred", Field<ComboBox>(merit, "cbMerit").Text);
+                    }
                 }
                 Assert.Empty(dialogs.Messages);
             }
-            Registry.ClassesRoot.DeleteSubKeyTree(FILTERS + MPC.VideoDecoder.ToString("B"), false);
+            foreach (string clsid in clsids)
+            {
+                Registry.ClassesRoot.DeleteSubKeyTree(FILTERS + clsid, false);
+            }
         }
 
         /// <summary>

@@ -1071,6 +1071,9 @@ namespace DVRMStoMPEGSettings
                     this.mcbMpcAudio.Save();
                     this.mcbMpcMpegDecoder.Save();
                     this.mcbMpcMpegSplit.Save();
+                    this.meritComboBox5.Save();
+                    this.meritComboBox4.Save();
+                    this.meritComboBox3.Save();
                     this.mcbAacEncoder.Save();
                     this.mcbAc3Encoder.Save();
                     this.mcbCrop.Save();

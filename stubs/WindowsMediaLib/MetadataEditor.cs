@@ -1,7 +1,8 @@
 // Stand-in for WindowsMediaLib (outside library): the Windows Media Format SDK's metadata editor,
 // which sets attributes in the header of an ASF file (.wmv, .wma, .dvr-ms). The work is handed on
-// to TagLibSharp's ASF support: SetAttribute keeps each attribute and Flush writes them into the
-// file's extended content description.
+// to TagLibSharp's ASF support: SetAttribute keeps each attribute and Flush writes Title, Author,
+// Copyright, Description and Rating into the file's content description and the others into its
+// extended content description.
 
 using System;
 using System.Collections.Generic;
@@ -111,9 +112,30 @@ namespace WindowsMediaLib
                 return NS_E_INVALID_REQUEST;
             }
             TagLib.Asf.Tag tag = (TagLib.Asf.Tag)_file.GetTag(TagTypes.Asf, true);
+            ContentDescriptionObject description = tag.ContentDescriptionObject;
             foreach (ContentDescriptor attribute in _attributes)
             {
-                tag.SetDescriptors(attribute.Name, attribute);
+                switch (attribute.Name)
+                {
+                    case "Title":
+                        description.Title = attribute.ToString();
+                        break;
+                    case "Author":
+                        description.Author = attribute.ToString();
+                        break;
+                    case "Copyright":
+                        description.Copyright = attribute.ToString();
+                        break;
+                    case "Description":
+                        description.Description = attribute.ToString();
+                        break;
+                    case "Rating":
+                        description.Rating = attribute.ToString();
+                        break;
+                    default:
+                        tag.SetDescriptors(attribute.Name, attribute);
+                        break;
+                }
             }
             _file.Save();
             _attributes.Clear();
