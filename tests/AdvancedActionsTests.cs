@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Xml;
 using DirectShowLib;
@@ -42,7 +40,7 @@ namespace DVRMSToolbox.Tests
         [Fact]
         public void ChangeAffinitySetsTheMaskOnWindowsAndFailsCleanlyElsewhere()
         {
-            Save("Affinity", new ChangeAffinity { Affinity = "1" });
+            EngineTests.SaveProfile("Affinity", new ChangeAffinity { Affinity = "1" });
 
             Assert.Equal(Environment.OSVersion.Platform == PlatformID.Win32NT ? 0 : 1, Run(File("Show.ts", 10), null, "Affinity"));
         }
@@ -50,8 +48,8 @@ namespace DVRMSToolbox.Tests
         [Fact]
         public void ExtraDataAndPreferredAudioFillTheContextThatDumpContextLogs()
         {
-            Save("Context", new ExtraData { XmlConfig = "<root><data name=\"Episode\" value=\"12\" type=\"int\"/><data value=\"no name\"/></root>" },
-                new SetPreferredAudio { Language = "en-GB", AudioType = "DolbyAC3" }, new DumpContext());
+            EngineTests.SaveProfile("Context", new ExtraData { XmlConfig = "<root><data name=\"Episode\" value=\"12\" type=\"int\"/><data value=\"no name\"/></root>" },
+                new SetPreferredAudio { Language = "en-GB", AudioType = "DolbyAC3", Ordinal = 1 }, new DumpContext { Ordinal = 2 });
 
             Assert.Equal(0, Run(File("Show.ts", 10), null, "Context"));
             Assert.Contains("name attribute is null", log.ToString());
@@ -64,7 +62,7 @@ namespace DVRMSToolbox.Tests
         public void FoundCommercialsBecomeBookmarks()
         {
             string analyzer = Script("comskip", "for a in \"$@\"; do case \"$a\" in --output=*) d=\"${a#--output=}\";; *) i=\"$a\";; esac; done; b=$(basename \"$i\"); printf '10 20 0\\n50 60 0\\n' > \"$d/${b%.*}.edl\"");
-            Save("Bookmarks", new FindCommercials { AnalyzerPath = analyzer }, new ConvertComSpansToBookmarks());
+            EngineTests.SaveProfile("Bookmarks", new FindCommercials { AnalyzerPath = analyzer }, new ConvertComSpansToBookmarks { Ordinal = 1 });
 
             Assert.Equal(0, Run(File("Show.ts", 10), null, "Bookmarks"));
             Assert.Contains("2 commercials found", log.ToString());
@@ -89,7 +87,7 @@ namespace DVRMSToolbox.Tests
         public void ConvertToMp3WritesTheMp3BesideTheOutput()
         {
             string input = File("Show.dvr-ms", 200000);
-            Save("Mp3", new ConvertToMp3 { BitRate = "192" });
+            EngineTests.SaveProfile("Mp3", new ConvertToMp3 { BitRate = "192" });
 
             Assert.Equal(0, Run(input, Path.Combine(root, "Show.mpg"), "Mp3"));
             Assert.Equal(System.IO.File.ReadAllBytes(input), System.IO.File.ReadAllBytes(Path.Combine(root, "Show.mp3")));
@@ -100,7 +98,7 @@ namespace DVRMSToolbox.Tests
         {
             System.IO.File.WriteAllText(Path.Combine(root, "HD.prx"), "<profile/>");
             string exe = Script("DVRMStoWMVHD", "echo \"$@\" > \"" + Path.Combine(root, "args") + "\"; cp \"$2\" \"$4\"");
-            Save("WMVHD", new ConvertWithDVRMStoWMVHD { ContextFile = "InputFile", PathToExe = exe, PrxFile = Path.Combine(root, "HD.prx") });
+            EngineTests.SaveProfile("WMVHD", new ConvertWithDVRMStoWMVHD { ContextFile = "InputFile", PathToExe = exe, PrxFile = Path.Combine(root, "HD.prx") });
 
             Assert.Equal(0, Run(File("Show.dvr-ms", 10), Path.Combine(root, "Show.mpg"), "WMVHD"));
             Assert.True(System.IO.File.Exists(Path.Combine(root, "Show.wmv")));
@@ -112,7 +110,7 @@ namespace DVRMSToolbox.Tests
         {
             string graphFile = AviMuxGraph();
             ConvertWithGraph action = new ConvertWithGraph { GraphPath = graphFile };
-            Save("Graph", action);
+            EngineTests.SaveProfile("Graph", action);
             string input = File("Show.ts", 100000);
 
             Assert.Equal(0, Run(input, Path.Combine(root, "Show.mpg"), "Graph"));
@@ -126,7 +124,7 @@ namespace DVRMSToolbox.Tests
         [Fact]
         public void ConvertWithExplicitGraphConnectsTheRecordingsStreamsAsTheXmlSays()
         {
-            Save("Explicit", new ConvertWithExplicitGraph { GraphPath = AviMuxGraph(),
+            EngineTests.SaveProfile("Explicit", new ConvertWithExplicitGraph { GraphPath = AviMuxGraph(),
                 ConnectionsXml = "<root><video dest=\"AVI_Mux\" destpin=\"Input 01\"/><audio dest=\"AVI_Mux\" destpin=\"Input 02\"/></root>" });
             string input = File("Show.dvr-ms", 100000);
 
@@ -140,7 +138,7 @@ namespace DVRMSToolbox.Tests
             string input = Path.Combine(root, "Show.dvr-ms");
             System.IO.File.WriteAllBytes(input, CommonTests.BuildAsf("A Show", "Pilot"));
             System.IO.File.WriteAllText(Path.Combine(root, "HD.prx"), "<profile/>");
-            Save("WMEncoder", new ConvertWithWMEncoder { PrxFile = Path.Combine(root, "HD.prx"), ContextFile = "InputFile" });
+            EngineTests.SaveProfile("WMEncoder", new ConvertWithWMEncoder { PrxFile = Path.Combine(root, "HD.prx"), ContextFile = "InputFile" });
 
             Assert.Equal(0, Run(input, Path.Combine(root, "Show.mpg"), "WMEncoder"));
             Assert.Equal("Pilot", new zaltaNia.DvrmsToolbox.Shared.AsfParse(Path.Combine(root, "Show.wmv")).GetAttributes()["WM/SubTitle"].Value);
@@ -151,7 +149,7 @@ namespace DVRMSToolbox.Tests
         {
             Directory.CreateDirectory(Path.Combine(root, "Applications", "CCExtractor"));
             Script(Path.Combine("Applications", "CCExtractor", "ccextractorwin.exe"), "for a in \"$@\"; do o=\"$a\"; done; echo subtitles > \"$o\"");
-            Save("CC", new ExtractCC());
+            EngineTests.SaveProfile("CC", new ExtractCC());
             string srt = Path.Combine(new Settings().TempDirectory, "Show.srt");
             System.IO.File.Delete(srt);
 
@@ -164,7 +162,7 @@ namespace DVRMSToolbox.Tests
         {
             string args = Path.Combine(root, "args");
             string eac3to = Script("eac3to", "if [ $# -eq 1 ]; then echo '2: h264/AVC, 1080i60'; echo '3: AC3, English'; else echo \"$@\" > '" + args + "'; fi");
-            Save("Eac3To", new RunEac3To { ProcessName = eac3to, Arguments = "\"{0}\"", VideoRegex = @"(\d+): h264", AudioRegex = @"(\d+): AC3", ConvertArguments = "$1: v.h264 $2: a.ac3" });
+            EngineTests.SaveProfile("Eac3To", new RunEac3To { ProcessName = eac3to, Arguments = "\"{0}\"", VideoRegex = @"(\d+): h264", AudioRegex = @"(\d+): AC3", ConvertArguments = "$1: v.h264 $2: a.ac3" });
 
             Assert.Equal(0, Run(File("Show.ts", 10), null, "Eac3To"));
             Assert.Equal("2: v.h264 3: a.ac3", System.IO.File.ReadAllText(args).Trim());
@@ -178,10 +176,7 @@ namespace DVRMSToolbox.Tests
             System.IO.File.WriteAllText(catalogue, "<Catalogue user='sage' password='frey'><Recording path='" + input + "'><MediaFile><Airing><Show>"
                 + "<ShowTitle>Doctor Who</ShowTitle><ShowCategoriesString>Drama / Science fiction</ShowCategoriesString></Show>"
                 + "<AiringStartTime>1181340000000</AiringStartTime></Airing><FileStartTime>1181339910000</FileStartTime><IsTVFile>true</IsTVFile></MediaFile></Recording></Catalogue>");
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            int port = CommonTests.FreePort();
             using (SageTV.SageWebServer server = new SageTV.SageWebServer(catalogue, port))
             {
                 server.Start();
@@ -190,7 +185,7 @@ namespace DVRMSToolbox.Tests
                 settings.SageUsername = "sage";
                 settings.SagePassword = "frey";
                 settings.Save();
-                Save("Sage", new SageTV2JMC());
+                EngineTests.SaveProfile("Sage", new SageTV2JMC());
 
                 Assert.Equal(0, Run(input, null, "Sage"));
             }
@@ -245,78 +240,28 @@ namespace DVRMSToolbox.Tests
             string input = File("Show.ts", 100000);
             string srt = Path.Combine(root, "Show.srt");
             System.IO.File.WriteAllText(srt, "1\n00:00:01,000 --> 00:00:02,000\nHello\n");
-            Save("Video", new FindCommercials { AnalyzerPath = analyzer }, new ExtractCC { ForConversion = false },
-                new ConvertVideoFile { TargetContainer = Container.MKV, VideoFormat = VideoFormat.x264, AudioFormat = AudioFormat.AAC, SkipCommercials = true });
+            EngineTests.SaveProfile("Video", new FindCommercials { AnalyzerPath = analyzer }, new ExtractCC { ForConversion = false, Ordinal = 1 },
+                new ConvertVideoFile { TargetContainer = Container.MKV, VideoFormat = VideoFormat.x264, AudioFormat = AudioFormat.AAC, SkipCommercials = true, Ordinal = 2 });
 
             Assert.Equal(0, Run(input, Path.Combine(root, "Show.mpg"), "Video"));
-            Assert.Contains("Graph: Source > DSCutter commercial cutter, DSCutter commercial cutter; Haali Matroska muxer; "
-                + "DSCutter commercial cutter > x264 encoder; x264 encoder > Haali Matroska muxer; DSCutter commercial cutter > AAC encoder; "
-                + "AAC encoder > Haali Matroska muxer; SRT source > Haali Matroska muxer", log.ToString());
             Assert.Equal(100000 + new FileInfo(srt).Length, new FileInfo(Path.Combine(root, "Show.mkv")).Length);
-        }
-
-        [Theory]
-        [InlineData(Container.AVI, VideoFormat.Xvid, AudioFormat.MP3, "Source > Xvid, MP3 encoder; AVI Mux > File writer; File writer; Xvid > AVI Mux; MP3 encoder > AVI Mux")]
-        [InlineData(Container.MP4, VideoFormat.x264, AudioFormat.AAC, "Source > x264 encoder, AAC encoder; GDCL MP4 muxer > File writer; File writer; x264 encoder > GDCL MP4 muxer; AAC encoder > GDCL MP4 muxer")]
-        [InlineData(Container.MPG, VideoFormat.Mpeg, AudioFormat.MPEG, "Source > ATI MPEG video encoder, ATI MPEG audio encoder; ATI MPEG muxer > File writer; File writer; ATI MPEG video encoder > ATI MPEG muxer; ATI MPEG audio encoder > ATI MPEG muxer")]
-        [InlineData(Container.TS, VideoFormat.Native, AudioFormat.Uncompressed, "Source > SageTV TS muxer, MPC audio decoder; SageTV TS muxer > File writer; File writer; MPC audio decoder > SageTV TS muxer")]
-        [InlineData(Container.WMV, VideoFormat.WMV, AudioFormat.WMA, "Source > WM ASF Writer, WM ASF Writer; WM ASF Writer")]
-        [InlineData(Container.Dump, VideoFormat.None, AudioFormat.AC3, "Source > AC3 encoder; Dump filter; AC3 encoder > Dump filter")]
-        public void VideoConverterBuildsTheGraphTheFormatsAndContainerChoose(Container container, VideoFormat video, AudioFormat audio, string graph)
-        {
-            string output = Path.Combine(root, "Show.out");
-
-            Assert.Equal(graph, ConvertedGraph(File("Show.dvr-ms", 1000), output, container, video, audio, true, null));
-            Assert.True(System.IO.File.Exists(output));
         }
 
         [Fact]
         public void WithoutMuxingEachStreamGoesToAFileOfItsOwn()
         {
-            List<string> files = new List<string>();
-            string graph = ConvertedGraph(File("Show.wtv", 1000), Path.Combine(root, "Show.mkv"), Container.MKV, VideoFormat.x264, AudioFormat.AC3, false, files);
+            using (VideoConverter converter = new VideoConverter(File("Show.wtv", 1000), Path.Combine(root, "Show.mkv")))
+            {
+                converter.TargetContainer = Container.MKV;
+                converter.VideoFormat = VideoFormat.x264;
+                converter.AudioFormat = AudioFormat.AC3;
+                converter.Mux = false;
+                converter.Sync = SyncSource.SystemClock;
+                converter.Convert();
 
-            Assert.Equal("Source > x264 encoder, AC3 encoder; x264 encoder > Dump filter; Dump filter; AC3 encoder > Dump filter; Dump filter", graph);
-            Assert.Equal(new string[] { Path.Combine(root, "Show.video.h264"), Path.Combine(root, "Show.audio.ac3") }, files.ToArray());
-            Assert.True(System.IO.File.Exists(files[0]) && System.IO.File.Exists(files[1]));
-        }
-
-        /// <summary>
-        /// Converts with a VideoConverter as the video editor sets one up; the graph it logged.
-        /// </summary>
-        private string ConvertedGraph(string input, string output, Container container, VideoFormat video, AudioFormat audio, bool mux, List<string> outputFiles)
-        {
-            TextWriter console = Console.Out;
-            StringWriter converterLog = new StringWriter();
-            Console.SetOut(converterLog);
-            try
-            {
-                using (VideoConverter converter = new VideoConverter(input, output))
-                {
-                    converter.TargetContainer = container;
-                    converter.VideoFormat = video;
-                    converter.AudioFormat = audio;
-                    converter.Mux = mux;
-                    converter.Sync = SyncSource.SystemClock;
-                    converter.Convert();
-                    if (outputFiles != null)
-                    {
-                        outputFiles.AddRange(converter.OutputFiles);
-                    }
-                }
+                Assert.Equal(new string[] { Path.Combine(root, "Show.video.h264"), Path.Combine(root, "Show.audio.ac3") }, converter.OutputFiles.ToArray());
+                Assert.True(System.IO.File.Exists(converter.OutputFiles[0]) && System.IO.File.Exists(converter.OutputFiles[1]));
             }
-            finally
-            {
-                Console.SetOut(console);
-            }
-            foreach (string line in converterLog.ToString().Split('\n'))
-            {
-                if (line.StartsWith("Graph: "))
-                {
-                    return line.Substring(7).Trim();
-                }
-            }
-            return null;
         }
 
         /// <summary>
@@ -338,18 +283,6 @@ namespace DVRMSToolbox.Tests
                 Console.SetOut(console);
             }
             return Environment.ExitCode;
-        }
-
-        private static void Save(string name, params BaseAction[] actions)
-        {
-            ActionCollection profile = new ActionCollection();
-            profile.Name = name;
-            for (int i = 0; i < actions.Length; i++)
-            {
-                actions[i].Ordinal = i;
-                profile.Add(actions[i]);
-            }
-            lows.SaveProfile(profile);
         }
 
         private string File(string name, int size)

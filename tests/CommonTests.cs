@@ -2,8 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
 using System.Text;
 using System.Threading;
+using System.Windows.Forms;
 using Microsoft.Win32;
 using Wellenor.Common;
 using Wellenor.Common.DVRMSFileWatcher;
@@ -143,6 +147,47 @@ namespace DVRMSToolbox.Tests
             {
                 return reader.ReadToEnd();
             }
+        }
+
+        internal static T Field<T>(object form, string name)
+        {
+            return (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+        }
+
+        internal static void Click(object form, string handler)
+        {
+            Click(form, form, handler);
+        }
+
+        internal static void Click(object sender, object form, string handler)
+        {
+            form.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { sender, EventArgs.Empty });
+        }
+
+        /// <summary>
+        /// Runs the message loop until the condition holds or 20 s have passed.
+        /// </summary>
+        internal static bool PumpUntil(Func<bool> condition)
+        {
+            Stopwatch waited = Stopwatch.StartNew();
+            while (!condition() && waited.ElapsedMilliseconds < 20000)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            return condition();
+        }
+
+        /// <summary>
+        /// A loopback port that was free a moment ago.
+        /// </summary>
+        internal static int FreePort()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return port;
         }
 
         /// <summary>

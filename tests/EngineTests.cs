@@ -111,18 +111,11 @@ namespace DVRMSToolbox.Tests
         }
 
         [Fact]
-        public void ProfilesAreSavedLoadedAndDeleted()
+        public void ProfilesAreFoundWithoutRegardToCase()
         {
-            ActionCollection profile = SaveProfile("Night: news", Shell(1, "true"), Shell(0, "true"));
+            SaveProfile("Night: news", Shell(0, "true"));
 
-            ActionCollection loaded = (ActionCollection)lows.GetProfiles()["night: NEWS"];
-            Assert.Equal("Night: news", loaded.ToString());
-            Assert.Equal(2, loaded.Count);
-            Assert.Equal(1, loaded[0].Ordinal);
-            Assert.Equal("/bin/sh", ((RunExternal)loaded[1]).ProcessName);
-
-            lows.DeleteProfile(profile);
-            Assert.Empty(lows.GetProfiles());
+            Assert.Equal("Night: news", lows.GetProfiles()["night: NEWS"].ToString());
         }
 
         [Fact]

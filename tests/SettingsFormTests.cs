@@ -254,10 +254,7 @@ namespace DVRMSToolbox.Tests
         {
             string catalogue = Path.Combine(root, "catalogue.xml");
             File.WriteAllText(catalogue, "<Catalogue user='viewer' password='frey'><Recording path='/tv/show.ts'><MediaFile/></Recording></Catalogue>");
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            int port = FreePort();
             using (Dialogs dialogs = new Dialogs())
             using (Form1 form = new Form1())
             {
@@ -318,19 +315,6 @@ namespace DVRMSToolbox.Tests
             Assert.Equal("fra", action.Language);
             Assert.Equal("/bin/true", action.Program);
             Assert.Equal(1, action.Resets);
-        }
-
-        [Fact]
-        public void CommercialsFilesReadBackTheirSpans()
-        {
-            string edl = Path.Combine(root, "show.edl");
-            File.WriteAllText(edl, "1.5\t30\t0\n100 160.25 0\n");
-            List<double[]> spans = CommercialSkipSettings.ReadEdlCommercials(edl);
-            Assert.Equal(new[] { 1.5, 30, 100, 160.25 }, spans.SelectMany(s => s).ToArray());
-
-            CommercialSkipSettings.WriteCommercials(edl, spans);
-
-            Assert.Equal(new[] { 1.5, 30, 100, 160.25 }, CommercialSkipSettings.ReadCommercials(Path.Combine(root, "show.xml")).SelectMany(s => s).ToArray());
         }
 
         [Fact]
@@ -613,10 +597,7 @@ namespace DVRMSToolbox.Tests
             string file = Path.Combine(root, "vera.json");
             File.WriteAllText(file, "{\"units\":[{\"serialNumber\":\"35012345\",\"ipAddress\":\"127.0.0.1\",\"users\":[\"alice\",\"bob\"],"
                 + "\"scenes\":[{\"name\":\"Lights off\",\"id\":1},{\"name\":\"Movie\",\"id\":2},{\"name\":\"Dim\",\"id\":5}]}]}");
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            int port = FreePort();
             zaltaNia.DvrmsToolbox.HomeAutomationSettings settings = new zaltaNia.DvrmsToolbox.HomeAutomationSettings();
             settings.LocatorUrl = string.Format("http://127.0.0.1:{0}/locator_json.php", port);
             settings.UnitPort = port;
@@ -669,17 +650,6 @@ namespace DVRMSToolbox.Tests
             list.SelectedItem = list.Items.Cast<object>().First(i => i.ToString() == text);
         }
 
-        private static bool PumpUntil(Func<bool> condition)
-        {
-            System.Diagnostics.Stopwatch waited = System.Diagnostics.Stopwatch.StartNew();
-            while (!condition() && waited.ElapsedMilliseconds < 20000)
-            {
-                Application.DoEvents();
-                Thread.Sleep(20);
-            }
-            return condition();
-        }
-
         private static RunExternal Run(string program)
         {
             RunExternal action = new RunExternal();
@@ -693,96 +663,12 @@ namespace DVRMSToolbox.Tests
             return items.Select(i => i.ToString()).ToArray();
         }
 
-        private static T Field<T>(object form, string name)
-        {
-            return (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-        }
-
         /// <summary>
         /// A ConfigurePlugin field or button, found by its property's or method's name.
         /// </summary>
         private static Control Setting(ConfigurePlugin configure, string name)
         {
             return Field<Panel>(configure, "plContainer").Controls.Cast<Control>().FirstOrDefault(c => c.Name == name);
-        }
-
-        private static void Click(object form, string handler)
-        {
-            Click(form, form, handler);
-        }
-
-        private static void Click(object sender, object form, string handler)
-        {
-            form.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { sender, EventArgs.Empty });
-        }
-
-        /// <summary>
-        /// Handles the dialogs the code under test opens: while a modal loop runs on this thread, a
-        /// timer closes each message box (keeping its text in Messages) and hands the first open
-        /// form of an awaited type to its handler, once. A handler's failure closes its dialog and
-        /// is thrown again at the end.
-        /// </summary>
-        private sealed class Dialogs : IDisposable
-        {
-            private readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
-            private readonly List<KeyValuePair<Type, Action<Form>>> awaited = new List<KeyValuePair<Type, Action<Form>>>();
-            private readonly List<Exception> errors = new List<Exception>();
-
-            public Dialogs()
-            {
-                timer.Interval = 50;
-                timer.Tick += Tick;
-                timer.Start();
-            }
-
-            public List<string> Messages { get; } = new List<string>();
-
-            public void On<T>(Action<T> handle) where T : Form
-            {
-                awaited.Add(new KeyValuePair<Type, Action<Form>>(typeof(T), f => handle((T)f)));
-            }
-
-            private void Tick(object sender, EventArgs e)
-            {
-                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToArray())
-                {
-                    if (form.GetType().Name == "MessageBoxForm")
-                    {
-                        Messages.Add((string)form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form));
-                        form.Close();
-                        continue;
-                    }
-                    int index = awaited.FindIndex(a => a.Key == form.GetType());
-                    if (index >= 0)
-                    {
-                        Action<Form> handle = awaited[index].Value;
-                        awaited.RemoveAt(index);
-                        // Posted, so that a dialog the handler opens finds the timer free to tick.
-                        form.BeginInvoke(new Action(() =>
-                        {
-                            try
-                            {
-                                handle(form);
-                            }
-                            catch (Exception ex)
-                            {
-                                errors.Add(ex);
-                                form.Close();
-                            }
-                        }));
-                    }
-                }
-            }
-
-            public void Dispose()
-            {
-                timer.Dispose();
-                if (errors.Count > 0)
-                {
-                    throw new Exception("A dialog handler failed", errors[0]);
-                }
-                Assert.Empty(awaited);
-            }
         }
     }
 

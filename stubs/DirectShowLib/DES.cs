@@ -1,8 +1,6 @@
 // Stand-in for DirectShowLib (outside library), namespace DirectShowLib.DES: the media property
 // bag the code writes a title into and hands to a filter (IPersistMediaPropertyBag.Save). The
-// stand-in filters keep the saved properties; nothing is written into any output file.
-
-using System.Collections.Generic;
+// bag and the stand-in filters accept the properties; nothing is written into any output file.
 
 namespace DirectShowLib.DES
 {
@@ -17,19 +15,16 @@ namespace DirectShowLib.DES
     }
 
     /// <summary>
-    /// The media property bag (CLSID_MediaPropertyBag): names and values, last write wins.
+    /// The media property bag (CLSID_MediaPropertyBag).
     /// </summary>
     public class MediaPropertyBag : IMediaPropertyBag
     {
-        internal readonly Dictionary<string, object> Values = new Dictionary<string, object>();
-
         public int Write(string pszPropName, ref object pVar)
         {
             if (pszPropName == null)
             {
                 return unchecked((int)0x80004003);
             }
-            Values[pszPropName] = pVar;
             return 0;
         }
     }

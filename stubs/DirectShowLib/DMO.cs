@@ -17,15 +17,11 @@ namespace DirectShowLib.DMO
     [Flags]
     public enum DMOEnumerator
     {
-        None = 0,
-        IncludeKeyed = 1
     }
 
     [Flags]
     public enum DMORegisterFlags
     {
-        None = 0,
-        IsKeyed = 1
     }
 
     [StructLayout(LayoutKind.Sequential)]

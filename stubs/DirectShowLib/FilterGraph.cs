@@ -24,7 +24,7 @@
 //   time from Run; Pause holds it; EventCode.Complete is queued once the position reaches the
 //   duration. Nothing is shown.
 // - SetPositions moves the current position (stop positions are ignored). Stop sets the state to
-//   Stopped and drops queued events; the position stays. GetState reports the state at once.
+//   Stopped and drops queued events; the position stays.
 // - GetEvent waits up to its timeout and returns E_ABORT (0x80004004) when no event came.
 
 using System;
@@ -40,7 +40,7 @@ namespace DirectShowLib
     /// The filter graph manager (CLSID_FilterGraph).
     /// </summary>
     public class FilterGraph : IGraphBuilder, IMediaControl, IMediaEventEx, IMediaSeeking, IMediaFilter,
-        IVideoWindow, IBasicVideo, IRegisterServiceProvider
+        IVideoWindow, IRegisterServiceProvider
     {
         /// <summary>
         /// Bytes of source file per second of duration.
@@ -54,7 +54,6 @@ namespace DirectShowLib
 
         private readonly object _sync = new object();
         private readonly Queue<KeyValuePair<EventCode, int>> _events = new Queue<KeyValuePair<EventCode, int>>();
-        private readonly Dictionary<Guid, object> _services = new Dictionary<Guid, object>();
         private readonly Stopwatch _clock = Stopwatch.StartNew();
 
         private FilterState _state = FilterState.Stopped;
@@ -70,12 +69,6 @@ namespace DirectShowLib
         private readonly ManualResetEvent _workerGate = new ManualResetEvent(true);
         private long _bytesDone;
         private long _bytesTotal;
-
-        private IntPtr _owner;
-        private WindowStyle _windowStyle;
-        private IntPtr _messageDrain;
-        private OABool _visible = OABool.True;
-        private int _left, _top, _width, _height;
 
         #region Filters and connections
 
@@ -167,16 +160,6 @@ namespace DirectShowLib
         public int Connect(IPin ppinOut, IPin ppinIn)
         {
             return ConnectDirect(ppinOut, ppinIn, null);
-        }
-
-        public int Disconnect(IPin ppin)
-        {
-            StandInPin pin = ppin as StandInPin;
-            if (pin == null)
-            {
-                return HResult.E_POINTER;
-            }
-            return pin.Disconnect();
         }
 
         public int Render(IPin ppinOut)
@@ -474,15 +457,6 @@ namespace DirectShowLib
             return HResult.S_OK;
         }
 
-        public int GetState(int msTimeout, out FilterState pfs)
-        {
-            lock (_sync)
-            {
-                pfs = _state;
-            }
-            return HResult.S_OK;
-        }
-
         /// <summary>
         /// One job per sink: its file name and the source files upstream of it, in the order the
         /// sources were added to the graph.
@@ -641,30 +615,6 @@ namespace DirectShowLib
             return 200;
         }
 
-        public int WaitForCompletion(int msTimeout, out EventCode pEvCode)
-        {
-            long deadline = msTimeout < 0 ? long.MaxValue : _clock.ElapsedMilliseconds + msTimeout;
-            lock (_sync)
-            {
-                while (true)
-                {
-                    Update();
-                    if (_completeQueued)
-                    {
-                        pEvCode = _completed ? _completion : EventCode.Complete;
-                        return HResult.S_OK;
-                    }
-                    long remaining = deadline - _clock.ElapsedMilliseconds;
-                    if (remaining <= 0)
-                    {
-                        pEvCode = 0;
-                        return HResult.E_ABORT;
-                    }
-                    Monitor.Wait(_sync, (int)Math.Min(remaining, WaitSlice()));
-                }
-            }
-        }
-
         public int FreeEventParams(EventCode lEvCode, IntPtr lParam1, IntPtr lParam2)
         {
             return HResult.S_OK;
@@ -673,14 +623,6 @@ namespace DirectShowLib
         #endregion
 
         #region Seeking
-
-        public int GetCapabilities(out AMSeekingSeekingCapabilities pCapabilities)
-        {
-            pCapabilities = AMSeekingSeekingCapabilities.CanSeekAbsolute | AMSeekingSeekingCapabilities.CanSeekForwards
-                | AMSeekingSeekingCapabilities.CanSeekBackwards | AMSeekingSeekingCapabilities.CanGetCurrentPos
-                | AMSeekingSeekingCapabilities.CanGetDuration;
-            return HResult.S_OK;
-        }
 
         public int GetDuration(out long pDuration)
         {
@@ -737,66 +679,37 @@ namespace DirectShowLib
 
         #endregion
 
-        #region Video window (nothing is drawn; the settings are kept)
+        #region Video window (nothing is drawn)
 
         public int put_Owner(IntPtr Owner)
         {
-            _owner = Owner;
             return HResult.S_OK;
         }
 
         public int put_WindowStyle(WindowStyle WindowStyle)
         {
-            _windowStyle = WindowStyle;
             return HResult.S_OK;
         }
 
         public int SetWindowPosition(int Left, int Top, int Width, int Height)
         {
-            _left = Left;
-            _top = Top;
-            _width = Width;
-            _height = Height;
             return HResult.S_OK;
         }
 
         public int put_Visible(OABool Visible)
         {
-            _visible = Visible;
             return HResult.S_OK;
         }
 
         public int put_MessageDrain(IntPtr Drain)
         {
-            _messageDrain = Drain;
             return HResult.S_OK;
-        }
-
-        /// <summary>
-        /// The stand-in decodes no video, so it knows no size: E_NOTIMPL with 0 x 0.
-        /// </summary>
-        public int GetVideoSize(out int pWidth, out int pHeight)
-        {
-            pWidth = 0;
-            pHeight = 0;
-            return HResult.E_NOTIMPL;
         }
 
         #endregion
 
         public int RegisterService(Guid guidService, object pUnkObject)
         {
-            lock (_sync)
-            {
-                if (pUnkObject == null)
-                {
-                    _services.Remove(guidService);
-                }
-                else
-                {
-                    _services[guidService] = pUnkObject;
-                }
-            }
             return HResult.S_OK;
         }
     }

@@ -6,7 +6,7 @@
 // - Every CLSID makes a StandInFilter that knows its class id (GetClassID) and, once added to a
 //   graph, its name (QueryFilterInfo). It implements the filter-side interfaces the callers cast
 //   to (IFileSourceFilter, IFileSinkFilter, IConfigAsfWriter, IConfigAviMux, IConfigInterleaving,
-//   IPersistMediaPropertyBag); what they set is kept on the filter, nothing is encoded.
+//   IPersistMediaPropertyBag); they accept what is set, and nothing is encoded.
 // - IFileSourceFilter.Load makes the filter a source of that file and gives it output pins by the
 //   file's extension: audio files (.mp3 .mp2 .mpa .wma .wav .ac3 .aac .m4a .dts .flac) one audio
 //   pin, subtitle files (.srt .sub .ssa .ass .smi) one subtitle pin, any other file a video and an
@@ -45,11 +45,7 @@ namespace DirectShowLib
         internal FilterGraph Graph;
         internal string SourceFile;
         internal string SinkFile;
-        internal object AsfProfile;
-        internal Guid AsfProfileId;
         internal bool OldIndex;
-        internal InterleavingMode Interleaving;
-        internal readonly Dictionary<string, object> SavedProperties = new Dictionary<string, object>();
 
         internal StandInFilter(Guid clsid, string defaultName)
         {
@@ -355,23 +351,15 @@ namespace DirectShowLib
 
         #endregion
 
-        #region Writer and muxer settings (kept, not used for encoding)
+        #region Writer and muxer settings (not used for encoding)
 
         int IConfigAsfWriter.ConfigureFilterUsingProfile(object pProfile)
         {
-            if (pProfile == null)
-            {
-                return HResult.E_POINTER;
-            }
-            AsfProfile = pProfile;
-            AsfProfileId = Guid.Empty;
             return HResult.S_OK;
         }
 
         int IConfigAsfWriter.ConfigureFilterUsingProfileGuid(Guid guidProfile)
         {
-            AsfProfileId = guidProfile;
-            AsfProfile = null;
             return HResult.S_OK;
         }
 
@@ -389,21 +377,11 @@ namespace DirectShowLib
 
         int IConfigInterleaving.put_Mode(InterleavingMode mode)
         {
-            Interleaving = mode;
             return HResult.S_OK;
         }
 
         int IPersistMediaPropertyBag.Save(IMediaPropertyBag pPropBag, bool fClearDirty, bool fSaveAllProperties)
         {
-            MediaPropertyBag bag = pPropBag as MediaPropertyBag;
-            if (bag == null)
-            {
-                return HResult.E_POINTER;
-            }
-            foreach (KeyValuePair<string, object> entry in bag.Values)
-            {
-                SavedProperties[entry.Key] = entry.Value;
-            }
             return HResult.S_OK;
         }
 
@@ -598,34 +576,10 @@ namespace DirectShowLib
             return Link(this, pReceivePin, pmt);
         }
 
-        public int Disconnect()
-        {
-            if (Peer == null)
-            {
-                return HResult.S_FALSE;
-            }
-            Unlink();
-            return HResult.S_OK;
-        }
-
         public int ConnectedTo(out IPin ppPin)
         {
             ppPin = Peer;
             return Peer != null ? HResult.S_OK : HResult.VFW_E_NOT_CONNECTED;
-        }
-
-        public int ConnectionMediaType(AMMediaType pmt)
-        {
-            if (pmt == null)
-            {
-                return HResult.E_POINTER;
-            }
-            if (Peer == null || ConnectionKind == null)
-            {
-                return HResult.VFW_E_NOT_CONNECTED;
-            }
-            ConnectionKind.Fill(pmt);
-            return HResult.S_OK;
         }
 
         public int QueryPinInfo(out PinInfo pInfo)

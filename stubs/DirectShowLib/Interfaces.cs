@@ -23,13 +23,7 @@ namespace DirectShowLib
     {
         int Connect(IPin pReceivePin, AMMediaType pmt);
 
-        /// <summary>The stand-in breaks the connection at both ends.</summary>
-        int Disconnect();
-
         int ConnectedTo(out IPin ppPin);
-
-        /// <summary>Fills the caller's AMMediaType with the connection's type.</summary>
-        int ConnectionMediaType(AMMediaType pmt);
 
         int QueryPinInfo(out PinInfo pInfo);
 
@@ -74,8 +68,6 @@ namespace DirectShowLib
         int FindFilterByName(string pName, out IBaseFilter ppFilter);
 
         int ConnectDirect(IPin ppinOut, IPin ppinIn, AMMediaType pmt);
-
-        int Disconnect(IPin ppin);
     }
 
     public interface IGraphBuilder : IFilterGraph
@@ -109,8 +101,6 @@ namespace DirectShowLib
         int Pause();
 
         int Stop();
-
-        int GetState(int msTimeout, out FilterState pfs);
     }
 
     public interface IMediaEvent
@@ -120,11 +110,6 @@ namespace DirectShowLib
         /// E_ABORT (0x80004004) when none came in time.
         /// </summary>
         int GetEvent(out EventCode lEventCode, out IntPtr lParam1, out IntPtr lParam2, int msTimeout);
-
-        /// <summary>
-        /// Waits until the graph completes or aborts; E_ABORT on timeout (pEvCode is then 0).
-        /// </summary>
-        int WaitForCompletion(int msTimeout, out EventCode pEvCode);
 
         int FreeEventParams(EventCode lEvCode, IntPtr lParam1, IntPtr lParam2);
     }
@@ -138,8 +123,6 @@ namespace DirectShowLib
     /// </summary>
     public interface IMediaSeeking
     {
-        int GetCapabilities(out AMSeekingSeekingCapabilities pCapabilities);
-
         int GetDuration(out long pDuration);
 
         int GetCurrentPosition(out long pCurrent);
@@ -158,11 +141,6 @@ namespace DirectShowLib
         int put_Visible(OABool Visible);
 
         int put_MessageDrain(IntPtr Drain);
-    }
-
-    public interface IBasicVideo
-    {
-        int GetVideoSize(out int pWidth, out int pHeight);
     }
 
     public interface ICaptureGraphBuilder2

@@ -223,18 +223,7 @@ namespace DirectShowLib
     {
         Complete = 0x01,
         UserAbort = 0x02,
-        ErrorAbort = 0x03,
-        Time = 0x04,
-        Repaint = 0x05,
-        StErrStopped = 0x06,
-        StErrStPlaying = 0x07,
-        ErrorStPlaying = 0x08,
-        PaletteChanged = 0x09,
-        VideoSizeChanged = 0x0A,
-        QualityChange = 0x0B,
-        ShuttingDown = 0x0C,
-        ClockChanged = 0x0D,
-        Paused = 0x0E
+        ErrorAbort = 0x03
     }
 
     [Flags]
@@ -243,27 +232,7 @@ namespace DirectShowLib
         NoPositioning = 0x00,
         AbsolutePositioning = 0x01,
         RelativePositioning = 0x02,
-        IncrementalPositioning = 0x03,
-        PositioningBitsMask = 0x03,
-        SeekToKeyFrame = 0x04,
-        ReturnTime = 0x08,
-        Segment = 0x10,
-        NoFlush = 0x20
-    }
-
-    [Flags]
-    public enum AMSeekingSeekingCapabilities
-    {
-        None = 0,
-        CanSeekAbsolute = 0x001,
-        CanSeekForwards = 0x002,
-        CanSeekBackwards = 0x004,
-        CanGetCurrentPos = 0x008,
-        CanGetStopPos = 0x010,
-        CanGetDuration = 0x020,
-        CanPlayBackwards = 0x040,
-        CanDoSegments = 0x080,
-        Source = 0x100
+        PositioningBitsMask = 0x03
     }
 
     /// <summary>
@@ -272,18 +241,7 @@ namespace DirectShowLib
     [Flags]
     public enum AMInterlace
     {
-        None = 0,
-        IsInterlaced = 0x00000001,
-        OneFieldPerSample = 0x00000002,
-        Field1First = 0x00000004,
-        Unused = 0x00000008,
-        FieldPatternMask = 0x00000030,
-        FieldPatField2Only = 0x00000010,
-        FieldPatBothRegular = 0x00000020,
-        FieldPatBothIrregular = 0x00000030,
-        DisplayModeMask = 0x000000C0,
-        DisplayModeWeaveOnly = 0x00000040,
-        DisplayModeBobOrWeave = 0x00000080
+        IsInterlaced = 0x00000001
     }
 
     /// <summary>
@@ -303,12 +261,9 @@ namespace DirectShowLib
     [Flags]
     public enum WindowStyle
     {
-        Overlapped = 0x00000000,
         ClipSiblings = 0x04000000,
         ClipChildren = 0x02000000,
-        Visible = 0x10000000,
-        Child = 0x40000000,
-        Popup = unchecked((int)0x80000000)
+        Child = 0x40000000
     }
 
     /// <summary>
@@ -316,7 +271,6 @@ namespace DirectShowLib
     /// </summary>
     public enum OABool
     {
-        False = 0,
-        True = -1
+        False = 0
     }
 }

@@ -96,11 +96,6 @@ namespace DirectShowLib
         {
             return StandIn(vSource).PinByStatus(vStat, vDir, iIndex);
         }
-
-        public static IPin ByMediaType(IBaseFilter vSource, PinDirection vDir, Guid majorType)
-        {
-            return StandIn(vSource).PinByMajorType(vDir, majorType, Guid.Empty);
-        }
     }
 
     /// <summary>
@@ -193,14 +188,6 @@ namespace DirectShowLib.Utils
         }
 
         /// <summary>
-        /// The first filter of that class in the graph, or null.
-        /// </summary>
-        public static IBaseFilter FindFilterByClsid(IGraphBuilder graphBuilder, Guid filterClsid)
-        {
-            return StandIn(graphBuilder).Filters.Find(f => f.Clsid == filterClsid);
-        }
-
-        /// <summary>
         /// The first pin of that direction offering the major type (and subtype unless
         /// MediaSubType.Null); the stand-in makes one when the filter lacks it.
         /// </summary>
@@ -227,23 +214,6 @@ namespace DirectShowLib.Utils
             PinInfo info;
             DsError.ThrowExceptionForHR(pin.QueryPinInfo(out info));
             return info.filter;
-        }
-
-        public static void ConnectFilters(IGraphBuilder graphBuilder, IPin sourcePin, IPin destPin, bool useIntelligentConnect)
-        {
-            StandIn(graphBuilder);
-            if (sourcePin == null)
-            {
-                throw new ArgumentNullException("sourcePin");
-            }
-            if (destPin == null)
-            {
-                throw new ArgumentNullException("destPin");
-            }
-            int hr = useIntelligentConnect
-                ? graphBuilder.Connect(sourcePin, destPin)
-                : graphBuilder.ConnectDirect(sourcePin, destPin, null);
-            DsError.ThrowExceptionForHR(hr);
         }
 
         /// <summary>
@@ -278,26 +248,6 @@ namespace DirectShowLib.Utils
             if (throwOnError)
             {
                 DsError.ThrowExceptionForHR(hr);
-            }
-        }
-
-        /// <summary>
-        /// Connects the first unconnected output pin of upFilter to the first unconnected input
-        /// pin of downFilter.
-        /// </summary>
-        public static void ConnectFilters(IGraphBuilder graphBuilder, IBaseFilter upFilter, IBaseFilter downFilter, bool useIntelligentConnect)
-        {
-            IPin sourcePin = DsFindPin.ByConnectionStatus(upFilter, PinConnectedStatus.Unconnected, PinDirection.Output, 0);
-            IPin destPin = DsFindPin.ByConnectionStatus(downFilter, PinConnectedStatus.Unconnected, PinDirection.Input, 0);
-            ConnectFilters(graphBuilder, sourcePin, destPin, useIntelligentConnect);
-        }
-
-        public static void RemoveAllFilters(IGraphBuilder graphBuilder)
-        {
-            FilterGraph graph = StandIn(graphBuilder);
-            foreach (StandInFilter filter in graph.Filters.ToArray())
-            {
-                DsError.ThrowExceptionForHR(graph.RemoveFilter(filter));
             }
         }
 

@@ -6,7 +6,7 @@
 // - Each decoder reads its settings when made and keeps changes in memory; Apply (video) and
 //   SaveSettings (audio) store them under HKEY_CURRENT_USER\Software\DirectShow stand-in\<name>.
 //   Unstored defaults: every codec on; 16 bit samples, AC-3 and DTS stereo, AAC as is, no DRC,
-//   not all types.
+//   not all types. No caller sets the audio decoder's Normalize and Boost: they stay off (1).
 // - The video card description is a fixed text, since no video card is asked.
 // - Registration (what regsvr32 does for the real filters): "mono bin/MPCDecoders.exe" writes
 //   HKEY_CLASSES_ROOT\CLSID\{clsid}\InprocServer32 = this file for both decoders, so that
@@ -74,10 +74,8 @@ namespace MPCDecoders
         internal const string Name = "MPC Audio Decoder";
 
         private MPCSampleFormat sampleFormat;
-        private bool normalize;
         private readonly int[] speakers = new int[3];
         private readonly bool[] drc = new bool[3];
-        private float boost;
         private bool allTypes;
 
         public MPCAudioDecoder()
@@ -85,28 +83,26 @@ namespace MPCDecoders
             using (RegistryKey key = Registration.SettingsKey(Name))
             {
                 sampleFormat = (MPCSampleFormat)(int)key.GetValue("SampleFormat", (int)MPCSampleFormat.SampleFormat_16bit);
-                normalize = (int)key.GetValue("Normalize", 0) != 0;
                 speakers[(int)MPCAudioDecoderEnctype.enctype_ac3] = (int)key.GetValue("Ac3SpeakerConfig", (int)MPCAudioDecoderAC3Mode.AC3_Speaker_Stereo);
                 speakers[(int)MPCAudioDecoderEnctype.enctype_dts] = (int)key.GetValue("DtsSpeakerConfig", (int)MPCAudioDecoderDTSMode.DTS_Speaker_Stereo);
                 speakers[(int)MPCAudioDecoderEnctype.enctype_aac] = (int)key.GetValue("AacSpeakerConfig", (int)MPCAudioDecoderAACMode.MPDEAAC_AsIs);
                 drc[(int)MPCAudioDecoderEnctype.enctype_ac3] = (int)key.GetValue("Ac3DynamicRangeControl", 0) != 0;
                 drc[(int)MPCAudioDecoderEnctype.enctype_dts] = (int)key.GetValue("DtsDynamicRangeControl", 0) != 0;
                 drc[(int)MPCAudioDecoderEnctype.enctype_aac] = (int)key.GetValue("AacDynamicRangeControl", 0) != 0;
-                boost = float.Parse(key.GetValue("Boost", "1").ToString(), System.Globalization.CultureInfo.InvariantCulture);
                 allTypes = (int)key.GetValue("AllowAllTypes", 0) != 0;
             }
         }
 
         public void SetSampleFormat(MPCSampleFormat sf) { sampleFormat = sf; }
         public MPCSampleFormat GetSampleFormat() { return sampleFormat; }
-        public void SetNormalize(bool fNormalize) { normalize = fNormalize; }
-        public bool GetNormalize() { return normalize; }
+        public void SetNormalize(bool fNormalize) { }
+        public bool GetNormalize() { return false; }
         public void SetSpeakerConfig(MPCAudioDecoderEnctype et, int sc) { speakers[(int)et] = sc; }
         public int GetSpeakerConfig(MPCAudioDecoderEnctype et) { return speakers[(int)et]; }
         public void SetDynamicRangeControl(MPCAudioDecoderEnctype et, bool fDRC) { drc[(int)et] = fDRC; }
         public bool GetDynamicRangeControl(MPCAudioDecoderEnctype et) { return drc[(int)et]; }
-        public void SetBoost(float value) { boost = value; }
-        public float GetBoost() { return boost; }
+        public void SetBoost(float value) { }
+        public float GetBoost() { return 1; }
         public void SetAllowAlltypes(bool fAllow) { allTypes = fAllow; }
         public bool GetAllowAlltypes() { return allTypes; }
 
@@ -115,14 +111,12 @@ namespace MPCDecoders
             using (RegistryKey key = Registration.SettingsKey(Name))
             {
                 key.SetValue("SampleFormat", (int)sampleFormat);
-                key.SetValue("Normalize", normalize ? 1 : 0);
                 key.SetValue("Ac3SpeakerConfig", speakers[(int)MPCAudioDecoderEnctype.enctype_ac3]);
                 key.SetValue("DtsSpeakerConfig", speakers[(int)MPCAudioDecoderEnctype.enctype_dts]);
                 key.SetValue("AacSpeakerConfig", speakers[(int)MPCAudioDecoderEnctype.enctype_aac]);
                 key.SetValue("Ac3DynamicRangeControl", drc[(int)MPCAudioDecoderEnctype.enctype_ac3] ? 1 : 0);
                 key.SetValue("DtsDynamicRangeControl", drc[(int)MPCAudioDecoderEnctype.enctype_dts] ? 1 : 0);
                 key.SetValue("AacDynamicRangeControl", drc[(int)MPCAudioDecoderEnctype.enctype_aac] ? 1 : 0);
-                key.SetValue("Boost", boost.ToString(System.Globalization.CultureInfo.InvariantCulture));
                 key.SetValue("AllowAllTypes", allTypes ? 1 : 0);
             }
         }

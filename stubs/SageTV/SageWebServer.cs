@@ -3,8 +3,6 @@
 // that answers, from a catalogue file, the queries the code sends:
 // - /sagex/api?c=GetMediaFileForFilePath&1=<file> (Settings.SageXQueryUrl): the <MediaFile>
 //   record of the recording stored under that file path;
-// - /sage/DetailedInfo?xml=yes&FileName=<file> (Settings.SageFileQueryUrl): the recording's
-//   <sageShowInfo> record;
 // - /sage/Home?xml=... (the settings window's "Test Config"): a <sageShowInfo> listing every
 //   recording of the catalogue.
 // A file the catalogue does not hold, or any other path, gives 404.
@@ -13,7 +11,6 @@
 //   <Catalogue user="sage" password="frey">          user/password: optional; when set, every
 //     <Recording path="/recordings/show.ts">           request must carry them (HTTP basic).
 //       <MediaFile>...</MediaFile>                    the sagex record, returned as it is
-//       <sageShowInfo>...</sageShowInfo>              optional, the DetailedInfo answer
 //     </Recording>
 //   </Catalogue>
 // File paths are compared ignoring case, as SageTV does on Windows.
@@ -129,10 +126,6 @@ namespace SageTV
             if (path.Equals("/sagex/api", StringComparison.OrdinalIgnoreCase) && query == "GetMediaFileForFilePath")
             {
                 Reply(context, 200, RecordOf(root, context.Request.QueryString["1"], "MediaFile"));
-            }
-            else if (path.Equals("/sage/DetailedInfo", StringComparison.OrdinalIgnoreCase))
-            {
-                Reply(context, 200, RecordOf(root, context.Request.QueryString["FileName"], "sageShowInfo"));
             }
             else if (path.Equals("/sage/Home", StringComparison.OrdinalIgnoreCase))
             {

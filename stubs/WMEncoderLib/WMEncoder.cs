@@ -28,9 +28,7 @@ namespace WMEncoderLib
     public enum WMENC_SOURCE_TYPE
     {
         WMENC_AUDIO = 1,
-        WMENC_VIDEO = 2,
-        WMENC_SCRIPT = 4,
-        WMENC_FILETRANSFER = 8
+        WMENC_VIDEO = 2
     }
 
     public enum WMENC_VIDEO_OPTIMIZATION
@@ -45,11 +43,7 @@ namespace WMEncoderLib
     {
         WMENC_ENCODER_STARTING = 1,
         WMENC_ENCODER_RUNNING = 2,
-        WMENC_ENCODER_PAUSED = 3,
-        WMENC_ENCODER_STOPPING = 4,
-        WMENC_ENCODER_STOPPED = 5,
-        WMENC_ENCODER_END_PREPROCESS = 6,
-        WMENC_ENCODER_PAUSING = 7
+        WMENC_ENCODER_STOPPED = 5
     }
 
     public interface WMEncoder

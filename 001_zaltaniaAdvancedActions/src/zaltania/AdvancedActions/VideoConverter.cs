@@ -74,7 +74,6 @@ namespace zaltania.AdvancedActions
 
         private readonly List<string> _outputFiles = new List<string>();
         private readonly List<IBaseFilter> _preferred = new List<IBaseFilter>();
-        private readonly Dictionary<IBaseFilter, string> _labels = new Dictionary<IBaseFilter, string>();
         private readonly URCOMLoader _loader = new URCOMLoader();
         private IGraphBuilder _graph;
         private bool _disposed;
@@ -248,7 +247,6 @@ namespace zaltania.AdvancedActions
                 {
                     DsError.ThrowExceptionForHR(((IMediaFilter)_graph).SetSyncSource(null));
                 }
-                lows.Info("Graph: {0}", DescribeGraph());
 
                 RunGraph(_graph, CompleteBehaviour.Stop);
             }
@@ -758,8 +756,8 @@ namespace zaltania.AdvancedActions
         #region Graph helpers
 
         /// <summary>
-        /// The filter of that class in the graph; what names it in the log and in the error when
-        /// it is not installed.
+        /// The filter of that class in the graph; what names it in the error when it is not
+        /// installed.
         /// </summary>
         private IBaseFilter Load(Guid clsid, string what)
         {
@@ -769,7 +767,6 @@ namespace zaltania.AdvancedActions
                 throw new ApplicationException(string.Format("The {0} is not installed", what));
             }
             DisposalCleanup.Add(filter);
-            _labels[filter] = what;
             return filter;
         }
 
@@ -788,7 +785,7 @@ namespace zaltania.AdvancedActions
             IPin pin = DsFindPin.ByConnectionStatus(filter, PinConnectedStatus.Unconnected, direction, 0);
             if (pin == null)
             {
-                throw new ApplicationException(string.Format("{0} has no free {1} pin", Label(filter), direction.ToString().ToLower()));
+                throw new ApplicationException(string.Format("{0} has no free {1} pin", FilterName(filter), direction.ToString().ToLower()));
             }
             DisposalCleanup.Add(pin);
             return pin;
@@ -851,49 +848,11 @@ namespace zaltania.AdvancedActions
             return filters;
         }
 
-        private string Label(IBaseFilter filter)
-        {
-            string label;
-            return _labels.TryGetValue(filter, out label) ? label : FilterName(filter);
-        }
-
         private static string FilterName(IBaseFilter filter)
         {
             FilterInfo info;
             DsError.ThrowExceptionForHR(filter.QueryFilterInfo(out info));
             return info.achName;
-        }
-
-        /// <summary>
-        /// The graph's filters in the order they were added, each with the filters its outputs
-        /// feed: "Source > x264 encoder, AAC encoder; x264 encoder > Haali Matroska muxer; ...".
-        /// </summary>
-        private string DescribeGraph()
-        {
-            StringBuilder text = new StringBuilder();
-            foreach (IBaseFilter filter in Filters())
-            {
-                if (text.Length > 0)
-                {
-                    text.Append("; ");
-                }
-                text.Append(Label(filter));
-                List<string> downstream = new List<string>();
-                foreach (IPin pin in OutputPins(filter))
-                {
-                    IPin peer;
-                    if (pin.ConnectedTo(out peer) == 0 && peer != null)
-                    {
-                        DisposalCleanup.Add(peer);
-                        downstream.Add(Label(FilterGraphTools.GetFilterFromPin(peer)));
-                    }
-                }
-                if (downstream.Count > 0)
-                {
-                    text.Append(" > ").Append(string.Join(", ", downstream.ToArray()));
-                }
-            }
-            return text.ToString();
         }
 
         private static Hashtable Values(params object[] namesAndValues)
@@ -914,7 +873,7 @@ namespace zaltania.AdvancedActions
             IPersistMediaPropertyBag persist = filter as IPersistMediaPropertyBag;
             if (persist == null)
             {
-                lows.Info("The {0} takes no settings", Label(filter));
+                lows.Info("The {0} takes no settings", FilterName(filter));
                 return;
             }
             IMediaPropertyBag bag = (IMediaPropertyBag)new MediaPropertyBag();

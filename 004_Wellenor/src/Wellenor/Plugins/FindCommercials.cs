@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.Globalization;
 using System.IO;
 using Wellenor.Common;
 
@@ -88,7 +87,7 @@ namespace Wellenor.Plugins
                 string edlFile = Path.Combine(folder, Path.GetFileName(Path.ChangeExtension(inputFile, "edl")));
                 if (Success && File.Exists(edlFile))
                 {
-                    ArrayList commercials = ReadEdl(edlFile);
+                    ArrayList commercials = new ArrayList(CommercialSkipSettings.ReadEdlCommercials(edlFile));
                     Context["Commercials"] = commercials;
                     lows.Info("{0} commercials found", commercials.Count);
                 }
@@ -98,23 +97,6 @@ namespace Wellenor.Plugins
                 lows.Info("Error: {0}", ex.Message);
                 Success = false;
             }
-        }
-
-        /// <summary>
-        /// Each line holds start, end and type, in seconds, separated by white space.
-        /// </summary>
-        private static ArrayList ReadEdl(string edlFile)
-        {
-            ArrayList spans = new ArrayList();
-            foreach (string line in File.ReadAllLines(edlFile))
-            {
-                string[] fields = line.Split(new char[] { '\t', ' ' }, StringSplitOptions.RemoveEmptyEntries);
-                if (fields.Length >= 2)
-                {
-                    spans.Add(new double[] { double.Parse(fields[0], CultureInfo.InvariantCulture), double.Parse(fields[1], CultureInfo.InvariantCulture) });
-                }
-            }
-            return spans;
         }
     }
 }
