@@ -675,7 +675,6 @@ namespace DirectShowLib
     {
         public const int S_OK = 0;
         public const int S_FALSE = 1;
-        public const int E_NOTIMPL = unchecked((int)0x80004001);
         public const int E_POINTER = unchecked((int)0x80004003);
         public const int E_ABORT = unchecked((int)0x80004004);
         public const int E_FAIL = unchecked((int)0x80004005);

@@ -6,7 +6,8 @@
 // - Each decoder reads its settings when made and keeps changes in memory; Apply (video) and
 //   SaveSettings (audio) store them under HKEY_CURRENT_USER\Software\DirectShow stand-in\<name>.
 //   Unstored defaults: every codec on; 16 bit samples, AC-3 and DTS stereo, AAC as is, no DRC,
-//   not all types. No caller sets the audio decoder's Normalize and Boost: they stay off (1).
+//   not all types. No caller sets the audio decoder's Normalize and Boost: Normalize stays off
+//   and Boost at 1.
 // - The video card description is a fixed text, since no video card is asked.
 // - Registration (what regsvr32 does for the real filters): "mono bin/MPCDecoders.exe" writes
 //   HKEY_CLASSES_ROOT\CLSID\{clsid}\InprocServer32 = this file for both decoders, so that
