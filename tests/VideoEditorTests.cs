@@ -13,6 +13,7 @@ using Wellenor.Common;
 using zaltaNia.DvrmsToolbox.DTBVideoEditor;
 using zaltaNia.DvrmsToolbox.Shared;
 using Xunit;
+using static DVRMSToolbox.Tests.CommonTests;
 
 namespace DVRMSToolbox.Tests
 {
@@ -55,7 +56,7 @@ namespace DVRMSToolbox.Tests
             foreach (Form form in forms)
             {
                 // The editor's preferences (saved by Convert) go back to their defaults.
-                ((ApplicationSettingsBase)Field(form, "vSett")).Reset();
+                Field<ApplicationSettingsBase>(form, "vSett").Reset();
                 form.Dispose();
             }
             using (RegistryKey rk = Registry.LocalMachine.CreateSubKey(SettingsKey))
@@ -79,10 +80,10 @@ namespace DVRMSToolbox.Tests
             using (Dialogs dialogs = new Dialogs())
             {
                 Form1 form = Open(recording);
-                Assert.Equal("0.000 / 90.000", Control<Label>(form, "lblDuration").Text);
+                Assert.Equal("0.000 / 90.000", Field<Label>(form, "lblDuration").Text);
 
                 Click(form, "btnPlay_Click");
-                Assert.True(WaitFor(() => Position(form) > 0.2));
+                Assert.True(PumpUntil(() => Position(form) > 0.2));
                 Click(form, "btnPause_Click");
                 double paused = Position(form);
                 Thread.Sleep(300);
@@ -93,14 +94,14 @@ namespace DVRMSToolbox.Tests
                 Click(form, "btnBack60_Click");
                 Assert.Equal(0, Position(form));
 
-                PictureBox bar = Control<PictureBox>(form, "pictBoxVideo");
+                PictureBox bar = Field<PictureBox>(form, "pictBoxVideo");
                 Call(form, "pictBoxVideo_MouseClick", bar, new MouseEventArgs(MouseButtons.Left, 1, bar.Width / 2, 5, 0));
                 Assert.Equal(90.0 / bar.Width * (bar.Width / 2), Position(form), 3);
 
                 // Played to its end, the file is rewound for the next Play.
                 Click(form, "btnPlus60_Click");
                 Click(form, "btnPlay_Click");
-                Assert.True(WaitFor(() => Position(form) == 0));
+                Assert.True(PumpUntil(() => Position(form) == 0));
                 Assert.Empty(dialogs.Messages);
             }
         }
@@ -124,7 +125,7 @@ namespace DVRMSToolbox.Tests
                 Click(form, "btnSaveSpan_Click");
 
                 // The bar under the video: red where the spans are, green between them.
-                PictureBox bar = Control<PictureBox>(form, "pictBoxVideo");
+                PictureBox bar = Field<PictureBox>(form, "pictBoxVideo");
                 Bitmap image = (Bitmap)bar.Image;
                 Assert.Equal(Color.Red.ToArgb(), image.GetPixel(bar.Width * 15 / 90, 5).ToArgb());
                 Assert.Equal(Color.Green.ToArgb(), image.GetPixel(bar.Width * 35 / 90, 5).ToArgb());
@@ -135,9 +136,9 @@ namespace DVRMSToolbox.Tests
 
                 dialogs.FileName = recording;
                 Click(form, "btnOpen_Click");
-                Assert.Equal(recording, Control<TextBox>(form, "tbFileName").Text);
+                Assert.Equal(recording, Field<TextBox>(form, "tbFileName").Text);
                 Assert.Equal(new double[][] { new double[] { 10, 20 }, new double[] { 50, 90 } }, Comms(form));
-                Assert.Equal(2, Control<DataGridView>(form, "dgvCommSpans").Rows.Count);
+                Assert.Equal(2, Field<DataGridView>(form, "dgvCommSpans").Rows.Count);
                 Assert.Empty(dialogs.Messages);
             }
         }
@@ -185,7 +186,7 @@ namespace DVRMSToolbox.Tests
                 Form1 form = Open(recording);
                 Add(form, "10", "20");
                 Add(form, "40", "50");
-                DataGridView grid = Control<DataGridView>(form, "dgvCommSpans");
+                DataGridView grid = Field<DataGridView>(form, "dgvCommSpans");
 
                 grid[2, 0].Value = 25.5;
                 Call(form, "dgvCommSpans_CellEndEdit", grid, new DataGridViewCellEventArgs(2, 0));
@@ -226,14 +227,14 @@ namespace DVRMSToolbox.Tests
             using (Dialogs dialogs = new Dialogs())
             {
                 Form1 form = Open(recording);
-                ComboBox container = Control<ComboBox>(form, "cbContainer");
-                ComboBox video = Control<ComboBox>(form, "cbVideoFormat");
-                ComboBox audio = Control<ComboBox>(form, "cbAudioFormat");
-                TextBox outFile = Control<TextBox>(form, "txtOutFile");
+                ComboBox container = Field<ComboBox>(form, "cbContainer");
+                ComboBox video = Field<ComboBox>(form, "cbVideoFormat");
+                ComboBox audio = Field<ComboBox>(form, "cbAudioFormat");
+                TextBox outFile = Field<TextBox>(form, "txtOutFile");
 
                 container.Text = "MKV";
                 Assert.Equal(Path.Combine(root, "show.mkv"), outFile.Text);
-                Assert.True(Control<CheckBox>(form, "chkEmbedMetadata").Enabled);
+                Assert.True(Field<CheckBox>(form, "chkEmbedMetadata").Enabled);
                 video.Text = "None";
                 Assert.Equal(Path.Combine(root, "show.mka"), outFile.Text);
                 audio.Text = "MP3";
@@ -251,7 +252,7 @@ namespace DVRMSToolbox.Tests
                 File.WriteAllText(prx, "<profile/>");
                 dialogs.FileName = prx;
                 Click(form, "btnSelectPrx_Click");
-                Assert.Equal(prx, Control<TextBox>(form, "txtPrxPath").Text);
+                Assert.Equal(prx, Field<TextBox>(form, "txtPrxPath").Text);
                 Assert.Empty(dialogs.Messages);
             }
         }
@@ -297,12 +298,12 @@ namespace DVRMSToolbox.Tests
                 Form1 form = Open(recording);
                 Add(form, "10", "20");
                 Add(form, "40", "50");
-                Control<TextBox>(form, "txtOutFile").Text = Path.Combine(root, "whole.avi");
+                Field<TextBox>(form, "txtOutFile").Text = Path.Combine(root, "whole.avi");
                 Click(form, "btnConvert_Click");
                 Assert.True(File.Exists(Path.Combine(root, "whole.avi")));
 
-                Control<CheckBox>(form, "chkMultFiles").Checked = true;
-                Control<TextBox>(form, "txtOutFile").Text = Path.Combine(root, "part.avi");
+                Field<CheckBox>(form, "chkMultFiles").Checked = true;
+                Field<TextBox>(form, "txtOutFile").Text = Path.Combine(root, "part.avi");
                 Click(form, "btnConvert_Click");
                 Assert.True(File.Exists(Path.Combine(root, "part.avi")));
                 Assert.True(File.Exists(Path.Combine(root, "part1.avi")));
@@ -330,16 +331,16 @@ namespace DVRMSToolbox.Tests
                 {
                     if (dialog is CreateNewProfile)
                     {
-                        Control<TextBox>(dialog, "txtName").Text = "Editor cut";
-                        Control<TextBox>(dialog, "txtDescription").Text = "Made by the video editor";
-                        Control<Button>(dialog, "btnOK").PerformClick();
+                        Field<TextBox>(dialog, "txtName").Text = "Editor cut";
+                        Field<TextBox>(dialog, "txtDescription").Text = "Made by the video editor";
+                        Field<Button>(dialog, "btnOK").PerformClick();
                     }
                 };
                 Form1 form = Open(recording);
                 // The profile's first action waits for the recording's commercials file.
                 Add(form, "10", "20");
                 Click(form, "btnSaveSpan_Click");
-                Control<CheckBox>(form, "chkUseEDL").Checked = false;
+                Field<CheckBox>(form, "chkUseEDL").Checked = false;
                 Click(form, "btnCreateProfile_Click");
                 Assert.True(File.Exists(Path.Combine(root, "Profiles", "Editor cut.profile")));
 
@@ -364,55 +365,25 @@ namespace DVRMSToolbox.Tests
 
         private static void Add(Form1 form, string start, string end)
         {
-            Control<TextBox>(form, "txtNewStart").Text = start;
-            Control<TextBox>(form, "txtNewEnd").Text = end;
+            Field<TextBox>(form, "txtNewStart").Text = start;
+            Field<TextBox>(form, "txtNewEnd").Text = end;
             Click(form, "btnAdd_Click");
         }
 
         private static double[][] Comms(Form1 form)
         {
-            return ((List<double[]>)Field(form, "comms")).ToArray();
+            return Field<List<double[]>>(form, "comms").ToArray();
         }
 
         private static double Position(Form1 form)
         {
-            return ((DxPlay)Field(form, "m_play")).Position;
-        }
-
-        private static void Click(Form form, string handler)
-        {
-            Call(form, handler, null, EventArgs.Empty);
+            return Field<DxPlay>(form, "m_play").Position;
         }
 
         private static void Call(Form form, string handler, params object[] args)
         {
             form.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, args);
             Application.DoEvents();
-        }
-
-        private static object Field(object form, string name)
-        {
-            return form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-        }
-
-        private static T Control<T>(Form form, string name)
-        {
-            return (T)Field(form, name);
-        }
-
-        private static bool WaitFor(Func<bool> condition)
-        {
-            DateTime end = DateTime.Now.AddSeconds(10);
-            while (!condition())
-            {
-                if (DateTime.Now > end)
-                {
-                    return false;
-                }
-                Application.DoEvents();
-                Thread.Sleep(20);
-            }
-            return true;
         }
 
         /// <summary>
