@@ -27,40 +27,21 @@ using System.Xml;
 
 namespace SageTV
 {
-    public class SageWebServer : IDisposable
+    public class SageWebServer : StandIns.StandInServer
     {
         private readonly string _catalogue;
-        private readonly HttpListener _listener = new HttpListener();
-        private Thread _thread;
 
+        /// <summary>
+        /// Address is what to put in Settings.SageServer.
+        /// </summary>
         public SageWebServer(string catalogueFile, int port)
+            : base("SageTV stand-in", port, "text/xml; charset=utf-8")
         {
             _catalogue = Path.GetFullPath(catalogueFile);
-            Address = string.Format("http://127.0.0.1:{0}", port);
-            _listener.Prefixes.Add(Address + "/");
-            _listener.AuthenticationSchemeSelectorDelegate = delegate(HttpListenerRequest request)
+            Listener.AuthenticationSchemeSelectorDelegate = delegate(HttpListenerRequest request)
             {
                 return CatalogueUser().Length > 0 ? AuthenticationSchemes.Basic : AuthenticationSchemes.Anonymous;
             };
-        }
-
-        /// <summary>
-        /// The address to put in Settings.SageServer (no trailing slash).
-        /// </summary>
-        public string Address { get; private set; }
-
-        public void Start()
-        {
-            _listener.Start();
-            _thread = new Thread(Serve);
-            _thread.IsBackground = true;
-            _thread.Name = "SageTV stand-in";
-            _thread.Start();
-        }
-
-        public void Dispose()
-        {
-            _listener.Close();
         }
 
         private string CatalogueUser()
@@ -78,32 +59,7 @@ namespace SageTV
             }
         }
 
-        private void Serve()
-        {
-            while (_listener.IsListening)
-            {
-                HttpListenerContext context;
-                try
-                {
-                    context = _listener.GetContext();
-                }
-                catch (Exception)
-                {
-                    return;
-                }
-                try
-                {
-                    Answer(context);
-                }
-                catch (Exception ex)
-                {
-                    Console.Error.WriteLine("SageTV stand-in: {0}", ex.Message);
-                    Reply(context, 500, null);
-                }
-            }
-        }
-
-        private void Answer(HttpListenerContext context)
+        protected override void Answer(HttpListenerContext context)
         {
             XmlDocument catalogue = new XmlDocument();
             catalogue.XmlResolver = null;
@@ -170,19 +126,9 @@ namespace SageTV
             return System.Security.SecurityElement.Escape(text);
         }
 
-        private static void Reply(HttpListenerContext context, int status, string xml)
+        private void Reply(HttpListenerContext context, int status, string xml)
         {
-            HttpListenerResponse response = context.Response;
-            if (xml == null && status == 200)
-            {
-                status = 404;
-            }
-            response.StatusCode = status;
-            byte[] body = xml == null ? new byte[0] : Encoding.UTF8.GetBytes("<?xml version=\"1.0\" encoding=\"UTF-8\"?>" + xml);
-            response.ContentType = "text/xml; charset=utf-8";
-            response.ContentLength64 = body.Length;
-            response.OutputStream.Write(body, 0, body.Length);
-            response.Close();
+            Respond(context, status, xml == null ? null : Encoding.UTF8.GetBytes("<?xml version=\"1.0\" encoding=\"UTF-8\"?>" + xml));
         }
 
         public static int Main(string[] args)

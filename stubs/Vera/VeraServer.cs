@@ -26,64 +26,17 @@ using System.Threading;
 
 namespace Vera
 {
-    public class VeraServer : IDisposable
+    public class VeraServer : StandIns.StandInServer
     {
         private readonly string _file;
-        private readonly HttpListener _listener = new HttpListener();
-        private Thread _thread;
 
         public VeraServer(string jsonFile, int port)
+            : base("Vera stand-in", port, "application/json")
         {
             _file = Path.GetFullPath(jsonFile);
-            Address = string.Format("http://127.0.0.1:{0}", port);
-            _listener.Prefixes.Add(Address + "/");
         }
 
-        /// <summary>
-        /// The server's address (no trailing slash).
-        /// </summary>
-        public string Address { get; private set; }
-
-        public void Start()
-        {
-            _listener.Start();
-            _thread = new Thread(Serve);
-            _thread.IsBackground = true;
-            _thread.Name = "Vera stand-in";
-            _thread.Start();
-        }
-
-        public void Dispose()
-        {
-            _listener.Close();
-        }
-
-        private void Serve()
-        {
-            while (_listener.IsListening)
-            {
-                HttpListenerContext context;
-                try
-                {
-                    context = _listener.GetContext();
-                }
-                catch (Exception)
-                {
-                    return;
-                }
-                try
-                {
-                    Answer(context);
-                }
-                catch (Exception ex)
-                {
-                    Console.Error.WriteLine("Vera stand-in: {0}", ex.Message);
-                    Reply(context, 500, null);
-                }
-            }
-        }
-
-        private void Answer(HttpListenerContext context)
+        protected override void Answer(HttpListenerContext context)
         {
             Controllers controllers;
             using (FileStream file = File.OpenRead(_file))
@@ -113,15 +66,9 @@ namespace Vera
             }
         }
 
-        private static void Reply(HttpListenerContext context, int status, object answer)
+        private void Reply(HttpListenerContext context, int status, object answer)
         {
-            HttpListenerResponse response = context.Response;
-            if (answer == null && status == 200)
-            {
-                status = 404;
-            }
-            response.StatusCode = status;
-            byte[] body = new byte[0];
+            byte[] body = null;
             if (answer != null)
             {
                 using (MemoryStream json = new MemoryStream())
@@ -130,10 +77,7 @@ namespace Vera
                     body = json.ToArray();
                 }
             }
-            response.ContentType = "application/json";
-            response.ContentLength64 = body.Length;
-            response.OutputStream.Write(body, 0, body.Length);
-            response.Close();
+            Respond(context, status, body);
         }
 
         public static int Main(string[] args)
