@@ -91,6 +91,10 @@ namespace DVRMSToolbox.Tests
 
             Assert.Equal(0, exitCode);
             Assert.Equal(new string[] { "One.ts", "Two.ts" }, FileNames(outDir));
+
+            // One failed file fails the run, whichever file came first.
+            SaveProfile("CopyButTwo", Shell(0, "case \"$1\" in *Two*) exit 1;; esac; cp \"$1\" \"$2\""));
+            Assert.Equal(1, (int)main.Invoke(null, new object[] { new string[] { "/pd=" + recordings, "/od=" + outDir, "/act=CopyButTwo", "/ext=.ts" } }));
         }
 
         [Fact]

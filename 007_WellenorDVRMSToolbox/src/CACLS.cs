@@ -82,7 +82,7 @@ namespace Wellenor.DVRMSToolbox
                 if (changePermissions == "1")
                 {
                     WriteLine("Pre Change Permission");
-                    ChangePermissions(tgtDir);
+                    ChangePermissions(Directory.CreateDirectory(Path.Combine(tgtDir, "Profiles")).FullName);
                     WriteLine("Post Change Permission");
                 }
 			}            
@@ -102,7 +102,7 @@ namespace Wellenor.DVRMSToolbox
             try
             {                                        
                 ProcessStartInfo startInfo = new ProcessStartInfo(downloadFile);
-                startInfo.Arguments = String.Format("\"http://www.dragonglobal.biz/download/files/ShowAnalyzerSuiteInstaller.msi\" \"{0}\"",filepath);
+                startInfo.Arguments = String.Format("\"https://www.dragonglobal.biz/download/files/ShowAnalyzerSuiteInstaller.msi\" \"{0}\"",filepath);
                 startInfo.WindowStyle = ProcessWindowStyle.Normal;                
                 process.StartInfo = startInfo;
                 process.Start();

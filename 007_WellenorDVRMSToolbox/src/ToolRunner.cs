@@ -57,6 +57,7 @@ namespace Wellenor.DVRMSToolbox
         static int Main(string[] args)
         {
             int exitCode = 1;                           
+            bool failed = false;
             string profile = string.Empty;
             string ext = string.Empty;
 
@@ -164,7 +165,8 @@ namespace Wellenor.DVRMSToolbox
                         proc.ProcessComplete += (sender, e) =>
                                                      {                                                         
                                                          lows.Info(e.Result.ToString());
-                                                         exitCode = (e.Error == null ? 0 : exitCode);                                                         
+                                                         failed = failed || e.Error != null;
+                                                         exitCode = (failed ? 1 : 0);
                                                      };
                         proc.Run();
                     }    
