@@ -3,9 +3,11 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Reflection;
+using System.Xml;
 using Microsoft.Win32;
 using Wellenor.Common;
 using Wellenor.Plugins;
+using Wellenor.Plugins.TvDB;
 using Xunit;
 
 namespace DVRMSToolbox.Tests
@@ -144,6 +146,30 @@ namespace DVRMSToolbox.Tests
 
             Assert.Equal(1, RunDVRMStoMPEG("/if=" + Recording("Show.ts"), "/act=Steps"));
             Assert.Equal(new string[] { "zero", "one" }, File.ReadAllLines(log));
+        }
+
+        [Fact]
+        public void SageXmlFileFillsTheTemplateFromTheTvDBReplies()
+        {
+            // The replies go through TVDB's own reformatting, as the action's lookups do.
+            Func<string, string, string> reply = (parser, xml) => (string)typeof(TVDB).GetMethod(parser, BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { new XmlTextReader(new StringReader(xml)) });
+            Series series = new Series();
+            series.parse(reply("parseSeriesXml", "<Data><Series><Airs_Time>9:00 PM</Airs_Time><ContentRating>TV-14</ContentRating><Genre>|Action &amp; Adventure|</Genre><Network>A&amp;E</Network><Runtime>30</Runtime></Series></Data>"));
+            Episode episode = new Episode();
+            episode.parse(reply("parseEpisodeXml", "<Data><Episode><id>7</id><EpisodeName>Pilot</EpisodeName><FirstAired>2008-01-20</FirstAired><Overview>Both</Overview></Episode></Data>"));
+            TVDB.TemplateXMLFileName = Path.Combine(root, "Template.mpg.xml");
+            File.WriteAllText(TVDB.TemplateXMLFileName, "<show><network>SERIES_NETWORK</network><genre>SERIES_GENRE</genre><aired>EPISODE_RECORD_DATETIME</aired><file>EPISODE_FILENAME</file></show>");
+            string target = Path.Combine(root, "Tom.&.Jerry.S01E01.mpg.xml");
+
+            SageXMLFile sage = new SageXMLFile();
+            Assert.True(sage.create(target, series, episode), sage.errorMessage);
+            XmlDocument written = new XmlDocument();
+            written.Load(target);
+            Assert.Equal("A&E", written.SelectSingleNode("/show/network").InnerText);
+            Assert.Equal("Action & Adventure", written.SelectSingleNode("/show/genre").InnerText);
+            Assert.Equal(target.Substring(0, target.Length - 8), written.SelectSingleNode("/show/file").InnerText);
+            // tests/run sets a time zone other than UTC, so a second shift by the offset shows.
+            Assert.Equal(new DateTime(2008, 1, 20, 21, 0, 0, DateTimeKind.Local).ToUniversalTime().ToString("yyyy-MM-dd'T'HH:mm:ss'.000Z'"), written.SelectSingleNode("/show/aired").InnerText);
         }
 
         private static int RunDVRMStoMPEG(params string[] args)

@@ -98,8 +98,9 @@ namespace Wellenor.Plugins.TvDB
                 // it are "\r\n", two tabs and "</" for an element at depth 2, so
                 // "<EpisodeName>Pilot\r\n\t\t</EpisodeName>" yields "Pilot".
                 length = XML.IndexOf(tag,startindex)- 6;
-                // A missing closing tag gives -7, so an empty string is returned.
-                if (length > 0)
+                // A missing closing tag gives -7, and an empty element can end before it starts,
+                // so an empty string is returned.
+                if (length >= startindex)
                 {
                     return XML.Substring(startindex,length-startindex); // 6 removes the trailing </XMLTAG
                 }

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Security;
 using System.Text;
 
 namespace Wellenor.Plugins.TvDB
@@ -43,21 +44,21 @@ namespace Wellenor.Plugins.TvDB
 
                 // Each Replace scans the whole text, including values already inserted. A value
                 // that contains a later placeholder name gets that name replaced too.
-                sb = sb.Replace(Constants.SERIES_NETWORK_XML, series.Network);
+                sb = sb.Replace(Constants.SERIES_NETWORK_XML, SecurityElement.Escape(series.Network));
                 sb = sb.Replace(Constants.SERIES_NAME_XML, series.SeriesName);
                 sb = sb.Replace(Constants.EPISODE_NAME_XML, episode.Name);
-                sb = sb.Replace(Constants.SERIES_GENRE_XML, series.Genre);
+                sb = sb.Replace(Constants.SERIES_GENRE_XML, SecurityElement.Escape(series.Genre));
                 sb = sb.Replace(Constants.EPISODE_OVERVIEW_XML, episode.Overview);
                 sb = sb.Replace(Constants.EPISODE_FIRST_AIRED_XML, episode.FirstAired);
-                sb = sb.Replace(Constants.SERIES_CONTENT_RATING_XML, series.ContentRating);
-                // A non-numeric runtime throws here, and the catch turns it into a false result
-                // with errorMessage set.
+                sb = sb.Replace(Constants.SERIES_CONTENT_RATING_XML, SecurityElement.Escape(series.ContentRating));
+                // An empty runtime is written empty. A non-numeric one throws here, and the catch
+                // turns it into a false result with errorMessage set.
                 sb = sb.Replace(Constants.SERIES_RUNTIME_XML, convertRunTime(series.RunTime));
                 sb = sb.Replace(Constants.EPISODE_RECORD_DATETIME_XML, convertRecordTime(series.AirTime,episode));
                 // Drops the last 8 characters, so "Some.Show.S02E05.mpg.xml" becomes
                 // "Some.Show.S02E05". A name shorter than 8 characters throws.
                 fileName = fileName.Substring(0, fileName.Length - 8);
-                sb = sb.Replace(Constants.EPISODE_FILENAME_XML, fileName);
+                sb = sb.Replace(Constants.EPISODE_FILENAME_XML, SecurityElement.Escape(fileName));
 
                 writer.Write(sb.ToString());
                 success = true;
@@ -88,7 +89,11 @@ namespace Wellenor.Plugins.TvDB
         /// <returns>Formatted runtime value.</returns>
         private string convertRunTime(string runTime)
         {
-            // "30" becomes 180. Convert.ToInt32 throws on empty or non-numeric text.
+            // "30" becomes 180 and "" stays "". Convert.ToInt32 throws on non-numeric text.
+            if (String.IsNullOrEmpty(runTime))
+            {
+                return string.Empty;
+            }
             int runTimeMin = Convert.ToInt32(runTime);
             runTimeMin = runTimeMin * 6;
             return runTimeMin.ToString();
@@ -103,21 +108,12 @@ namespace Wellenor.Plugins.TvDB
         private string convertRecordTime(string recordTime, Episode episode)
         {
             DateTime date = new DateTime();
-            DateTime today = new DateTime();
-            TimeZone zone = TimeZone.CurrentTimeZone;
-            today = DateTime.Now;
 
-            int diff = 0;
-
-            // First-aired date and air time are joined and parsed with the current culture. Either
-            // part in an unparsable form throws into create's catch.
+            // First-aired date and air time are joined and parsed with the current culture as local
+            // time, then made universal with that date's offset. Either part in an unparsable form
+            // throws into create's catch.
             date = Convert.ToDateTime(episode.FirstAired + " " + recordTime);
             date = date.ToUniversalTime();
-
-            // .Hours keeps only whole hours of the offset, so the minutes part of an offset is not
-            // applied.
-            diff = zone.GetUtcOffset(today).Hours;
-            date = date.AddHours(-1 * diff);
 
             // Output has the form yyyy-MM-ddTHH:mm:ss.000Z, with milliseconds always written as
             // zero.

@@ -82,6 +82,13 @@ namespace Wellenor.Plugins.TvDB
             catch (Exception)
             {
             }
+            finally
+            {
+                if (reader != null)
+                {
+                    reader.Close();
+                }
+            }
         }
 
 
@@ -114,12 +121,13 @@ namespace Wellenor.Plugins.TvDB
                 MemoryStream stream = getTVDBXml(url);
                 reader = new XmlTextReader(stream);
                 
+                SeriesId = string.Empty;
                 parseSeriesIdXml(reader);
+                retValue = SeriesId.Length > 0;
             }
             catch (Exception )
             {
-                // Returns false only on an exception. A reply with no id element still returns
-                // true and leaves SeriesId unchanged.
+                // Returns false on an exception or when the reply holds no id element.
                 retValue = false;
             }
             finally
