@@ -211,6 +211,25 @@ namespace DVRMSToolbox.Tests
         }
 
         [Fact]
+        public void WindowOpensWithTheMessageWhenStoredSettingsCannotBeRead()
+        {
+            EngineTests.SaveProfile("Detect", Run("/bin/echo"));
+            foreach (string key in new[] { @"SOFTWARE\DvrmsToolbox\DVRMStoMPEG", @"SOFTWARE\Wow6432Node\DvrmsToolbox\DVRMStoMPEG" })
+            {
+                using (RegistryKey rk = Registry.LocalMachine.CreateSubKey(key))
+                {
+                    rk.SetValue("CommercialAnalyzer", "Nobody");
+                }
+            }
+            using (Dialogs dialogs = new Dialogs())
+            using (Form1 form = new Form1())
+            {
+                Assert.Single(dialogs.Messages);
+                Assert.Equal(new[] { "Detect" }, Items(Field<ListBox>(form, "lbProfiles")));
+            }
+        }
+
+        [Fact]
         public void SaveStopsBeforeWritingAnythingWhenTheOutputFolderIsMissing()
         {
             EngineTests.SaveProfile("Detect", Run("/bin/echo"));
@@ -291,6 +310,7 @@ namespace DVRMSToolbox.Tests
                 Assert.Equal("Programs|*.exe", Setting(configure, "Program").Tag);
                 Assert.IsType<TextBox>(Setting(configure, "Folder"));
                 Assert.Equal(new[] { "eng", "fra" }, Items((ComboBox)Setting(configure, "Language")));
+                Assert.Empty(Items((ComboBox)Setting(configure, "Unlisted")));
                 Assert.Null(Setting(configure, "Secret"));
 
                 limit.Checked = true;
@@ -348,6 +368,16 @@ namespace DVRMSToolbox.Tests
                         Assert.Equal("Preferred", Field<ComboBox>(merit, "cbMerit").Text);
                     }
                 }
+
+                // A merit that is none of the named ones shows no entry and an untouched Save keeps it.
+                FilterManager.ChangeMerit(clsids[0], (Merit)0);
+                using (Form1 form = new Form1())
+                {
+                    Click(Field<MeritComboBox>(form, boxes[0]), "MeritComboBox_Load");
+                    Assert.Equal(string.Empty, Field<ComboBox>(Field<MeritComboBox>(form, boxes[0]), "cbMerit").Text);
+                    Click(form, "btnSave_Click");
+                }
+                Assert.Equal((Merit)0, FilterManager.GetMerit(clsids[0]));
                 Assert.Empty(dialogs.Messages);
             }
             foreach (string clsid in clsids)
@@ -457,12 +487,17 @@ namespace DVRMSToolbox.Tests
             using (Dialogs dialogs = new Dialogs())
             using (Form1 form = OpenedForm())
             {
+                // A mapping added before any scene is listed has none.
+                Field<ComboBox>(form, "cbHAExperience").SelectedItem = "DVD";
+                Click(form, "btnAddNew_Click");
                 Click(form, "btnFind_Click");
 
                 Assert.True(PumpUntil(() => Field<ComboBox>(form, "cbHAScenes").Items.Count > 0));
                 Assert.Equal(new[] { "35012345 (127.0.0.1)" }, Items(Field<ComboBox>(form, "cbHAUnits")));
                 Assert.Equal(new[] { "alice", "bob" }, Items(Field<ComboBox>(form, "cbHAUsers")));
                 Assert.Equal(new[] { "Dim", "Lights off", "Movie" }, Items(Field<ComboBox>(form, "cbHAScenes")));
+                Field<ListBox>(form, "lbHAEvents").SelectedIndex = 0;
+                Assert.Equal("DVD", Field<ComboBox>(form, "cbHAExperience").Text);
                 Assert.Empty(dialogs.Messages);
             }
         }
@@ -708,6 +743,9 @@ namespace DVRMSToolbox.Tests
 
         [PluginConfigure("Language", "GetLanguages", ConfigType.List)]
         public string Language { get; set; } = "eng";
+
+        [PluginConfigure("Unlisted", "NoSuchMethod", ConfigType.List)]
+        public string Unlisted { get; set; } = string.Empty;
 
         [PluginConfigure(ConfigType.Hidden)]
         public string Secret { get; set; } = string.Empty;

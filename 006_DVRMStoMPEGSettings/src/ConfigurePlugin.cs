@@ -185,10 +185,11 @@ namespace DVRMStoMPEGSettings
             MethodInfo mi = t.GetMethod(EnumMethod, bindingFlags);
             if (mi != null) {
                 // The method is always invoked on bAction with no arguments and its result must be
-                // a StringCollection. Returns null when no public instance method has that name.
+                // a StringCollection. Returns an empty one when no public instance method has that
+                // name.
                 return (StringCollection)mi.Invoke(this.bAction, null);
             }
-            return null;
+            return new StringCollection();
         }
 
         private Type GetContextEnum(object o)

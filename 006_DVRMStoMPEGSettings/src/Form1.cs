@@ -689,7 +689,8 @@ namespace DVRMStoMPEGSettings
                 MessageBox.Show(ex.Message);
             }
 
-            // Runs whether or not the block above completed.
+            // Runs whether or not the block above completed. When its first line failed, settings
+            // is null and the fields below that read it stay empty.
             this.DisplayProfiles();
 
             // Process priority names are matched against the saved priority's ToString text, the
@@ -697,7 +698,7 @@ namespace DVRMStoMPEGSettings
             cbPriority.DataSource = Enum.GetNames(typeof(System.Diagnostics.ProcessPriorityClass));
             foreach(string item in cbPriority.Items)
             {
-                if (item == settings.DefaultPriority.ToString())
+                if (settings != null && item == settings.DefaultPriority.ToString())
                 {
                     cbPriority.SelectedItem = item;
                     break;
@@ -708,7 +709,7 @@ namespace DVRMStoMPEGSettings
 
             foreach (string item in ddlPreferedAnalyzer.Items)
             {
-                if (item == settings.CommercialAnalyzer.ToString())
+                if (settings != null && item == settings.CommercialAnalyzer.ToString())
                 {
                     ddlPreferedAnalyzer.SelectedItem = item;
                     break;
@@ -716,15 +717,18 @@ namespace DVRMStoMPEGSettings
             }
 
 
-            txtSageServer.Text = settings.SageServer;
-            txtSageUsername.Text = settings.SageUsername;
-            txtSagePassword.Text = settings.SagePassword;
-            txtSageFileUrl.Text = settings.SageFileQueryUrl;
-            chkUseSage.Checked = settings.UseSage;
-            chkUseWebserver.Checked = settings.UseSageWebserver;
-            chkSageSaveXml.Checked = settings.SageSaveXml;
-            txtMaxWait.Text = settings.MaxWait.ToString();
-            txtSageRecPath.Text = settings.SageRecPath;
+            if (settings != null)
+            {
+                txtSageServer.Text = settings.SageServer;
+                txtSageUsername.Text = settings.SageUsername;
+                txtSagePassword.Text = settings.SagePassword;
+                txtSageFileUrl.Text = settings.SageFileQueryUrl;
+                chkUseSage.Checked = settings.UseSage;
+                chkUseWebserver.Checked = settings.UseSageWebserver;
+                chkSageSaveXml.Checked = settings.SageSaveXml;
+                txtMaxWait.Text = settings.MaxWait.ToString();
+                txtSageRecPath.Text = settings.SageRecPath;
+            }
 
 
             // Only one home-automation unit is loaded. It appears in the list only when it has a
@@ -1253,9 +1257,8 @@ namespace DVRMStoMPEGSettings
                     {
                         try
                         {
-                            // The DLL is loaded by a relative path, so it is resolved against the
-                            // current directory.
-                            Assembly a = Assembly.LoadFrom("MceState.dll");
+                            // The DLL is loaded from the program's folder.
+                            Assembly a = Assembly.LoadFrom(System.IO.Path.Combine(lows.AppPath, "MceState.dll"));
                             RegistrationServices regService = new RegistrationServices();
                             // Success is reported if either registration returned true or the COM
                             // class is now found installed. The failure message appears only when
@@ -1680,11 +1683,11 @@ namespace DVRMStoMPEGSettings
             {
                 cbHAPCUsers.Text = val.UserName;
                 txtHAExperienceID.Text = val.Id;
-                // If the saved scene is not in the current scene list, the previous selection is
-                // left unchanged.
+                // If the event has no scene, or its scene is not in the current scene list, the
+                // previous selection is left unchanged.
                 for (int i = 0; i < cbHAScenes.Items.Count; i++)
                 {
-                    if (val.Scene.Id == ((SavedScene)cbHAScenes.Items[i]).Id)
+                    if (val.Scene != null && val.Scene.Id == ((SavedScene)cbHAScenes.Items[i]).Id)
                     {
                         cbHAScenes.SelectedIndex = i;
                         break;

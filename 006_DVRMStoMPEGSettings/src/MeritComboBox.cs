@@ -148,13 +148,14 @@ namespace DVRMStoMPEGSettings
                 // Save compares against.
                 initialValue = FilterManager.GetMerit(filterClsid);
 
-                // A zero or negative value leaves the list on its default entry instead of showing
-                // that value.
+                // A zero, negative or unnamed value shows no entry, so Save leaves it unless an
+                // entry is chosen.
                 if ((int)initialValue > 0)
                 {
                     //Show the current merit value of the filter
                     cbMerit.Text = Enum.GetName(typeof(MERIT), initialValue);
                 }         
+                if (!Enum.IsDefined(typeof(MERIT), initialValue)) cbMerit.SelectedIndex = -1;
             }
 
             if (!string.IsNullOrEmpty(filterName))
