@@ -80,9 +80,15 @@ namespace DVRMSToolbox.Tests
                 Field<ComboBox>(form, "cbPriority").SelectedItem = "Idle";
 
                 object[] args = new object[2];
-                Assert.True((bool)form.GetType().GetMethod("GenerateCmdline", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, args));
+                MethodInfo generate = form.GetType().GetMethod("GenerateCmdline", BindingFlags.NonPublic | BindingFlags.Instance);
+                Assert.True((bool)generate.Invoke(form, args));
                 Assert.Equal("DVRMSToolbox.exe", args[0]);
                 Assert.Equal("/pd=\"" + recordings + "\" /od=\"" + outDir + "\" /p=64 /act=\"Copy\" /ext=\".ts\"", args[1]);
+
+                // A profile name typed into the list, which selects no entry, goes out as typed.
+                Field<ComboBox>(form, "cbProfile").Text = "Night news";
+                Assert.True((bool)generate.Invoke(form, args));
+                Assert.EndsWith("/act=\"Night news\" /ext=\".ts\"", (string)args[1]);
             }
         }
 

@@ -762,9 +762,9 @@ namespace DVRMStoMPEGGUI
 
 				if (chkUseProfile.Checked)
 				{
-					// The profile goes out by its Name, so the combo items must be
-					// ActionCollection instances as added in LoadProfiles.
-					args.AppendFormat(" /act=\"{0}\"", ((Wellenor.Common.ActionCollection)cbProfile.SelectedItem).Name);
+					// The profile goes out by the list's text: the selected profile's Name (an
+					// ActionCollection shows its Name) or a name typed in.
+					args.AppendFormat(" /act=\"{0}\"", cbProfile.Text);
 				}
                 
 				pName = "DVRMStoMPEG.exe";
@@ -781,7 +781,7 @@ namespace DVRMStoMPEGGUI
 
 				if (chkUseProfile.Checked)
 				{
-					args.AppendFormat(" /act=\"{0}\"", ((Wellenor.Common.ActionCollection)cbProfile.SelectedItem).Name);
+					args.AppendFormat(" /act=\"{0}\"", cbProfile.Text);
 				}
 
 				// Added to handle the custom ext - 2011-08-04
@@ -845,7 +845,7 @@ namespace DVRMStoMPEGGUI
 				{
 					if (this.chkUseProfile.Checked)
 					{
-						remClient.ProcessFile(this.txtInFile.Text, this.txtOutFile.Text, ((Wellenor.Common.ActionCollection)cbProfile.SelectedItem).Name, true);
+						remClient.ProcessFile(this.txtInFile.Text, this.txtOutFile.Text, cbProfile.Text, true);
 					}
 					else
 					{
