@@ -124,8 +124,10 @@ namespace DVRMSToolbox.Tests
         [Fact]
         public void ConvertWithExplicitGraphConnectsTheRecordingsStreamsAsTheXmlSays()
         {
-            EngineTests.SaveProfile("Explicit", new ConvertWithExplicitGraph { GraphPath = AviMuxGraph(),
-                ConnectionsXml = "<root><video dest=\"AVI_Mux\" destpin=\"Input 01\"/><audio dest=\"AVI_Mux\" destpin=\"Input 02\"/></root>" });
+            ConvertWithExplicitGraph action = new ConvertWithExplicitGraph { GraphPath = AviMuxGraph(),
+                ConnectionsXml = "<root><video dest=\"AVI_Mux\" destpin=\"Input 01\"/><audio dest=\"AVI_Mux\" destpin=\"Input 02\"/></root>" };
+            Assert.Throws<XmlException>(() => action.ConnectionsXml = "<root>");
+            EngineTests.SaveProfile("Explicit", action);
             string input = File("Show.dvr-ms", 100000);
 
             Assert.Equal(0, Run(input, Path.Combine(root, "Show.mpg"), "Explicit"));

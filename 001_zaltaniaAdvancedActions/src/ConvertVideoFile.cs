@@ -329,7 +329,7 @@ namespace zaltania.AdvancedActions {
         /// A semicolon-separated list of filter names handed to the converter as is.
         /// </summary>
         private string _preferredFilters = "MPC - Mpeg Source (Gabest);MPC - MPEG-2 Video Decoder (Gabest);MPC - Video decoder (zaltania);MPC - Audio Decoder Filter (zaltania)";
-        [PluginConfigure("Preferred Filters", ConfigType.CheckBox)]
+        [PluginConfigure("Preferred Filters", ConfigType.TextBox)]
         public string PreferredFilters {
             get { return _preferredFilters; }
             set { _preferredFilters = value; }

@@ -29,7 +29,7 @@ namespace zaltania.AdvancedActions
             set { _ContextFile = value; }
         }
 
-        [PluginConfigure("Additional Args", ConfigType.Boolean)]
+        [PluginConfigure("Additional Args", ConfigType.TextBox)]
         public string AdditionalArgs
         {
             get { return _additionalArgs; }

@@ -21,11 +21,11 @@ namespace zaltania.AdvancedActions
             get { return _connectionsXml; }
             set
             {
-                // Parsing here makes an invalid XML string throw when it is assigned, although the
-                // value is stored before the parse.
-                _connectionsXml = value;
+                // Parsing here makes an invalid XML string throw when it is assigned, and the value
+                // is stored only after the parse, so a rejected string leaves the old one.
                 XmlDocument xd = new XmlDocument();
-                xd.LoadXml(_connectionsXml);
+                xd.LoadXml(value);
+                _connectionsXml = value;
             }
         }
 

@@ -35,13 +35,12 @@ namespace zaltania.AdvancedActions
 			{
 				return _PrxFile;
 			}
-			// Throws when the path does not exist relative to the working directory, so a bare
-			// profile name cannot be assigned here even though PrxFilePath would find it under the
+			// Throws when the file is found neither as given nor, through PrxFilePath, under the
 			// prx folder.
 			set
 			{
 				_PrxFile = value;
-				if (!File.Exists(_PrxFile))
+				if (!File.Exists(PrxFilePath))
 				{
 					throw new FileNotFoundException("File not found", _PrxFile);
 				}
@@ -273,7 +272,8 @@ namespace zaltania.AdvancedActions
 							}
 						}
 						// Metadata is copied from Context["InputFile"], not from the encoded
-						// source, and the migration result replaces the encoder's Success.
+						// source, and only after a successful encode; a failed migration fails
+						// the action too.
 						string inputFile = (string)Context["InputFile"];
 						if (File.Exists(inputFile))
 						{
@@ -281,7 +281,7 @@ namespace zaltania.AdvancedActions
 							{
 								Wellenor.Plugins.MigrateMetaData migrater = new Wellenor.Plugins.MigrateMetaData();
 								migrater.Context = Context;
-								Success = migrater.Migrate(inputFile, output, true);
+								Success = Success && migrater.Migrate(inputFile, output, true);
 							}
 						}
 						Wellenor.Common.lows.Info("Conversion Complete");

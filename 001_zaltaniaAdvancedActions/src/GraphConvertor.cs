@@ -194,6 +194,7 @@ namespace zaltania.AdvancedActions
                                     destfilter = formatnode.Attributes["dest"].InnerText.Replace('_',' ');
                                     destpin = formatnode.Attributes["destpin"].InnerText;
                                     gb.FindFilterByName(destfilter, out var pipDestfilter);
+                                    dc.Add(pipDestfilter);
                                     if(pipDestfilter == null)
                                         throw new ApplicationException(
                                             string.Format("destination filter {0} cannot be found", destfilter));
@@ -210,8 +211,8 @@ namespace zaltania.AdvancedActions
                                         Connect(gb, privsource, string.Format("DVR Out - {0}", pincount), pipDestfilter,
                                             destpin);
                                     }
-                                    // Only the local reference is dropped here; pipDestfilter is
-                                    // never added to dc.
+                                    // Only the local reference is dropped here; dc releases
+                                    // pipDestfilter when the using block ends.
                                     pipDestfilter = null;
                                 }
                                 hr = pipPins.Next(1, pins, IntPtr.Zero);
@@ -247,6 +248,7 @@ namespace zaltania.AdvancedActions
                                         destpin = formatnode.Attributes["destpin"].InnerText;
                                         hr = gb.FindFilterByName(destfilter, out var pipDestfilter);
                                         DsError.ThrowExceptionForHR(hr);
+                                        dc.Add(pipDestfilter);
                                         IPin pipinDest = null;
                                         try
                                         {
@@ -300,11 +302,11 @@ namespace zaltania.AdvancedActions
                                             if (privaudio != null) break;
                                             if (privvideo != null) Marshal.ReleaseComObject(privvideo);
                                             privvideo = null;
-                                            // The walk continues from the first unconnected pin of
-                                            // the downstream filter; when there is none, the loop
+                                            // The walk continues from the first connected output pin
+                                            // of the downstream filter; when there is none, the loop
                                             // ends with privaudio still null.
                                             privvideo =
-                                                DsFindPin.ByConnectionStatus(source, PinConnectedStatus.Unconnected, 0);
+                                                DsFindPin.ByConnectionStatus(source, PinConnectedStatus.Connected, PinDirection.Output, 0);
                                             if (privvideo == null) break;
                                         }
                                         finally
@@ -331,6 +333,7 @@ namespace zaltania.AdvancedActions
                                         destpin = formatnode.Attributes["destpin"].InnerText;
                                         hr = gb.FindFilterByName(destfilter, out var pipDestfilter);
                                         DsError.ThrowExceptionForHR(hr);
+                                        dc.Add(pipDestfilter);
                                         IPin pipinDest = null;
                                         try
                                         {
@@ -421,11 +424,13 @@ namespace zaltania.AdvancedActions
                     // SetFilterValues before the graph runs.
                     hr = gb.EnumFilters(out ppEnum);
                     DsError.ThrowExceptionForHR(hr);
+                    dc.Add(ppEnum);
                     // A null first entry means the graph has no filters, and the loop is skipped.
                     hr = ppEnum.Next(1, filters, IntPtr.Zero);
                     DsError.ThrowExceptionForHR(hr);
                     while(filters[0] != null)
                     {
+                        dc.Add(filters[0]);
                         SetFilterValues(dc, filters[0]);
                         hr = ppEnum.Next(1, filters, IntPtr.Zero);
                         DsError.ThrowExceptionForHR(hr);

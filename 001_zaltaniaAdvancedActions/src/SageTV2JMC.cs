@@ -59,7 +59,7 @@ namespace zaltania.AdvancedActions
 
                 XmlDocument xdoc = lows.DownloadFromSage(sageXQueryUrl, sets.SageServer, sets.SageUsername, sets.SagePassword, false);
                 // A failed or empty download returns an empty document, not null. In that case no
-                // sidecar is written, but Success is still set to true.
+                // sidecar is written, and Success is set to false.
                 if (xdoc != null && xdoc.HasChildNodes)
                 {
                     // Dots become underscores, so "show.dvr-ms" gives "show_dvr-ms_JRSidecar.xml"
@@ -127,7 +127,7 @@ namespace zaltania.AdvancedActions
                         writer.WriteEndDocument();
                     }
                 }
-                Success = true;
+                Success = xdoc != null && xdoc.HasChildNodes;
 
             }
             catch (Exception ex)

@@ -147,6 +147,9 @@ namespace zaltania.AdvancedActions
         {
             if (!this._disposed)
             {
+                // Ends the Advise subscription first, so the service no longer fires into this
+                // object once mre is gone.
+                UnRegisterForTunerEvents();
                 if (disposing)
                 {
                     if (mre != null)

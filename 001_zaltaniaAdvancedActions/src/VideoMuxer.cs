@@ -148,9 +148,8 @@ namespace zaltania.AdvancedActions
                             bool currValue;
                             hr = compatIndex.GetOutputCompatibilityIndex(out currValue);
                             DsError.ThrowExceptionForHR(hr);
-                            // The setter is called only when the value read is already true, so it
-                            // writes back the same value.
-                            if (currValue)
+                            // The compatibility index is turned on when the value read is off.
+                            if (!currValue)
                             {
                                 hr = compatIndex.SetOutputCompatibilityIndex(true);
                                 DsError.ThrowExceptionForHR(hr);
@@ -224,11 +223,11 @@ namespace zaltania.AdvancedActions
                             while (iFetched != 0)
                             {
                                 IPin pDemuxOut = pinList[0];
+                                IEnumMediaTypes pMediaTypeEnum = null;
 
                                 try
                                 {
                                     int iMediaTypes = 0;
-                                    IEnumMediaTypes pMediaTypeEnum;
                                     pDemuxOut.EnumMediaTypes(out pMediaTypeEnum);
                                     AMMediaType[] mediatypes = new AMMediaType[1];
                                     IntPtr fetchedMT = Marshal.AllocCoTaskMem(4);
@@ -350,6 +349,11 @@ namespace zaltania.AdvancedActions
                                 }
                                 finally
                                 {
+                                    using (DisposalCleanup dc = new DisposalCleanup())
+                                    {
+                                        dc.Add(pMediaTypeEnum);
+                                    }
+
                                     if (pDemuxOut != null)
                                     {
                                         Marshal.ReleaseComObject(pDemuxOut);
