@@ -55,6 +55,33 @@ namespace DVRMSToolbox.Tests
                 log = Path.Combine(BaseSettings.DataPath, string.Format("{0}_{1}.log", p.ProcessName, p.Id));
             }
             Assert.True(Eventually(() => File.Exists(log) && ReadShared(log).Contains(message)));
+
+            // Fresh loggers in turn: each writer knows its file when it starts, and Flush returns
+            // once the writer has stopped, though a message is left queued.
+            FileLogger processLogger = OwnLogger.Instance;
+            try
+            {
+                for (int i = 0; i < 5; i++)
+                {
+                    OwnLogger.Instance = new OwnLogger();
+                    FileLogger.Log("{0} {1}", message, i);
+                    Assert.True(Eventually(() => ReadShared(log).Contains(message + " " + i)));
+                    FileLogger.Stop();
+                    FileLogger.Log(message);
+                    Thread flush = new Thread(FileLogger.Flush) { IsBackground = true };
+                    flush.Start();
+                    Assert.True(flush.Join(5000));
+                }
+            }
+            finally
+            {
+                OwnLogger.Instance = processLogger;
+            }
+        }
+
+        private class OwnLogger : FileLogger
+        {
+            internal static FileLogger Instance { get { return _instance; } set { _instance = value; } }
         }
 
         [Fact]

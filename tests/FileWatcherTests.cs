@@ -8,6 +8,7 @@ using Microsoft.Win32;
 using Wellenor.Common;
 using Wellenor.Common.DVRMSFileWatcher;
 using Wellenor.DVRMSFileWatcher;
+using zaltaNia.DvrmsToolbox.Net;
 using zaltaNia.DvrmsToolbox.Shared;
 using Xunit;
 using static DVRMSToolbox.Tests.CommonTests;
@@ -172,6 +173,9 @@ namespace DVRMSToolbox.Tests
                 // Not a video type, so only the request that skips the check takes it.
                 client.ProcessFile(notes);
                 client.ProcessFile(notes, Path.Combine(output, "notes copy.txt"), "My Profile", true);
+                // The service takes plain values only: an object sent by reference is refused.
+                AddinRemoteServices service = (AddinRemoteServices)Activator.GetObject(typeof(AddinRemoteServices), string.Format("ipc://{0}:{1}/AddinRemoteServices.rem", Environment.MachineName, Port));
+                Assert.ThrowsAny<Exception>(() => service.UnregisterClient(client));
             }
 
             Assert.True(Eventually(() => File.Exists(Path.Combine(output, "e.mpg")) && File.Exists(Path.Combine(output, "notes copy.txt.args"))));
@@ -233,6 +237,24 @@ namespace DVRMSToolbox.Tests
                 Thread.Sleep(1000);
                 Assert.Equal(after, polls());
             }
+
+            // The power modes, whose notifications this system lacks, poll without an error.
+            int seen = ReadShared(log).Length;
+            foreach (ResetTimerMode mode in new ResetTimerMode[] { ResetTimerMode.DisplayActive, ResetTimerMode.AwayMode })
+            {
+                rs.Mode = mode;
+                rs.Save();
+                using (Process watched = Process.Start(program, "30"))
+                {
+                    using (RemoteWorker rw = new RemoteWorker(null))
+                    {
+                        Thread.Sleep(2500);
+                    }
+                    watched.Kill();
+                }
+            }
+            FileLogger.Flush();
+            Assert.DoesNotContain("Error in PollStatus", ReadShared(log).Substring(seen));
         }
 
         [Fact]

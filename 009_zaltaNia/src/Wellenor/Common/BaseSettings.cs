@@ -506,6 +506,7 @@ namespace Wellenor.Common
 						packet[i * 6 + j] = _mac[j];
 				}
 				_UdpClient.Send(packet, packet.Length);
+				_UdpClient.Close();
 			}
 			catch
 			{ }
@@ -1100,7 +1101,7 @@ namespace Wellenor.Common
 							}
 							else
 							{
-								isDefaultValue = (oAttribute.DefaultValue == oNewValue);
+								isDefaultValue = object.Equals(oAttribute.DefaultValue, oNewValue);
 							}
 
 							if (!isDefaultValue || oAttribute.AlwaysSave)

@@ -52,7 +52,8 @@ namespace zaltaNia.DvrmsToolbox.Net
 
         public void UnregisterClient(RemoteServicesClient client)
         {
-            // No state is kept per client: a client calls this when it is disposed.
+            // No state is kept per client: a client calls this when it is disposed, and the
+            // channels' Low type filter refuses the client sent by reference, which it ignores.
         }
     }
 }

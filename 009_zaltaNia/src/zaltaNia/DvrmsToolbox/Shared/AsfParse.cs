@@ -43,7 +43,7 @@ namespace zaltaNia.DvrmsToolbox.Shared
             ASF_Index_Parameters_Object = new Guid("D6E229DF-35DA-11D1-9034-00A0C90349BE"),
             ASF_Media_Object_Index_Parameters_Object = new Guid("6B203BAD-3F11-48E4-ACA8-D7613DE2CFA7"),
             ASF_Timecode_Index_Parameters_Object = new Guid("F55E496D-9797-4B5D-8C8B-604DFE9BFB24"),
-            ASF_Compatibility_Object = new Guid("75B22630-668E-11CF-A6D9-00AA0062CE6C"),
+            ASF_Compatibility_Object = new Guid("26F18B5D-4584-47EC-9F5F-0E651F0452C9"),
             ASF_Advanced_Content_Encryption_Object = new Guid("43058533-6981-49E6-9B74-AD12CB86D58C"),
             ASF_Audio_Media = new Guid("F8699E40-5B4D-11CF-A8FD-00805F5C442B"),
             ASF_Video_Media = new Guid("BC19EFC0-5B4D-11CF-A8FD-00805F5C442B"),
@@ -227,12 +227,12 @@ namespace zaltaNia.DvrmsToolbox.Shared
                                 minimumDataPacketSize = BitConverter.ToUInt32(asf.Read(4), 0),
                                 maximumDataPacketSize = BitConverter.ToUInt32(asf.Read(4), 0),
                                 maximumBitrate = BitConverter.ToUInt32(asf.Read(4), 0);
-                            info.Add("FileId", new AsfMetadataItem("", fileId, AsfMetadataItemType.Guid));
+                            info.Add("FileId", new AsfMetadataItem("FileId", fileId, AsfMetadataItemType.Guid));
                             info.Add("FileSize", new AsfMetadataItem("FileSize", fileSize, AsfMetadataItemType.Qword));
                             info.Add("CreationDate", new AsfMetadataItem("CreationDate", creationDate, AsfMetadataItemType.Qword));
                             info.Add("PacketCount", new AsfMetadataItem("PacketCount", packetCount, AsfMetadataItemType.Qword));
                             info.Add("Duration", new AsfMetadataItem("Duration", duration, AsfMetadataItemType.Qword));
-                            info.Add("SendDuration", new AsfMetadataItem("SentDuration", sendDuration, AsfMetadataItemType.Qword));
+                            info.Add("SendDuration", new AsfMetadataItem("SendDuration", sendDuration, AsfMetadataItemType.Qword));
                             info.Add("Preroll", new AsfMetadataItem("Preroll", preroll, AsfMetadataItemType.Qword));
                             info.Add("Seekable", new AsfMetadataItem("Seekable", Convert.ToBoolean(flags &  2), AsfMetadataItemType.Boolean));
                             info.Add("Recording", new AsfMetadataItem("Recording", Convert.ToBoolean(flags & 1), AsfMetadataItemType.Boolean));
@@ -602,7 +602,7 @@ namespace zaltaNia.DvrmsToolbox.Shared
             StringBuilder result = new StringBuilder(valueData.Length);
             for (int i = 0; i < valueData.Length - 2; i+=2) result.Append(Convert.ToString(BitConverter.ToChar(valueData, i)));
             string desc_ = result.ToString();
-            if (desc_.EndsWith("\\0")) desc_ = desc_.Substring(0, desc_.Length - 2);
+            desc_ = desc_.TrimEnd('\0');
             return desc_;
         }
         protected static object ParseAttributeValue(AsfMetadataItemType itemType, byte[] valueData)

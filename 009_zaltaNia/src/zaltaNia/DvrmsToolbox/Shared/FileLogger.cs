@@ -46,13 +46,13 @@ namespace zaltaNia.DvrmsToolbox.Shared
             _logMe = Queue.Synchronized(_wrappedQueue);
             // Starts signaled so the writer's first pass checks the queue instead of blocking.
             _mrLogWait = new ManualResetEvent(true);
-            _logWriter = new Thread(new ThreadStart(ProcessQueue));
-            _logWriter.IsBackground = true;
-            _logWriter.Start();
             using (System.Diagnostics.Process proc = System.Diagnostics.Process.GetCurrentProcess())
             {
                 _logName = String.Format("{0}_{1}.log", proc.ProcessName, proc.Id);
             }
+            _logWriter = new Thread(new ThreadStart(ProcessQueue));
+            _logWriter.IsBackground = true;
+            _logWriter.Start();
         }
 
         public static void Log(string format, params object[] args)
@@ -90,13 +90,13 @@ namespace zaltaNia.DvrmsToolbox.Shared
         /// </summary>
         public static void Flush()
         {
-            // loop until the queue is empty. All we can really do is wait...
+            // loop until the queue is empty or the writer has ended. All we can really do is wait...
             while (true)
             {
                 Thread.Sleep(100);
                 lock (_instance._logMe.SyncRoot)
                 {
-                    if (_instance._logMe.Count == 0) break;
+                    if (_instance._logMe.Count == 0 || !_instance._logWriter.IsAlive) break;
                 }
             }
         }

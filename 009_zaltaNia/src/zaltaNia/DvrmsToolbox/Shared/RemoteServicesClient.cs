@@ -100,6 +100,7 @@ namespace zaltaNia.DvrmsToolbox.Shared
             catch (Exception ex)
             {
                 FileLogger.Log("Error RSC ProcessFile: {0}", ex.Message);
+                throw;
             }
         }
 
@@ -112,6 +113,7 @@ namespace zaltaNia.DvrmsToolbox.Shared
             catch (Exception ex)
             {
                 FileLogger.Log("Error RSC ProcessFile: {0}", ex.Message);
+                throw;
             }
         }
 
@@ -124,6 +126,7 @@ namespace zaltaNia.DvrmsToolbox.Shared
             catch (Exception ex)
             {
                 FileLogger.Log("Error RSC ProcessFile: {0}", ex.Message);
+                throw;
             }
         }
 
@@ -136,6 +139,7 @@ namespace zaltaNia.DvrmsToolbox.Shared
             catch (Exception ex)
             {
                 FileLogger.Log("Error RSC ProcessFile: {0}", ex.Message);
+                throw;
             }
         }
 

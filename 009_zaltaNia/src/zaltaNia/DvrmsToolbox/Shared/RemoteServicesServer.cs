@@ -41,13 +41,13 @@ namespace zaltaNia.DvrmsToolbox.Shared
                 props["exclusiveAddressUse"] = false;
 
                 BinaryServerFormatterSinkProvider sinkProvider = new BinaryServerFormatterSinkProvider();
-                sinkProvider.TypeFilterLevel = TypeFilterLevel.Full;
+                sinkProvider.TypeFilterLevel = TypeFilterLevel.Low;
 
                 ipcServerChannel = new IpcServerChannel(props, sinkProvider);
                 // Each channel gets its own provider: a channel appends its dispatch sink to the
                 // provider chain it is given.
                 BinaryServerFormatterSinkProvider tcpSinkProvider = new BinaryServerFormatterSinkProvider();
-                tcpSinkProvider.TypeFilterLevel = TypeFilterLevel.Full;
+                tcpSinkProvider.TypeFilterLevel = TypeFilterLevel.Low;
                 tcpServerChannel = new TcpServerChannel(props, tcpSinkProvider);
 
                 ChannelServices.RegisterChannel(ipcServerChannel, false);

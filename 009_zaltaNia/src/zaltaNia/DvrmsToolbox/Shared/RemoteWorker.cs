@@ -27,9 +27,9 @@ namespace zaltaNia.DvrmsToolbox.Shared
 			}
 			// The client is built before the watcher so the timer never fires without one.
 			rsc = new RemoteServicesClient(rs.RemoteHost, rs.RemotePort, false, rs.TimeOut);
-			// Power notifications exist only on major version 6 and up, and are used only for
-			// DisplayActive.
-			if (rs.Mode == ResetTimerMode.DisplayActive && Environment.OSVersion.Version.Major > 5)
+			// Power notifications exist only on Windows major version 6 and up, and are used for
+			// DisplayActive and AwayMode.
+			if ((rs.Mode == ResetTimerMode.DisplayActive || rs.Mode == ResetTimerMode.AwayMode) && Environment.OSVersion.Platform == PlatformID.Win32NT && Environment.OSVersion.Version.Major > 5)
 			{
 				vps = new VistaPowerStates();
 				if (!string.IsNullOrEmpty(serviceName))
@@ -75,14 +75,14 @@ namespace zaltaNia.DvrmsToolbox.Shared
 						break;
 					case ResetTimerMode.DisplayActive:
 						// Vista Only
-						if (Environment.OSVersion.Version.Major > 5 && vps.DisplayOn)
+						if (vps != null && vps.DisplayOn)
 						{
 							rsc.ResetSystemTimer();
 						}
 						break;
 					case ResetTimerMode.AwayMode:
 						// Vista Only
-						if (Environment.OSVersion.Version.Major > 5 && !vps.AwayMode)
+						if (vps != null && !vps.AwayMode)
 						{
 							rsc.ResetSystemTimer();
 						}

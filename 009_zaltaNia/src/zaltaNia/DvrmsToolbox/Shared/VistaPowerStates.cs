@@ -345,8 +345,8 @@ namespace zaltaNia.DvrmsToolbox.Shared
         }
 
         /// <summary>
-        /// This field keeps the message-only window, and its subscription to the handler, alive for
-        /// as long as this object lives.
+        /// This field keeps the message-only window, and its subscription to the handler, alive
+        /// until this object is disposed.
         /// </summary>
         MessageOnlyWindow mow;
 
@@ -364,7 +364,7 @@ namespace zaltaNia.DvrmsToolbox.Shared
                 hPowerSrc = RegisterPowerSettingNotification(mow.Handle,
                                  ref GUID_ACDC_POWER_SOURCE, DEVICE_NOTIFY_WINDOW_HANDLE);
                 hAwayMode = RegisterPowerSettingNotification(mow.Handle,
-                                 ref GUID_SYSTEM_AWAYMODE, DEVICE_NOTIFY_SERVICE_HANDLE);
+                                 ref GUID_SYSTEM_AWAYMODE, DEVICE_NOTIFY_WINDOW_HANDLE);
                 hMonitorOn = RegisterPowerSettingNotification(mow.Handle,
                                  ref GUID_MONITOR_POWER_ON, DEVICE_NOTIFY_WINDOW_HANDLE);
             }
@@ -397,11 +397,11 @@ namespace zaltaNia.DvrmsToolbox.Shared
                 hAwayMode = RegisterPowerSettingNotification(service_handle,
                                  ref GUID_SYSTEM_AWAYMODE, DEVICE_NOTIFY_SERVICE_HANDLE);
                 hMonitorOn = RegisterPowerSettingNotification(service_handle,
-                                 ref GUID_MONITOR_POWER_ON, DEVICE_NOTIFY_WINDOW_HANDLE);
+                                 ref GUID_MONITOR_POWER_ON, DEVICE_NOTIFY_SERVICE_HANDLE);
             }
             catch (Exception er)
             {
-                FileLogger.Log("RegisterForPowerNotifications: {1) {0}", er.ToString(), ServiceName);
+                FileLogger.Log("RegisterForPowerNotifications: {1} {0}", er.ToString(), ServiceName);
                 throw er;
             }
         }
@@ -448,6 +448,12 @@ namespace zaltaNia.DvrmsToolbox.Shared
                 {
                     UnregisterPowerSettingNotification(hAwayMode);
                     hAwayMode = IntPtr.Zero;
+                }
+
+                if (disposing && mow != null)
+                {
+                    mow.Dispose();
+                    mow = null;
                 }
             }
         }
