@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Configuration;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -10,6 +11,7 @@ using System.Threading;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using Wellenor.Common;
+using zaltania.AdvancedActions;
 using zaltaNia.DvrmsToolbox.DTBVideoEditor;
 using zaltaNia.DvrmsToolbox.Shared;
 using Xunit;
@@ -193,6 +195,12 @@ namespace DVRMSToolbox.Tests
                 Call(form, "dgvCommSpans_CellContentClick", grid, new DataGridViewCellEventArgs(3, 0));
                 Assert.Equal(25.5, Position(form), 3);
 
+                // A click on a column header and an emptied cell.
+                Call(form, "dgvCommSpans_CellContentClick", grid, new DataGridViewCellEventArgs(1, -1));
+                grid[0, 1].Value = DBNull.Value;
+                Call(form, "dgvCommSpans_CellEndEdit", grid, new DataGridViewCellEventArgs(0, 1));
+                Assert.Equal(new double[] { 0, 50 }, Comms(form)[1]);
+
                 Call(form, "dgvCommSpans_UserDeletingRow", grid, new DataGridViewRowCancelEventArgs(grid.Rows[1]));
                 Assert.Equal(new double[][] { new double[] { 10, 25.5 } }, Comms(form));
                 Assert.Empty(dialogs.Messages);
@@ -307,8 +315,37 @@ namespace DVRMSToolbox.Tests
                 Click(form, "btnConvert_Click");
                 Assert.True(File.Exists(Path.Combine(root, "part.avi")));
                 Assert.True(File.Exists(Path.Combine(root, "part1.avi")));
-                Assert.False(File.Exists(Path.Combine(root, "part2.avi")));
+                Assert.True(File.Exists(Path.Combine(root, "part2.avi")));
+                Assert.False(File.Exists(Path.Combine(root, "part3.avi")));
             }
+        }
+
+        [Fact]
+        public void SubtitlesExtractedAtOnceCloseTheirProgressDialog()
+        {
+            // An .srt already in the temp folder is reused, so each extraction ends at once and races
+            // the dialog's window: run 20 times, on a thread of its own so that a dialog left open
+            // fails the test instead of hanging it.
+            string srt = Path.Combine(new Settings().TempDirectory, "show.srt");
+            File.WriteAllText(srt, "1");
+            Thread extracting = new Thread(() =>
+            {
+                using (Form owner = new Form())
+                {
+                    owner.Show();
+                    for (int i = 0; i < 20; i++)
+                    {
+                        using (SRTProgressForm pf = new SRTProgressForm())
+                        {
+                            pf.ShowDialog(owner, new ExtractCC { Context = new System.Collections.Hashtable { { "InputFile", recording } } });
+                        }
+                    }
+                }
+            });
+            extracting.IsBackground = true;
+            extracting.Start();
+            Assert.True(extracting.Join(20000));
+            File.Delete(srt);
         }
 
         [Fact]
@@ -349,6 +386,38 @@ namespace DVRMSToolbox.Tests
                 Assert.Equal(0, Environment.ExitCode);
                 // The conversion names the output after the profile's container.
                 Assert.Single(Directory.GetFiles(root, "converted.*"));
+
+                // Forced stereo, a preferred audio type and a fractional frame rate, where the
+                // decimal separator is a comma.
+                dialogs.OnDialog = null;
+                dialogs.On<CreateNewProfile>(dialog =>
+                {
+                    Field<TextBox>(dialog, "txtName").Text = "Stereo";
+                    Field<TextBox>(dialog, "txtDescription").Text = "Forced stereo";
+                    Field<Button>(dialog, "btnOK").PerformClick();
+                    // A failed save leaves the dialog open.
+                    if (dialog.Visible)
+                    {
+                        dialog.Close();
+                    }
+                });
+                CultureInfo culture = CultureInfo.CurrentCulture;
+                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+                try
+                {
+                    using (VideoConverter vc = new VideoConverter(recording, Path.Combine(root, "x.avi")) { ForceStereo = true, PreferredAudioType = DirectShowLib.MediaSubType.DolbyAC3, OutFrameRate = 29.97 })
+                    using (CreateNewProfile cnp = new CreateNewProfile())
+                    {
+                        cnp.ShowDialog(form, vc, true);
+                    }
+                }
+                finally
+                {
+                    CultureInfo.CurrentCulture = culture;
+                }
+                ActionCollection saved = (ActionCollection)lows.GetProfiles()["Stereo"];
+                Assert.Equal(new int[] { 0, 1, 2, 3, 4 }, saved.Cast<BaseAction>().Select(a => a.Ordinal));
+                Assert.Contains("value=\"29.97\"", ((ExtraData)saved[2]).XmlConfig);
             }
         }
 

@@ -193,7 +193,7 @@ namespace zaltaNia.DvrmsToolbox.DTBVideoEditor
                     }
                     if (_vc.OutFrameRate != 0)
                     {
-                        s.AppendFormat(@"<data name=""OutFrameRate"" type=""double"" value=""{0}""/>", XmlConvert.ToDouble(_vc.OutFrameRate.ToString()));
+                        s.AppendFormat(CultureInfo.InvariantCulture, @"<data name=""OutFrameRate"" type=""double"" value=""{0}""/>", XmlConvert.ToDouble(_vc.OutFrameRate.ToString(CultureInfo.InvariantCulture)));
                     }
                     if (_vc.OutFrameRate != 0)
                     {
@@ -204,7 +204,7 @@ namespace zaltaNia.DvrmsToolbox.DTBVideoEditor
 
                     extra.XmlConfig = s.ToString();
 
-                    ordinal++;
+                    extra.Ordinal = ordinal++;
                     col.Add(extra);
                 }
 
@@ -223,7 +223,7 @@ namespace zaltaNia.DvrmsToolbox.DTBVideoEditor
                         // error, and nothing is saved.
                         prefaudio.Language = new CultureInfo(_vc.PreferredLanguage).Name;
                     }
-                    ordinal++;
+                    prefaudio.Ordinal = ordinal++;
                     col.Add(prefaudio);
                 }
 

@@ -47,10 +47,11 @@ namespace zaltaNia.DvrmsToolbox.DTBVideoEditor
             {
                 InitializeComponent();
 
-                //If a file was passed on the command line, load it.
+                //If a file was passed on the command line, load it once Form1_Load has read the
+                //saved filter preferences and formats.
                 if (args.Length > 0 && File.Exists(args[0]))
                 {
-                    LoadFile(args[0]);
+                    Load += delegate { LoadFile(args[0]); };
                 }
 
                 //If the app has been upgraded, upgrade the settings
@@ -359,7 +360,12 @@ namespace zaltaNia.DvrmsToolbox.DTBVideoEditor
                     gr.FillRectangle(Brushes.Green, start, 0, pictBoxVideo.Width, pictBoxVideo.Height);
                 }
 
+                Image previous = pictBoxVideo.Image;
                 pictBoxVideo.Image = back;
+                if (previous != null)
+                {
+                    previous.Dispose();
+                }
             }
         } 
 
@@ -508,9 +514,9 @@ namespace zaltaNia.DvrmsToolbox.DTBVideoEditor
             // (End) are written back.
             if (e.RowIndex < comms.Count)
             {
-                // Relies on the bound column being typed double. An empty cell gives DBNull, and
-                // the cast then throws.
-                double value = (double)this.dgvCommSpans[e.ColumnIndex, e.RowIndex].Value;
+                // Relies on the bound column being typed double. An empty cell gives DBNull and
+                // counts as 0, as in a newly added row.
+                double value = this.dgvCommSpans[e.ColumnIndex, e.RowIndex].Value as double? ?? 0;
 
                 double[] newDbl = comms[e.RowIndex];
 
@@ -539,7 +545,7 @@ namespace zaltaNia.DvrmsToolbox.DTBVideoEditor
         {
             // Column 1 seeks to the row's start and column 3 to its end. Clicks on header rows or
             // other columns do nothing.
-            if (e.RowIndex < comms.Count)
+            if (e.RowIndex >= 0 && e.RowIndex < comms.Count)
             {
                 double[] value = comms[e.RowIndex];
 
@@ -953,8 +959,9 @@ namespace zaltaNia.DvrmsToolbox.DTBVideoEditor
             if (chkMultFiles.Checked)
             {
                 // Turns the sorted cut list into kept spans: each kept span runs from the previous
-                // cut's end to the next cut's start. With cuts {0,30} and {300,360}, only {30,300}
-                // is kept, since a cut at 0 adds no span.
+                // cut's end to the next cut's start, and the last one to the end of the file. With
+                // cuts {0,30} and {300,360}, {30,300} and {360,end} are kept, since a cut at 0 adds
+                // no span. With no cuts the whole file is one kept span.
                 comms.Sort(CompareDoubleArray);
                 double lastPos = 0;
                 List<double[]> goodToKeep = new List<double[]>();
@@ -967,9 +974,13 @@ namespace zaltaNia.DvrmsToolbox.DTBVideoEditor
                         goodToKeep.Add(newArr);
                     }
 
-                    // Footage after the last cut is never added to goodToKeep, so that tail gives
-                    // no output file in this mode.
                     lastPos = array[1];
+                }
+
+                if (lastPos < m_play.Duration)
+                {
+                    double[] newArr = { lastPos, m_play.Duration };
+                    goodToKeep.Add(newArr);
                 }
 
                 //Now run through all good spans and output them
@@ -1208,7 +1219,7 @@ namespace zaltaNia.DvrmsToolbox.DTBVideoEditor
                             chkCABAC.Checked = config.cabac;
                             txtQPConstant.Text = config.const_qp.ToString();
                             chkInterlacedCoding.Checked = config.interlaced;
-                            txtX264MinKF.Text = config.key_int_max.ToString();
+                            txtX264MinKF.Text = config.key_int_min.ToString();
                             txtX264MaxKF.Text = config.key_int_max.ToString();
                             chkParallelEncoding.Checked = config.parallel;
                             txtQPMax.Text = config.qp_max.ToString();
@@ -1264,7 +1275,7 @@ namespace zaltaNia.DvrmsToolbox.DTBVideoEditor
                             chkCABAC.Checked = config.cabac;
                             txtQPConstant.Text = config.const_qp.ToString();
                             chkInterlacedCoding.Checked = config.interlaced;
-                            txtX264MinKF.Text = config.key_int_max.ToString();
+                            txtX264MinKF.Text = config.key_int_min.ToString();
                             txtX264MaxKF.Text = config.key_int_max.ToString();
                             chkParallelEncoding.Checked = config.parallel;
                             txtQPMax.Text = config.qp_max.ToString();
@@ -1518,7 +1529,7 @@ namespace zaltaNia.DvrmsToolbox.DTBVideoEditor
                             throw new ApplicationException("Xvid encoder (http://www.xvid-builds.example/xvid.html) must be installed to select this format");
                         }
                         break;
-                    case "MPG":
+                    case "Mpeg":
                         if (!FilterGraphTools.IsThisComObjectInstalled(ATI.MPEGMuxer))
                         {
                             throw new ApplicationException("AVIVO must be installed to select this format");

@@ -79,14 +79,18 @@ namespace zaltaNia.DvrmsToolbox.DTBVideoEditor
                 _converter.ConversionComplete += new ConversionCompletedEventHandler(converter_ConversionComplete);
 
                 tmMoveStatus.Enabled = true;
+                // The handle is made first, so that a job that ends before the dialog shows still
+                // has its completion invoked on this thread, where the dialog's loop runs it.
+                CreateHandle();
 
                 // Started before the modal ShowDialog because that call blocks until
                 // converter_ConversionComplete closes the form.
                 _converter.RunAsync();
                 base.ShowDialog(parent);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show(parent, ex.Message, System.Reflection.Assembly.GetEntryAssembly().GetName().Name, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
