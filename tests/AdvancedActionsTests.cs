@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Xml;
@@ -214,6 +215,20 @@ namespace DVRMSToolbox.Tests
             Assert.Equal(true, action.Context["b"]);
             Assert.Equal(2.0, action.Context["c"]);
             Assert.Equal("5", action.Context["d"]);
+
+            // A fractional double, as the video editor saves it, where the decimal separator is a comma.
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                action.XmlConfig = "<root><data name='c' value='29.97' type='double'/></root>";
+                action.Process();
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
+            Assert.Equal(29.97, action.Context["c"]);
 
             action.XmlConfig = "<root><data name='e' value='x' type='int'/></root>";
             action.Process();

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml;
 using Wellenor.Common;
 
@@ -67,14 +68,14 @@ namespace zaltania.AdvancedActions
                                     break;
 
                                 case "int":
-                                    // Parsing uses the current culture, so "1.5" can fail as a
-                                    // double where the decimal comma is used. Any parse error
-                                    // aborts the remaining nodes.
+                                    // A double is read as XML writes it, with a decimal point,
+                                    // whatever the current culture. Any parse error aborts the
+                                    // remaining nodes.
                                     Context[name] = Int32.Parse(val);
                                     break;
 
                                 case "double":
-                                    Context[name] = Double.Parse(val);
+                                    Context[name] = Double.Parse(val, CultureInfo.InvariantCulture);
                                     break;
 
                                 default:

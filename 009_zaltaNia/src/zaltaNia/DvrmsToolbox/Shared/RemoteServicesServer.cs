@@ -36,7 +36,7 @@ namespace zaltaNia.DvrmsToolbox.Shared
 
                 props["port"] = settings.Port;
                 props["portName"] = string.Format("{0}:{1}", Environment.MachineName, settings.Port);
-				props["authorizedGroup"] = BaseSettings.GetNTAccountName(WellKnownSidType.WorldSid);
+				props["authorizedGroup"] = BaseSettings.GetNTAccountName(WellKnownSidType.AuthenticatedUserSid);
                 props["impersonationLevel"] = "None";
                 props["exclusiveAddressUse"] = false;
 
