@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Xml;
@@ -217,17 +216,8 @@ namespace DVRMSToolbox.Tests
             Assert.Equal("5", action.Context["d"]);
 
             // A fractional double, as the video editor saves it, where the decimal separator is a comma.
-            CultureInfo culture = CultureInfo.CurrentCulture;
-            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
-            try
-            {
-                action.XmlConfig = "<root><data name='c' value='29.97' type='double'/></root>";
-                action.Process();
-            }
-            finally
-            {
-                CultureInfo.CurrentCulture = culture;
-            }
+            action.XmlConfig = "<root><data name='c' value='29.97' type='double'/></root>";
+            CommonTests.InCulture("de-DE", action.Process);
             Assert.Equal(29.97, action.Context["c"]);
 
             action.XmlConfig = "<root><data name='e' value='x' type='int'/></root>";

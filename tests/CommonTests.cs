@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -157,6 +158,23 @@ namespace DVRMSToolbox.Tests
             Process holder = Process.Start(psi);
             Assert.Equal("held", holder.StandardOutput.ReadLine());
             return holder;
+        }
+
+        /// <summary>
+        /// Runs the action with the named culture as the current one, and puts the old one back.
+        /// </summary>
+        internal static void InCulture(string name, Action action)
+        {
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo(name);
+            try
+            {
+                action();
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         internal static bool Eventually(Func<bool> condition)

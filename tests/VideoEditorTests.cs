@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Configuration;
 using System.Drawing;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -401,20 +400,14 @@ namespace DVRMSToolbox.Tests
                         dialog.Close();
                     }
                 });
-                CultureInfo culture = CultureInfo.CurrentCulture;
-                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
-                try
+                InCulture("de-DE", () =>
                 {
                     using (VideoConverter vc = new VideoConverter(recording, Path.Combine(root, "x.avi")) { ForceStereo = true, PreferredAudioType = DirectShowLib.MediaSubType.DolbyAC3, OutFrameRate = 29.97 })
                     using (CreateNewProfile cnp = new CreateNewProfile())
                     {
                         cnp.ShowDialog(form, vc, true);
                     }
-                }
-                finally
-                {
-                    CultureInfo.CurrentCulture = culture;
-                }
+                });
                 ActionCollection saved = (ActionCollection)lows.GetProfiles()["Stereo"];
                 Assert.Equal(new int[] { 0, 1, 2, 3, 4 }, saved.Cast<BaseAction>().Select(a => a.Ordinal));
                 Assert.Contains("value=\"29.97\"", ((ExtraData)saved[2]).XmlConfig);
