@@ -1,5 +1,5 @@
 // Stand-in for DirectShowLib (outside library), namespace DirectShowLib.DMO: the types that the
-// project's own DMOUtils P/Invoke declarations (009_zaltaNia) name but do not declare. Their
+// project's own DMOUtils P/Invoke declarations (Wellenor.Common) name but do not declare. Their
 // values follow msdmo's DMO_ENUM_FLAGS, DMO_REGISTER_FLAGS and DMO_PARTIAL_MEDIATYPE.
 
 using System;

@@ -1,6 +1,6 @@
 // Stand-in for MediaFoundation (outside library, the managed Media Foundation wrapper): the
 // frame-rate helper, the property key type and the property store of a Media Foundation DSP that
-// the project's code uses. The CLSID class stays in 009_zaltaNia.
+// the project's code uses. The CLSID class stays in Wellenor.Common.
 
 using System;
 using System.Runtime.InteropServices;
