@@ -19,10 +19,10 @@ namespace zaltania.AdvancedActions
         }
 
 	    private bool _addAc3Filter;
-		protected Guid ffdshow = new Guid("4DB2B5D9-4556-4340-B189-AD20110D953F");
-		protected Guid avimux = new Guid("E2510970-F137-11CE-8B67-00AA00A3F1A6");
-        protected Guid ac3filter = new Guid("A753A1EC-973E-4718-AF8E-A3F554D45C44");
-        protected Guid lame = new Guid("{B8D27088-FF5F-4B7C-98DC-0E91A1696286}");
+		protected Guid ffdshow = new Guid(AAShared.FFDSHOW_GUID);
+		protected Guid avimux = new Guid(AAShared.AVIMUX_GUID);
+        protected Guid ac3filter = new Guid(AAShared.AC3FILTER_GUID);
+        protected Guid lame = new Guid(AAShared.LAME_GUID);
 
 
 	    /// <summary>

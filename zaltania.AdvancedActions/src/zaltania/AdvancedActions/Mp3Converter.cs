@@ -18,9 +18,9 @@ namespace zaltania.AdvancedActions
     {
         private System.Guid _audioDecoder = new Guid("4A2286E0-7BEF-11CE-9BD9-0000E202599C");
 
-        protected System.Guid _lame = new Guid("{B8D27088-FF5F-4B7C-98DC-0E91A1696286}");
+        protected System.Guid _lame = new Guid(AAShared.LAME_GUID);
         protected System.Guid _dump = new Guid("3E8868CB-5FE8-402C-AA90-CB1AC6AE3240");
-        private System.Guid _vistaAudio = new Guid("E1F1A0B8-BEEE-490D-BA7C-066C40B5E2B9");
+        private System.Guid _vistaAudio = new Guid(AAShared.VISTA_AUDIO);
 
         #region Private Members
         private int _bitRate = 128;
