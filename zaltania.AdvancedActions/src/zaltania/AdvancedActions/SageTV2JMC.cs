@@ -157,7 +157,7 @@ namespace zaltania.AdvancedActions
                 try
                 {
                     long tValue = Convert.ToInt64(sTime);
-                    DateTime airStart = new DateTime(621355968000000000 + tValue * 10000).ToLocalTime();
+                    DateTime airStart = new DateTime(621355968000000000 + tValue * TimeSpan.TicksPerMillisecond).ToLocalTime();
                     return airStart;
                 }
                 catch
