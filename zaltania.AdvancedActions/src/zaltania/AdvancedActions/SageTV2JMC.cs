@@ -141,8 +141,7 @@ namespace zaltania.AdvancedActions
 
         private double ConvertToJMCDate(DateTime dt)
         {
-            TimeSpan ts = dt - jmcEpoh;
-            return ts.TotalDays;
+            return (dt - jmcEpoh).TotalDays;
         }
 
         /// <summary>
@@ -157,8 +156,7 @@ namespace zaltania.AdvancedActions
                 try
                 {
                     long tValue = Convert.ToInt64(sTime);
-                    DateTime airStart = new DateTime(621355968000000000 + tValue * TimeSpan.TicksPerMillisecond).ToLocalTime();
-                    return airStart;
+                    return new DateTime(621355968000000000 + tValue * TimeSpan.TicksPerMillisecond).ToLocalTime();
                 }
                 catch
                 {
