@@ -92,20 +92,20 @@ namespace zaltania.AdvancedActions
                         string sTime = GetNodeValue(xdoc, "Airing/Show/OriginalAiringDate");
                         if (!string.IsNullOrEmpty(sTime))
                         {
-                            DateTime dtFile = ConvertSageTime(sTime);
-                            WriteField(writer, "Date", ConvertToJMCDate(dtFile).ToString());
+                            DateTime dtOriginalAiring = ConvertSageTime(sTime);
+                            WriteField(writer, "Date", ConvertToJMCDate(dtOriginalAiring).ToString());
                         }
                         sTime = GetNodeValue(xdoc, "Airing/AiringStartTime");
                         // Unlike the other paths, this one sits directly under MediaFile, not
                         // under Airing.
-                        string sTime2 = GetNodeValue(xdoc, "FileStartTime");
+                        string sFileTime = GetNodeValue(xdoc, "FileStartTime");
                         if (!string.IsNullOrEmpty(sTime))
                         {
                             DateTime dtAiring = ConvertSageTime(sTime);
 
-                            if (!string.IsNullOrEmpty(sTime2))
+                            if (!string.IsNullOrEmpty(sFileTime))
                             {
-                                DateTime dtFile = ConvertSageTime(sTime2);
+                                DateTime dtFile = ConvertSageTime(sFileTime);
 
                                 // Bookmark is written only when both start times exist. Math.Abs
                                 // makes the order irrelevant: starts 90 seconds apart give 90000.
