@@ -161,14 +161,14 @@ namespace zaltania.AdvancedActions
 						{
 							{
 								// Create a new encoder
-								WMEncoder mEncoder = (WMEncoder)new WMEncoderClass();
+								WMEncoder mEncoder = new WMEncoderClass();
 								cleanup.Add(mEncoder);
 
 								// Get the default source group for the encoder
 								IWMEncSourceGroupCollection mSGroups = mEncoder.SourceGroupCollection;
 								cleanup.Add(mSGroups);
 
-								IWMEncSourceGroup mSGroup = (IWMEncSourceGroup)(mSGroups.Add(Path.GetFileName(output)));
+								IWMEncSourceGroup mSGroup = mSGroups.Add(Path.GetFileName(output));
 								cleanup.Add(mSGroup);
 								// The new source group must be active before it receives the
 								// profile and sources.
@@ -199,7 +199,7 @@ namespace zaltania.AdvancedActions
 									// AutoOptimize
 									IWMEncContentAnalyzer contAnalyzer = (IWMEncContentAnalyzer)mEncoder.ContentAnalyzer;
 									cleanup.Add(contAnalyzer);
-									contAnalyzer.SourceGroup = (IWMEncSourceGroup)mSGroups.Item(0);
+									contAnalyzer.SourceGroup = mSGroups.Item(0);
 
 									Wellenor.Common.lows.Info("Analyzing Video");
 									contAnalyzer.Start();
