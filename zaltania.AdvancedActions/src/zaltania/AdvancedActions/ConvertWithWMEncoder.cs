@@ -246,17 +246,17 @@ namespace zaltania.AdvancedActions
 									{
 										// EncodingTime is scaled by 10000 and then treated as
 										// milliseconds below; the percentage is that value divided
-										// by the audio duration times 100. Example: seconds =
-										// 90500 gives tseconds 90, minutes 1, hours 0, shown as
+										// by the audio duration times 100. Example: milliseconds
+										// = 90500 gives seconds 90, minutes 1, hours 0, shown as
 										// 0:1:30.
-										int seconds = (int)(mEncoder.Statistics.EncodingTime * 10000);
-										int percent = (int)(((float)seconds / (float)duration) * 100);
-										int tseconds = seconds / 1000;
-										int minutes = tseconds / 60;
+										int milliseconds = (int)(mEncoder.Statistics.EncodingTime * 10000);
+										int percent = (int)(((float)milliseconds / (float)duration) * 100);
+										int seconds = milliseconds / 1000;
+										int minutes = seconds / 60;
 										int hours = minutes / 60;
 										minutes = minutes % 60;
-										tseconds = tseconds % 60;
-										Wellenor.Common.lows.Info("{1}:{2}:{3} {0}% Complete", percent, hours, minutes, tseconds);
+										seconds = seconds % 60;
+										Wellenor.Common.lows.Info("{1}:{2}:{3} {0}% Complete", percent, hours, minutes, seconds);
 									}
 									Thread.Sleep(30000);
 								}
