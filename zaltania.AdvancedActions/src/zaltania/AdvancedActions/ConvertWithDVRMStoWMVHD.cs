@@ -124,10 +124,10 @@ namespace zaltania.AdvancedActions
                 if (!string.IsNullOrEmpty(AdditionalArgs))
                     sb.AppendFormat(" {0}", AdditionalArgs);
 
-                RunExternal ex=new RunExternal();
+                RunExternal runner=new RunExternal();
                 // The runner gets the shared context for its own use.
-                ex.Context = Context;
-                Success = ex.Run(PathToExePath, sb.ToString());
+                runner.Context = Context;
+                Success = runner.Run(PathToExePath, sb.ToString());
             }
             catch (Exception e)
             {
