@@ -241,24 +241,24 @@ namespace zaltania.AdvancedActions
                         hr = pipeline.Connect(srcOut, dfInput);
                         DsError.ThrowExceptionForHR(hr);
 
-                        // lameIn is the decoder's output and lameOut is LAME's input; lameOut2 is
-                        // LAME's output.
-                        IPin lameIn = DsFindPin.ByDirection(decFilter, PinDirection.Output, 0);
+                        // decOut is the decoder's output; lameIn and lameOut are LAME's input and
+                        // output.
+                        IPin decOut = DsFindPin.ByDirection(decFilter, PinDirection.Output, 0);
+                        dc.Add(decOut);
+
+                        IPin lameIn = DsFindPin.ByDirection(lame, PinDirection.Input, 0);
                         dc.Add(lameIn);
 
-                        IPin lameOut = DsFindPin.ByDirection(lame, PinDirection.Input, 0);
-                        dc.Add(lameOut);
-
-                        hr = pipeline.Connect(lameIn, lameOut);
+                        hr = pipeline.Connect(decOut, lameIn);
                         DsError.ThrowExceptionForHR(hr);
 
-                        IPin lameOut2 = DsFindPin.ByDirection(lame, PinDirection.Output, 0);
-                        dc.Add(lameOut2);
+                        IPin lameOut = DsFindPin.ByDirection(lame, PinDirection.Output, 0);
+                        dc.Add(lameOut);
 
                         IPin filterIn = DsFindPin.ByDirection(dump, PinDirection.Input, 0);
                         dc.Add(filterIn);
 
-                        hr = pipeline.Connect(lameOut2, filterIn);
+                        hr = pipeline.Connect(lameOut, filterIn);
                         DsError.ThrowExceptionForHR(hr);
 
                         RunGraph(pipeline, CompleteBehaviour.ImmediateExit);
