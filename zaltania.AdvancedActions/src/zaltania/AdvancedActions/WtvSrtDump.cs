@@ -35,11 +35,11 @@ namespace zaltania.AdvancedActions
 		{
 			IBaseFilter source = null;
 			IPin sourceDecrypt = null;
-			IPin cutterInput = null;
-			IPin decryptDecrypt = null;
+			IPin writerInput = null;
+			IPin decryptOutput = null;
 			IPin decryptInput = null;
 			IBaseFilter decrypt = null;
-			IBaseFilter cutter = null;
+			IBaseFilter writer = null;
 			try
 			{
 				//Create FilterGraph
@@ -60,15 +60,15 @@ namespace zaltania.AdvancedActions
 
 				// The writer filter is created through the URCOMLoader; a null result means it
 				// could not be loaded.
-				cutter = this.loader.LoadFilter(AAShared.SRTWriter, this.graph);
-				if (cutter == null) throw new ApplicationException("SRTWriter Filter not registered");
+				writer = this.loader.LoadFilter(AAShared.SRTWriter, this.graph);
+				if (writer == null) throw new ApplicationException("SRTWriter Filter not registered");
 
-				decryptDecrypt = DsFindPin.ByDirection(decrypt, PinDirection.Output, 0);
-				cutterInput = DsFindPin.ByDirection(cutter, PinDirection.Input, 0);
-				hr = this.graph.ConnectDirect(decryptDecrypt, cutterInput, null);
+				decryptOutput = DsFindPin.ByDirection(decrypt, PinDirection.Output, 0);
+				writerInput = DsFindPin.ByDirection(writer, PinDirection.Input, 0);
+				hr = this.graph.ConnectDirect(decryptOutput, writerInput, null);
 				DsError.ThrowExceptionForHR(hr);
 				// The writer's file sink receives the output path before the graph runs.
-				IFileSinkFilter sink = (IFileSinkFilter)cutter;
+				IFileSinkFilter sink = (IFileSinkFilter)writer;
 				hr = sink.SetFileName(this.OutputFilePath, null);
 				DsError.ThrowExceptionForHR(hr);
 				this.RunGraph(graph, CompleteBehaviour.Nothing);
@@ -80,17 +80,17 @@ namespace zaltania.AdvancedActions
 				{
 					Marshal.ReleaseComObject(source);
 				}
-				if (cutterInput != null)
+				if (writerInput != null)
 				{
-					Marshal.ReleaseComObject(cutterInput);
+					Marshal.ReleaseComObject(writerInput);
 				}
 				if (sourceDecrypt != null)
 				{
 					Marshal.ReleaseComObject(sourceDecrypt);
 				}
-				if (decryptDecrypt != null)
+				if (decryptOutput != null)
 				{
-					Marshal.ReleaseComObject(decryptDecrypt);
+					Marshal.ReleaseComObject(decryptOutput);
 				}
 				if (decryptInput != null)
 				{
@@ -100,9 +100,9 @@ namespace zaltania.AdvancedActions
 				{
 					Marshal.ReleaseComObject(decrypt);
 				}
-				if (cutter != null)
+				if (writer != null)
 				{
-					Marshal.ReleaseComObject(cutter);
+					Marshal.ReleaseComObject(writer);
 				}
 			}
 		}
