@@ -51,9 +51,9 @@ namespace zaltania.AdvancedActions
                 {
                     throw new NullReferenceException();
                 }
-                object k;
-                hrInner = pSP.QueryService(new DsGuid("0B3FFB92-0919-4934-9D5B-619C719D0202"), new DsGuid("3B21263F-26E8-489d-AAC4-924F7EFD9511"), out k);
-                m_spBroadcastEvent = k as IBroadcastEvent;
+                object service;
+                hrInner = pSP.QueryService(new DsGuid("0B3FFB92-0919-4934-9D5B-619C719D0202"), new DsGuid("3B21263F-26E8-489d-AAC4-924F7EFD9511"), out service);
+                m_spBroadcastEvent = service as IBroadcastEvent;
 
                 // A failed lookup means the graph has no event service yet, so a new one is
                 // created and registered with the graph under the same service id.
