@@ -71,7 +71,6 @@ namespace zaltania.AdvancedActions
         // Register for events
         public int RegisterForTunerEvents()
         {
-            int hrInner = 0;
             if (m_spBroadcastEvent == null)
             {
                 return -1;
@@ -93,13 +92,12 @@ namespace zaltania.AdvancedActions
             }
 
             pIConn.Advise(this, out m_dwBroadcastEventCookie);
-            return hrInner;
+            return 0;
         }
 
         // UnRegister for events
         public int UnRegisterForTunerEvents()
         {
-            int hrInner = 0;
             System.Runtime.InteropServices.ComTypes.IConnectionPoint pIConn = null;
             if (m_dwBroadcastEventCookie == 0)
             {
@@ -116,7 +114,7 @@ namespace zaltania.AdvancedActions
             // Clearing the cookie lets RegisterForTunerEvents subscribe again.
             m_dwBroadcastEventCookie = 0;
 
-            return hrInner;
+            return 0;
         }
 
         #region IBroadcastEventEx Members
@@ -126,19 +124,17 @@ namespace zaltania.AdvancedActions
         /// </summary>
         public int Fire(Guid EventID)
         {
-            int hr = 0;
-            return hr;
+            return 0;
         }
 
         public int FireEx(Guid EventID, int Param1, int Param2, int Param3, int Param4)
         {
-            int hr = 0;
             // Only the streams-creation event signals; every other event id leaves Block waiting.
             if (EventID == SBE2_V2_STREAMS_CREATION_EVENT)
             {
                 mre.Set();
             }
-            return hr;
+            return 0;
         }
 
         #endregion
