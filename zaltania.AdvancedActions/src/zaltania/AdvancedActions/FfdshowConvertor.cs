@@ -81,9 +81,8 @@ namespace zaltania.AdvancedActions
                 {
                     IMediaPropertyBag pb = (IMediaPropertyBag) new MediaPropertyBag();
                     dc.Add(pb);
-                    string psName = "Title";
-                    object pVar = "The Title"; ;
-                    pb.Write(psName, ref pVar);
+                    object pVar = "The Title";
+                    pb.Write("Title", ref pVar);
                     imuxPrp.Save(pb, true, true);
                 }
             }
