@@ -390,83 +390,83 @@ namespace zaltania.AdvancedActions
                     }
 
                     // Connect to muxer
-                    IPin filterAudioOut = null;
-                    IPin muxAudioIn = null;
+                    IPin filterOut = null;
+                    IPin muxIn = null;
                     
                     try
                     {
                         // Only the first output pin of a plain source is connected. Any further
                         // streams from that file are not muxed.
-                        filterAudioOut = DsFindPin.ByDirection(filter, PinDirection.Output, 0);
+                        filterOut = DsFindPin.ByDirection(filter, PinDirection.Output, 0);
 
-                        if (filterAudioOut != null)
+                        if (filterOut != null)
                         {
-                            muxAudioIn = DsFindPin.ByConnectionStatus(
+                            muxIn = DsFindPin.ByConnectionStatus(
                                 muxer, PinConnectedStatus.Unconnected, PinDirection.Input, 0);
                         }
 
-                        if (filterAudioOut != null && muxAudioIn != null)
+                        if (filterOut != null && muxIn != null)
                         {
-                            hr = graph.Connect(filterAudioOut, muxAudioIn);
+                            hr = graph.Connect(filterOut, muxIn);
                             DsError.ThrowExceptionForHR(hr);
                         }
                     }
                     finally
                     {
-                        if (filterAudioOut != null)
+                        if (filterOut != null)
                         {
-                            Marshal.ReleaseComObject(filterAudioOut);
+                            Marshal.ReleaseComObject(filterOut);
                         }
 
-                        filterAudioOut = null;
+                        filterOut = null;
                         
-                        if (muxAudioIn != null)
+                        if (muxIn != null)
                         {
-                            Marshal.ReleaseComObject(muxAudioIn);
+                            Marshal.ReleaseComObject(muxIn);
                         }
 
-                        muxAudioIn = null;
+                        muxIn = null;
                     }
                 }
 
                 // Connect muxer to sink
-                IPin filterVideoOut = DsFindPin.ByConnectionStatus(
+                IPin muxOut = DsFindPin.ByConnectionStatus(
                     muxer, PinConnectedStatus.Unconnected, PinDirection.Output, 0);
 
-                if (filterVideoOut != null)
+                if (muxOut != null)
                 {
-                    IPin sinkvideoIn = DsFindPin.ByConnectionStatus(
+                    IPin sinkIn = DsFindPin.ByConnectionStatus(
                         sink, PinConnectedStatus.Unconnected, PinDirection.Input, 0);
 
                     try
                     {
-                        hr = graph.Connect(filterVideoOut, sinkvideoIn);
+                        hr = graph.Connect(muxOut, sinkIn);
                         DsError.ThrowExceptionForHR(hr);
                     }
                     finally
                     {
-                        if (filterVideoOut != null)
+                        if (muxOut != null)
                         {
-                            Marshal.ReleaseComObject(filterVideoOut);
+                            Marshal.ReleaseComObject(muxOut);
                         }
 
-                        if (sinkvideoIn != null)
+                        if (sinkIn != null)
                         {
-                            Marshal.ReleaseComObject(sinkvideoIn);
+                            Marshal.ReleaseComObject(sinkIn);
                         }
                     }
                 }
 
                 // Add rendering to watch progress
-                IBaseFilter nullrender = null;
+                IBaseFilter audioRender = null;
 
                 try
                 {
                     // The renderer is looked up by device path. If it can't be added, the graph
                     // runs without it.
-                    nullrender = FilterGraphTools.AddFilterByDevicePath(graph,
-                                                                        "@device:cm:{E0F158E1-CB04-11D0-BD4E-00A0C911CE86}\\Default DirectSound Device",
-                                                                        "Audio Render");
+                    audioRender = FilterGraphTools.AddFilterByDevicePath(graph,
+                                                                         "@device:cm:{E0F158E1-CB04-11D0-BD4E-00A0C911CE86}\\Default DirectSound Device",
+                                                                         "Audio Render");
                 }
                 catch (Exception)
                 {
@@ -474,9 +474,9 @@ namespace zaltania.AdvancedActions
                 }
                 finally
                 {
-                    if (nullrender != null)
+                    if (audioRender != null)
                     {
-                        Marshal.ReleaseComObject(nullrender);
+                        Marshal.ReleaseComObject(audioRender);
                     }
                 }
 
