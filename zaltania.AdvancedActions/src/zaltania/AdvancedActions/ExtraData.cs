@@ -68,13 +68,13 @@ namespace zaltania.AdvancedActions
                                     break;
 
                                 case "int":
-                                    // A double is read as XML writes it, with a decimal point,
-                                    // whatever the current culture. Any parse error aborts the
-                                    // remaining nodes.
+                                    // Any parse error aborts the remaining nodes.
                                     Context[name] = Int32.Parse(val);
                                     break;
 
                                 case "double":
+                                    // A double is read as XML writes it, with a decimal point,
+                                    // whatever the current culture.
                                     Context[name] = Double.Parse(val, CultureInfo.InvariantCulture);
                                     break;
 
