@@ -35,7 +35,7 @@ namespace zaltania.DvrmsToolbox.DTBFWService
             }
         }
 
-        void QueueStart(object noad)
+        void QueueStart(object state)
         {
             // Until this delay ends, rw stays null. An exception on this thread is not caught by
             // OnStart's handler.
