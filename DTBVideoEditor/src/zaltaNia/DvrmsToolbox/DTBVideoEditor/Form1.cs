@@ -720,8 +720,8 @@ namespace zaltaNia.DvrmsToolbox.DTBVideoEditor
                 }
 
                 // Rebuilds the preferred filter list for conversion rather than reusing the
-                // playback one. Streams whose output format is None, or enum value 1 for audio and
-                // 0 for video, get no preferred decoder.
+                // playback one. Streams whose output format is Native or None get no preferred
+                // decoder.
                 sbFilters = new StringBuilder();
                 for (int i = 0; i < mt.Count; i++)
                 {
@@ -729,7 +729,7 @@ namespace zaltaNia.DvrmsToolbox.DTBVideoEditor
 
                     if (mt[i].MediaType == MediaType.Audio)
                     {
-                        if (wc.AudioFormat == (zaltania.AdvancedActions.AudioFormat)1 || wc.AudioFormat == zaltania.AdvancedActions.AudioFormat.None)
+                        if (wc.AudioFormat == zaltania.AdvancedActions.AudioFormat.Native || wc.AudioFormat == zaltania.AdvancedActions.AudioFormat.None)
                         {
                             continue;
                         }
@@ -749,7 +749,7 @@ namespace zaltaNia.DvrmsToolbox.DTBVideoEditor
                     }
                     else if (mt[i].MediaType == MediaType.Video && !Wellenor.Common.BaseSettings.ValidateSbeFile(tbFileName.Text))
                     {
-                        if (wc.VideoFormat == (zaltania.AdvancedActions.VideoFormat)0 || wc.VideoFormat == zaltania.AdvancedActions.VideoFormat.None)
+                        if (wc.VideoFormat == zaltania.AdvancedActions.VideoFormat.Native || wc.VideoFormat == zaltania.AdvancedActions.VideoFormat.None)
                         {
                             continue;
                         }
