@@ -27,9 +27,9 @@ namespace zaltaNia.DvrmsToolbox.DTBVideoEditor
 
                 try
                 {
-                    if (urDSFilter != null)
+                    if (filterLoader != null)
                     {
-                        urDSFilter.Dispose();
+                        filterLoader.Dispose();
                     }
 
                 }

@@ -38,7 +38,7 @@ namespace zaltaNia.DvrmsToolbox.DTBVideoEditor
         VESettings vSett = new VESettings();
         zaltania.AdvancedActions.AudioFormat currentAudio;
         zaltania.AdvancedActions.VideoFormat currentVideo = zaltania.AdvancedActions.VideoFormat.None;
-        URCOMLoader urDSFilter = new URCOMLoader();
+        URCOMLoader filterLoader = new URCOMLoader();
         #endregion
 
         public Form1(string[] args)
@@ -1082,7 +1082,7 @@ namespace zaltaNia.DvrmsToolbox.DTBVideoEditor
                 AddBitrates(cbMp3VBRMax);
                 
                 //Load AAC Encoder settings
-                object obj = urDSFilter.LoadFilter(MonoGram.AACEncoder, null);
+                object obj = filterLoader.LoadFilter(MonoGram.AACEncoder, null);
                 try
                 {
                     IMonogramAACEncoder aac = obj as IMonogramAACEncoder;
@@ -1118,7 +1118,7 @@ namespace zaltaNia.DvrmsToolbox.DTBVideoEditor
                 }
 
                 //Mp3
-                obj = urDSFilter.LoadFilter(MonoGram.MP3Encoder, null);
+                obj = filterLoader.LoadFilter(MonoGram.MP3Encoder, null);
                 try
                 {
                     IMonogramMP3Encoder mp3 = obj as IMonogramMP3Encoder;
@@ -1152,7 +1152,7 @@ namespace zaltaNia.DvrmsToolbox.DTBVideoEditor
                 }
 
                 //AC-3
-                obj = urDSFilter.LoadFilter(MonoGram.AC3Encoder, null);
+                obj = filterLoader.LoadFilter(MonoGram.AC3Encoder, null);
                 try
                 {
                     IMonogramAC3Encoder ac3 = obj as IMonogramAC3Encoder;
@@ -1176,7 +1176,7 @@ namespace zaltaNia.DvrmsToolbox.DTBVideoEditor
 
 
                 //x264 Settings
-                obj = urDSFilter.LoadFilter(MonoGram.X264Encoder, null);
+                obj = filterLoader.LoadFilter(MonoGram.X264Encoder, null);
                 try
                 {
 
