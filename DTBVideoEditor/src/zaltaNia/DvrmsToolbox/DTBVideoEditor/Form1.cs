@@ -1056,9 +1056,9 @@ namespace zaltaNia.DvrmsToolbox.DTBVideoEditor
 
         private void AddBitrates( ComboBox cb)
         {
-            foreach (int time in MonoGram.AudioBitrate)
+            foreach (int bitrate in MonoGram.AudioBitrate)
             {
-                cb.Items.Add(time);
+                cb.Items.Add(bitrate);
             }
         }
 
