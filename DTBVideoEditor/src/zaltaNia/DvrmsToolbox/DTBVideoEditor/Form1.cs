@@ -1237,11 +1237,11 @@ namespace zaltaNia.DvrmsToolbox.DTBVideoEditor
 
                     // When the filter also exposes the second configuration interface, its values
                     // overwrite those read just above.
-                    IMonogramX264_2 x2 = obj as IMonogramX264_2;
-                    if (x2 != null)
+                    IMonogramX264_2 x264_2 = obj as IMonogramX264_2;
+                    if (x264_2 != null)
                     {
                         MonogramX264Config2 config;
-                        if (x2.GetConfig(out config) > -1)
+                        if (x264_2.GetConfig(out config) > -1)
                         {
                             cbX264BFrames.DataSource = Enum.GetNames(typeof(MonoBFrames));
                             cbX264BFrames.Text = config.bframes.ToString();
