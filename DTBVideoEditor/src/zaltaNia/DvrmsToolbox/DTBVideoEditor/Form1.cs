@@ -518,22 +518,22 @@ namespace zaltaNia.DvrmsToolbox.DTBVideoEditor
                 // counts as 0, as in a newly added row.
                 double value = this.dgvCommSpans[e.ColumnIndex, e.RowIndex].Value as double? ?? 0;
 
-                double[] newDbl = comms[e.RowIndex];
+                double[] span = comms[e.RowIndex];
 
                 if (e.ColumnIndex == 0)
                 {
-                    newDbl[0] = value;
+                    span[0] = value;
                 }
                 else if (e.ColumnIndex == 2)
                 {
-                    newDbl[1] = value;
+                    span[1] = value;
                 }
 
-                comms[e.RowIndex] = newDbl;
+                comms[e.RowIndex] = span;
 
                 // The bar is redrawn only once both ends are set, so a half-entered row of zeros
                 // does not redraw it.
-                if (newDbl[0] > 0 && newDbl[1] > 0)
+                if (span[0] > 0 && span[1] > 0)
                 {
                     DrawVideoBar();
                 }
