@@ -35,9 +35,7 @@ namespace zaltaNia.DvrmsToolbox.DTBVideoEditor
         public static string GetXmlFilename(string mediaFile)
         {
             // Only the name is kept, so callers can combine it with another folder.
-            string fileName = Path.GetFileName(Path.ChangeExtension(mediaFile, "xml"));
-
-            return fileName;
+            return Path.GetFileName(Path.ChangeExtension(mediaFile, "xml"));
         }
 
         public static string GetCommercialsFilename(string mediaFile)

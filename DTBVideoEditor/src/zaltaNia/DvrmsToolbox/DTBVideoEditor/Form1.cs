@@ -314,9 +314,8 @@ namespace zaltaNia.DvrmsToolbox.DTBVideoEditor
             using (Graphics gr = Graphics.FromImage(back))
             {
                 float start = 0;
-                double[][] array = comms.ToArray();
                 List<double[]> sortedList = new List<double[]>();
-                sortedList.AddRange(array);
+                sortedList.AddRange(comms.ToArray());
                 // Sorts a copy so the bar is drawn left to right without reordering comms.
                 // CompareDoubleArray orders by length first, then element by element, so spans
                 // with the same start are ordered by end.
@@ -970,8 +969,7 @@ namespace zaltaNia.DvrmsToolbox.DTBVideoEditor
                 {
                     if (array[0] > 0)
                     {
-                        double[] newArr = { lastPos, array[0] };
-                        goodToKeep.Add(newArr);
+                        goodToKeep.Add(new double[] { lastPos, array[0] });
                     }
 
                     lastPos = array[1];
@@ -979,8 +977,7 @@ namespace zaltaNia.DvrmsToolbox.DTBVideoEditor
 
                 if (lastPos < m_play.Duration)
                 {
-                    double[] newArr = { lastPos, m_play.Duration };
-                    goodToKeep.Add(newArr);
+                    goodToKeep.Add(new double[] { lastPos, m_play.Duration });
                 }
 
                 //Now run through all good spans and output them
@@ -1037,8 +1034,7 @@ namespace zaltaNia.DvrmsToolbox.DTBVideoEditor
                         comms.Sort(CompareDoubleArray);
                         // The converter takes an ArrayList. The sort beforehand gives it the spans
                         // in time order.
-                        ArrayList sending = new ArrayList(comms);
-                        wc.Commercials = sending;
+                        wc.Commercials = new ArrayList(comms);
                     }
                     wc.SRTPath = srtTempFile;
                     wc.OutFrameRate = Convert.ToDouble(txtFramerate.Text);
