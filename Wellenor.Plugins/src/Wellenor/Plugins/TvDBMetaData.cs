@@ -132,7 +132,7 @@ namespace Wellenor.Plugins
                         // "Some.Show.S02E05.mpg" gives series "Some.Show", season "02" and
                         // episodenbr "05". A custom pattern must define the same three group
                         // names.
-                        seriesLongXML = @"(?<series>.+)\.[s,S](?<season>\d+)[e,E](?<episodenbr>\d+)\.";
+                        seriesLongXML = Constants.EXTRACTION_REGEX;
                         lows.Info("Using default regular expression: " + seriesLongXML);
                     }
                 }
