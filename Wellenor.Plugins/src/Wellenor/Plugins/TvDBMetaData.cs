@@ -79,7 +79,6 @@ namespace Wellenor.Plugins
             SageXMLFile sageFile;
 
             string episodeXML = string.Empty;
-            string tvdbXMLPath = String.Empty;
             string filenameIn = String.Empty;
             string seriesLongXML = String.Empty;
 

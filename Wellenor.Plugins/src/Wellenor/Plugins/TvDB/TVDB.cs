@@ -99,9 +99,7 @@ namespace Wellenor.Plugins.TvDB
         /// <returns></returns>
         public static bool setSeriesId(string seriesName)
         {
-            StringBuilder fullQueryString = new StringBuilder();
             string url = string.Empty;
-            string xml = string.Empty;
             bool retValue = true;
            
 
@@ -148,8 +146,6 @@ namespace Wellenor.Plugins.TvDB
         /// <returns></returns>
         public static string getSeriesXMLById()
         {
-            string xml = string.Empty;
-
             XmlTextReader reader = null;
             try
             {
@@ -183,8 +179,6 @@ namespace Wellenor.Plugins.TvDB
         /// <returns></returns>
         public static string getEpisodeXML(string season, string episode)
         {
-            string xml = string.Empty;
-
             XmlTextReader reader = null;
             try
             {
