@@ -37,8 +37,7 @@ namespace Wellenor.Plugins
             // Close flushes the final padded block, so ToArray must come after it.
             // MemoryStream.ToArray still works on a closed stream.
             cryptoStream.Close();
-            byte[] encryptedData = memStream.ToArray();
-            return encryptedData;
+            return memStream.ToArray();
         }
 
         /// <summary>
@@ -79,8 +78,7 @@ namespace Wellenor.Plugins
             // CryptographicException.
             cryptoStream.Write(encryptedByteArray, 0, encryptedByteArray.Length);
             cryptoStream.Close();
-            byte[] decryptedData = memStream.ToArray();
-            return decryptedData;
+            return memStream.ToArray();
         }
 
         /// <summary>

@@ -89,11 +89,9 @@ namespace Wellenor.Plugins.TvDB
         /// <returns></returns>
         public string getURLName()
         {
-            string urlName = fileName;
             // Dots separate words in the file name, so "Some.Show" becomes "Some%20Show" for the
             // query string.
-            urlName = urlName.Replace(".", Constants.URL_SPACE);
-            return urlName;
+            return fileName.Replace(".", Constants.URL_SPACE);
         }
         /// <summary>
         /// Passes a raw XML string and parses the XML tags to set the series attributes.

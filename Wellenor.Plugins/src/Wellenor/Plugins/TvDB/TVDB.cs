@@ -219,10 +219,7 @@ namespace Wellenor.Plugins.TvDB
             request.Headers[HttpRequestHeader.AcceptEncoding] =  "gzip";
             WebResponse response = request.GetResponse();
 
-            MemoryStream memStream = CompressionHelper.decompressGZipStream(response.GetResponseStream());
-            
-            
-            return memStream;
+            return CompressionHelper.decompressGZipStream(response.GetResponseStream());
         }
         #endregion
 
