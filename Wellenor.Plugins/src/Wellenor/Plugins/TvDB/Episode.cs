@@ -88,7 +88,7 @@ namespace Wellenor.Plugins.TvDB
         private string getXMLTagValue(string XML, string tag)
         {
             int startindex;
-            int length=0;
+            int endindex=0;
 
             // Same layout as the series text; the +1 skips the '>' after the tag name.
             startindex = XML.IndexOf(tag) + tag.Length + 1;
@@ -97,12 +97,12 @@ namespace Wellenor.Plugins.TvDB
                 // The bare tag name next appears inside the closing tag. The 6 characters before
                 // it are "\r\n", two tabs and "</" for an element at depth 2, so
                 // "<EpisodeName>Pilot\r\n\t\t</EpisodeName>" yields "Pilot".
-                length = XML.IndexOf(tag,startindex)- 6;
+                endindex = XML.IndexOf(tag,startindex)- 6;
                 // A missing closing tag gives -7, and an empty element can end before it starts,
                 // so an empty string is returned.
-                if (length >= startindex)
+                if (endindex >= startindex)
                 {
-                    return XML.Substring(startindex,length-startindex); // 6 removes the trailing </XMLTAG
+                    return XML.Substring(startindex,endindex-startindex); // 6 removes the trailing </XMLTAG
                 }
                 else
                 {

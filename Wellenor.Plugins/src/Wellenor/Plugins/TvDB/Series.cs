@@ -135,7 +135,7 @@ namespace Wellenor.Plugins.TvDB
         private string getXMLTagValue(string XML, string tag)
         {
             int startindex;
-            int length=0;
+            int endindex=0;
 
             // Expects the layout written by TVDB.parseSeriesXml. The +1 skips the '>' after the
             // tag name, and the first occurrence of the tag text anywhere wins.
@@ -143,17 +143,17 @@ namespace Wellenor.Plugins.TvDB
             if (startindex > 0)
             {
                                             
-                    length = XML.IndexOf(String.Concat('/', tag),startindex);
+                    endindex = XML.IndexOf(String.Concat('/', tag),startindex);
                     // The 5 characters before '/' are "\r\n", two tabs and '<', the layout for an
                     // element at depth 2. So "<Runtime>30\r\n\t\t</Runtime>" yields "30".
-                    length -=5;
+                    endindex -=5;
                 
 
-                // With no closing tag, IndexOf gives -1, length goes negative and an empty string
+                // With no closing tag, IndexOf gives -1, endindex goes negative and an empty string
                 // is returned.
-                if (length > 0)
+                if (endindex > 0)
                 {
-                    return XML.Substring(startindex, length-startindex);
+                    return XML.Substring(startindex, endindex-startindex);
                 }
                 else
                 {
