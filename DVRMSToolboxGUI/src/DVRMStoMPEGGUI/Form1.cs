@@ -28,7 +28,7 @@ namespace DVRMStoMPEGGUI
 		private System.Windows.Forms.SaveFileDialog saveFileDialog1;
 		private System.Windows.Forms.TextBox txtResult;
 		private System.Windows.Forms.Button btnCancel;
-		private AsyncProcess a;
+		private AsyncProcess process;
 		private System.Windows.Forms.MainMenu mainMenu1;
 		private System.Windows.Forms.MenuItem menuItem1;
 		private System.Windows.Forms.MenuItem miSettings;
@@ -558,14 +558,14 @@ namespace DVRMStoMPEGGUI
 				txtResult.Clear();
 			
 				// Running separately does not appear to work as well as just executing.
-				a = new AsyncProcess(pn, argList);
+				process = new AsyncProcess(pn, argList);
 
 				// All handlers are attached before RunAsync so that early output and a fast exit
 				// are not missed.
-				a.ProgressChanged += new Wellenor.Common.AProgressChangedEventHandler(this.process_ProgressChanged);
-				a.ProcessComplete += new Wellenor.Common.AProcessCompletedEventHandler(this.process_ConversionComplete);
-				a.Exited += new EventHandler(ap_Exited);
-				a.RunAsync();
+				process.ProgressChanged += new Wellenor.Common.AProgressChangedEventHandler(this.process_ProgressChanged);
+				process.ProcessComplete += new Wellenor.Common.AProcessCompletedEventHandler(this.process_ConversionComplete);
+				process.Exited += new EventHandler(ap_Exited);
+				process.RunAsync();
 			
 				// Run stays disabled until the completion handler or Cancel re-enables it.
 				btnRun.Enabled = false;
@@ -626,7 +626,7 @@ namespace DVRMStoMPEGGUI
 				btnRun.Enabled = true;
 				// Clearing the reference stops Cancel and Closing from acting on a finished
 				// process.
-				a = null;
+				process = null;
 				if (e.Error != null)
 				{
 					MessageBox.Show(this, e.Error.Message, Assembly.GetEntryAssembly().GetName().Name, MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -640,23 +640,23 @@ namespace DVRMStoMPEGGUI
 		#region Window Events
 		private void Form1_Closing(object sender, System.ComponentModel.CancelEventArgs e)
 		{
-			if (a != null)
+			if (process != null)
 			{
 				// The process is cancelled before it is killed.
-				a.CancelAsync();
-				a.Kill();
-				a = null;
+				process.CancelAsync();
+				process.Kill();
+				process = null;
 			}
 		}
 
 		private void btnCancel_Click(object sender, System.EventArgs e)
 		{
 			btnRun.Enabled = true;
-			if (a != null)
+			if (process != null)
 			{
-				a.CancelAsync();
-				a.Kill();
-				a = null;
+				process.CancelAsync();
+				process.Kill();
+				process = null;
 			}
 		}
 
