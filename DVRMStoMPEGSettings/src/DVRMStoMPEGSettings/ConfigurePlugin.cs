@@ -226,16 +226,16 @@ namespace DVRMStoMPEGSettings
                     // Only an exact Button value qualifies, so a Button combined with other flags
                     // gets no button.
                     if (attr.ConfigType == ConfigType.Button) {
-                        Button cb = new Button();
+                        Button btn = new Button();
                         // b_Click finds the method again through this name.
-                        cb.Name = mInfo.Name;
-                        cb.Text = attr.DisplayName == string.Empty ? mInfo.Name : attr.DisplayName;
-                        cb.Location = new Point(this.hIndex, this.vIndex);
+                        btn.Name = mInfo.Name;
+                        btn.Text = attr.DisplayName == string.Empty ? mInfo.Name : attr.DisplayName;
+                        btn.Location = new Point(this.hIndex, this.vIndex);
                         this.vIndex+= this.addHeight+8;
-                        cb.Size = new Size(100, 24);
-                        cb.Click+=new EventHandler(b_Click);
-                        cb.TabIndex = this.TabIndexTracker;
-                        this.plContainer.Controls.Add(cb);
+                        btn.Size = new Size(100, 24);
+                        btn.Click+=new EventHandler(b_Click);
+                        btn.TabIndex = this.TabIndexTracker;
+                        this.plContainer.Controls.Add(btn);
                     }
                 }
             }
@@ -459,13 +459,13 @@ namespace DVRMStoMPEGSettings
                     if (trackCb != null && !string.IsNullOrEmpty(trackCb.Text)) {
                         // Unboxing to int requires enums whose underlying type is int.
                         int curVal = (int)Enum.Parse(dt.EnableWhenType, trackCb.Text);
-                        int tCurVal = (int)dt.EnableWhen;
+                        int enableWhen = (int)dt.EnableWhen;
                         foreach (Control c in plContainer.Controls) {
                             if (c.Name == dt.ChangedProperty) {
                                 // Enabled when the current value's bits all lie within EnableWhen.
                                 // With EnableWhen = 6: current 2 gives 2 & 6 = 2 (enabled),
                                 // current 1 gives 0 (disabled), and current 0 is always enabled.
-                                if ((curVal & tCurVal) == curVal) {
+                                if ((curVal & enableWhen) == curVal) {
                                     c.Enabled = true;
                                 } else {
                                 	c.Enabled = false;	
@@ -508,11 +508,11 @@ namespace DVRMStoMPEGSettings
                     if (cb.Name == dt.TrackedProperty) {
                         foreach (Control c in this.plContainer.Controls) {
                             if (c.Name == dt.ChangedProperty && dt.EnableWhenType.BaseType == typeof(Enum)) {
-                                int tCurVal = (int)dt.EnableWhen;
+                                int enableWhen = (int)dt.EnableWhen;
                                 // The tracked combo's names must belong to the EnableWhen type, or
                                 // Parse throws.
                                 int curVal = (int)Enum.Parse(dt.EnableWhenType, cb.Text);
-                                if ((curVal & tCurVal) == curVal) {
+                                if ((curVal & enableWhen) == curVal) {
                                     c.Enabled = true;
                                     break;
                                 } else {
@@ -666,14 +666,14 @@ namespace DVRMStoMPEGSettings
         private void tFolder_DoubleClick(object sender, EventArgs e)
         {
             TextBox tb = (TextBox)sender;
-            FolderBrowserDialog ofd = new FolderBrowserDialog();
+            FolderBrowserDialog fbd = new FolderBrowserDialog();
 
             // Current text seeds the browser, so an empty box opens at the default location.
-            ofd.SelectedPath = tb.Text;
+            fbd.SelectedPath = tb.Text;
 
-            if (ofd.ShowDialog(this) == DialogResult.OK) {
-                if (Directory.Exists(ofd.SelectedPath)) {
-                    tb.Text = ofd.SelectedPath;
+            if (fbd.ShowDialog(this) == DialogResult.OK) {
+                if (Directory.Exists(fbd.SelectedPath)) {
+                    tb.Text = fbd.SelectedPath;
                 } else {
                     MessageBox.Show("Folder does not exist");
                 }
