@@ -590,7 +590,7 @@ namespace DVRMStoMPEGSettings
                                             pInfo.SetValue(this.bAction, ((ComboBox)c).Text, null);
                                             continue;
                                         } else {
-                                            pInfo.SetValue(this.bAction, (string)((ComboBox)c).SelectedItem, null);
+                                            pInfo.SetValue(this.bAction, ((ComboBox)c).SelectedItem, null);
                                             continue;
                                         }
                                     }
