@@ -995,11 +995,11 @@ namespace DVRMStoMPEGSettings
                     // If the decoder cannot be created or does not expose the interface, the cast
                     // yields null and its settings are skipped without an error. The finally block
                     // releases the COM object even when a setter throws.
-                    object pMPC2Mpeg = FilterGraphTools.CreateComObjectFromClsid(MPC.VideoDecoder);
+                    object com = FilterGraphTools.CreateComObjectFromClsid(MPC.VideoDecoder);
                     try
                     {
-                        IMPCVideoDecFilter pp = pMPC2Mpeg as IMPCVideoDecFilter;
-                        if (pp != null)
+                        IMPCVideoDecFilter video = com as IMPCVideoDecFilter;
+                        if (video != null)
                         {
                             MPCVideoFormats enabled = 0;
                             // Only checkbox children of the tab are considered. Each checkbox's
@@ -1016,8 +1016,8 @@ namespace DVRMStoMPEGSettings
                                     enabled |= enabledMode;
                                 }
                             }
-                            pp.SetActiveCodecs(enabled);
-                            pp.Apply();
+                            video.SetActiveCodecs(enabled);
+                            video.Apply();
                         }
                     }
                     finally
@@ -1025,17 +1025,17 @@ namespace DVRMStoMPEGSettings
                         // Releasing the object explicitly frees the reference now instead of
                         // leaving it until finalization. Setting it to null prevents a double
                         // release before the variable is reused for the audio decoder.
-                        if (pMPC2Mpeg != null) Marshal.ReleaseComObject(pMPC2Mpeg);
-                        pMPC2Mpeg = null;
+                        if (com != null) Marshal.ReleaseComObject(com);
+                        com = null;
                     }
 
-                    pMPC2Mpeg = FilterGraphTools.CreateComObjectFromClsid(MPC.AudioDecoder);
+                    com = FilterGraphTools.CreateComObjectFromClsid(MPC.AudioDecoder);
                     try
                     {
-                        IMpaDecFilter pp = pMPC2Mpeg as IMpaDecFilter;
-                        if (pp != null)
+                        IMpaDecFilter audio = com as IMpaDecFilter;
+                        if (audio != null)
                         {
-                            pp.SetSampleFormat((MPCSampleFormat)((EnumValue)this.cbOutputSampleFormat.SelectedItem).Value);
+                            audio.SetSampleFormat((MPCSampleFormat)((EnumValue)this.cbOutputSampleFormat.SelectedItem).Value);
 
                             MPCAudioDecoderAC3Mode ac3Speaker = (MPCAudioDecoderAC3Mode)((EnumValue)this.cbAc3Speakers.SelectedItem).Value;
                             if (this.chkAc3LFE.Checked) ac3Speaker = ac3Speaker | MPCAudioDecoderAC3Mode.MPCAD_AC3LFE;
@@ -1044,31 +1044,31 @@ namespace DVRMStoMPEGSettings
                             // checked is sent as -3. Any LFE bit is ORed in before the negation,
                             // so it is carried inside the negative value.
                             if (this.rbAc3Spdif.Checked) ac3Speaker = (MPCAudioDecoderAC3Mode)((int)ac3Speaker * -1);
-                            pp.SetSpeakerConfig(MPCAudioDecoderEnctype.enctype_ac3, (int)ac3Speaker);
+                            audio.SetSpeakerConfig(MPCAudioDecoderEnctype.enctype_ac3, (int)ac3Speaker);
 
-                            pp.SetDynamicRangeControl(MPCAudioDecoderEnctype.enctype_ac3, this.chkAc3DRC.Checked);
+                            audio.SetDynamicRangeControl(MPCAudioDecoderEnctype.enctype_ac3, this.chkAc3DRC.Checked);
 
                             MPCAudioDecoderDTSMode dtsSpekaer = (MPCAudioDecoderDTSMode)((EnumValue)this.cbDtsSpeakers.SelectedItem).Value;
                             if (this.chkDtsLFE.Checked) dtsSpekaer = dtsSpekaer | MPCAudioDecoderDTSMode.MPCAD_DTSLFE;
                             if (this.rbDtsSpdif.Checked) dtsSpekaer = (MPCAudioDecoderDTSMode)((int)dtsSpekaer * -1);
-                            pp.SetSpeakerConfig(MPCAudioDecoderEnctype.enctype_dts, (int)dtsSpekaer);
+                            audio.SetSpeakerConfig(MPCAudioDecoderEnctype.enctype_dts, (int)dtsSpekaer);
 
                             // The AAC speaker value acts as a switch: 1 when stereo is checked,
                             // otherwise 0.
                             if (this.chkAacStereo.Checked)
-                                pp.SetSpeakerConfig(MPCAudioDecoderEnctype.enctype_aac, 1);
+                                audio.SetSpeakerConfig(MPCAudioDecoderEnctype.enctype_aac, 1);
                             else
-                                pp.SetSpeakerConfig(MPCAudioDecoderEnctype.enctype_aac, 0);
+                                audio.SetSpeakerConfig(MPCAudioDecoderEnctype.enctype_aac, 0);
 
-                            pp.SetAllowAlltypes(this.chkAllTypes.Checked);
+                            audio.SetAllowAlltypes(this.chkAllTypes.Checked);
 
-                            pp.SaveSettings(true);
+                            audio.SaveSettings(true);
                         }
                     }
                     finally
                     {
-                        if (pMPC2Mpeg != null) Marshal.ReleaseComObject(pMPC2Mpeg);
-                        pMPC2Mpeg = null;
+                        if (com != null) Marshal.ReleaseComObject(com);
+                        com = null;
                     }
 
                     this.mcbMpcVideo.Save();
