@@ -1053,12 +1053,12 @@ namespace DVRMStoMPEGSettings
                             if (this.rbDtsSpdif.Checked) dtsSpekaer = (MPCAudioDecoderDTSMode)((int)dtsSpekaer * -1);
                             audio.SetSpeakerConfig(MPCAudioDecoderEnctype.enctype_dts, (int)dtsSpekaer);
 
-                            // The AAC speaker value acts as a switch: 1 when stereo is checked,
-                            // otherwise 0.
+                            // The AAC speaker value acts as a switch: stereo when the box is
+                            // checked, otherwise as is.
                             if (this.chkAacStereo.Checked)
-                                audio.SetSpeakerConfig(MPCAudioDecoderEnctype.enctype_aac, 1);
+                                audio.SetSpeakerConfig(MPCAudioDecoderEnctype.enctype_aac, (int)MPCAudioDecoderAACMode.MPDEAAC_Stereo);
                             else
-                                audio.SetSpeakerConfig(MPCAudioDecoderEnctype.enctype_aac, 0);
+                                audio.SetSpeakerConfig(MPCAudioDecoderEnctype.enctype_aac, (int)MPCAudioDecoderAACMode.MPDEAAC_AsIs);
 
                             audio.SetAllowAlltypes(this.chkAllTypes.Checked);
 
@@ -1457,7 +1457,7 @@ namespace DVRMStoMPEGSettings
                         }
                     }
 
-                    chkAc3LFE.Checked = (((int)ac3) & 0x10) == 0x10;
+                    chkAc3LFE.Checked = (ac3 & MPCAudioDecoderAC3Mode.MPCAD_AC3LFE) == MPCAudioDecoderAC3Mode.MPCAD_AC3LFE;
 
                     chkAc3DRC.Checked = audio.GetDynamicRangeControl(MPCAudioDecoderEnctype.MPDE_ET_AC3);
 
@@ -1484,7 +1484,7 @@ namespace DVRMStoMPEGSettings
                         }
                     }
 
-                    chkDtsLFE.Checked = (((int)dts) & 0x80) == 0x80;
+                    chkDtsLFE.Checked = (dts & MPCAudioDecoderDTSMode.MPCAD_DTSLFE) == MPCAudioDecoderDTSMode.MPCAD_DTSLFE;
 
                     MPCAudioDecoderAACMode aac = (MPCAudioDecoderAACMode)audio.GetSpeakerConfig(MPCAudioDecoderEnctype.MPDE_ET_AAC);
                     // AAC has only an on/off mapping. Any value other than MPDEAAC_Stereo clears
