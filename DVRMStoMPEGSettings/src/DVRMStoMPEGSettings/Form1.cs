@@ -949,7 +949,7 @@ namespace DVRMStoMPEGSettings
                     cset.PromptToChangeResolution = this.chkPromptToChangeResolution.Checked;
                     // A process profile is optional. An empty string is stored when nothing, or a
                     // non-profile item, is selected.
-                    cset.ProcessProfile = Convert.ToString(this.cbProcessProfile.SelectedItem is ActionCollection ? ((ActionCollection)this.cbProcessProfile.SelectedItem).Name : String.Empty);
+                    cset.ProcessProfile = this.cbProcessProfile.SelectedItem is ActionCollection ? ((ActionCollection)this.cbProcessProfile.SelectedItem).Name : String.Empty;
                     cset.WolMac = this.txtWolMac.Lines;
                     // The array is sized to the checked count here and filled by index in the loop
                     // below. If the size and the loop disagreed, slots would be left null or the
@@ -1668,7 +1668,7 @@ namespace DVRMStoMPEGSettings
         private void btnFind_Click(object sender, EventArgs e)
         {
             // Only the "Micasaverde Vera" type triggers a search. Any other text does nothing.
-            switch (cbHAType.Text.ToString())
+            switch (cbHAType.Text)
             {
                 case "Micasaverde Vera":
                     HomeAutomation.Instance.FindVeras();
