@@ -744,9 +744,8 @@ namespace DVRMStoMPEGSettings
                 this.cbHAUsers.Items.Add(unit.CurrentUser);
                 this.cbHAUsers.SelectedIndex = 0;
             }
-            var events = hsettings.GetEvents();
             // Events are listed in the order GetEvents returns them.
-            foreach (var e in events)
+            foreach (var e in hsettings.GetEvents())
             {
                 lbHAEvents.Items.Add(e);
             }
@@ -792,8 +791,7 @@ namespace DVRMStoMPEGSettings
             else if (txt.Text != String.Empty)
                 this.folderBrowserDialog1.SelectedPath = txt.Text;
 
-            DialogResult result = folderBrowserDialog1.ShowDialog();
-            if (result == DialogResult.OK)
+            if (folderBrowserDialog1.ShowDialog() == DialogResult.OK)
             {
                 if (txt.Multiline)
                 {
@@ -1011,9 +1009,7 @@ namespace DVRMStoMPEGSettings
                                 CheckBox chk = this.tpMPCVideo.Controls[i] as CheckBox;
                                 if (chk != null && chk.Checked)
                                 {
-                                    string tag = (string)chk.Tag;
-                                    MPCVideoFormats enabledMode = (MPCVideoFormats)Enum.Parse(typeof(MPCVideoFormats), tag);
-                                    enabled |= enabledMode;
+                                    enabled |= (MPCVideoFormats)Enum.Parse(typeof(MPCVideoFormats), (string)chk.Tag);
                                 }
                             }
                             video.SetActiveCodecs(enabled);
@@ -1204,8 +1200,7 @@ namespace DVRMStoMPEGSettings
             try
             {
                 this.cbProfile.Items.Clear();
-                Profiles pros = lows.GetProfiles();
-                foreach (System.Collections.DictionaryEntry de in pros)
+                foreach (System.Collections.DictionaryEntry de in lows.GetProfiles())
                 {
                     this.cbProfile.Items.Add(de.Value);
                 }
@@ -1379,8 +1374,7 @@ namespace DVRMStoMPEGSettings
                         {
                             // Only CheckBox children of the tab are considered. Their Tag must be
                             // a string holding an MPCVideoFormats member name.
-                            string tag = (string)chk.Tag;
-                            MPCVideoFormats chkValue = (MPCVideoFormats)Enum.Parse(typeof(MPCVideoFormats), tag);
+                            MPCVideoFormats chkValue = (MPCVideoFormats)Enum.Parse(typeof(MPCVideoFormats), (string)chk.Tag);
                             // A box is checked only when every bit of its flag value is present in
                             // the active codec set. A tag naming a combined flag needs all of its
                             // bits. A tag that is not a member name of MPCVideoFormats makes
@@ -1396,11 +1390,9 @@ namespace DVRMStoMPEGSettings
                         }
                     }
 
-                    IntPtr p = video.GetVideoCardDescription();
                     // The description pointer comes from the decoder. It is read with the platform
                     // default string encoding.
-                    string s = Marshal.PtrToStringAuto(p);
-                    this.lblMPCVideoFormats.Text = string.Format("Video Card: {0}", s);
+                    this.lblMPCVideoFormats.Text = string.Format("Video Card: {0}", Marshal.PtrToStringAuto(video.GetVideoCardDescription()));
                 }
             }
             finally
@@ -1608,8 +1600,7 @@ namespace DVRMStoMPEGSettings
         {
             // Each line of the text box is treated as one MAC address. Blank lines are passed on
             // as they are.
-            string[] macs = this.txtWolMac.Lines;
-            foreach (string mac in macs)
+            foreach (string mac in this.txtWolMac.Lines)
             {
                 BaseSettings.WakeUp(mac);
             }
