@@ -337,7 +337,6 @@ namespace Wellenor.DVRMSToolbox
 			base.OnBeforeRollback(savedState);         
                                 
 			string tgtDir = GetTargetDir();
-			string installSA = Context.Parameters["SA"]; 
             string registerAddin = Context.Parameters["RA"];
 
 			if (registerAddin == "1")
