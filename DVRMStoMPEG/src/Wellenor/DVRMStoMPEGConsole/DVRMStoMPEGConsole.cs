@@ -15,8 +15,7 @@ namespace Wellenor.DVRMStoMPEGConsole
 			AppDomain.CurrentDomain.SetPrincipalPolicy(
 				System.Security.Principal.PrincipalPolicy.WindowsPrincipal);
 
-			DVRMStoMPEGConsole cu = new DVRMStoMPEGConsole();
-			cu.ConsoleMain(args, "DVRMSToolbox ", "");
+			new DVRMStoMPEGConsole().ConsoleMain(args, "DVRMSToolbox ", "");
 		}
 
 		public override void ConsoleFunction(CommandLine cl, Hashtable Context)
