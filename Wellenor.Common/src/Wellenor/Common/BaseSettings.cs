@@ -42,15 +42,15 @@ namespace Wellenor.Common
 			UIntPtr ProcAffinity = UIntPtr.Zero;
 			UIntPtr SystemAffinity = UIntPtr.Zero;
 
-			using (Process prcXmlSerializerPriority = Process.GetCurrentProcess())
+			using (Process process = Process.GetCurrentProcess())
 			{
-				NativeMethods.GetProcessAffinityMask(prcXmlSerializerPriority.Handle, out ProcAffinity, out SystemAffinity);
+				NativeMethods.GetProcessAffinityMask(process.Handle, out ProcAffinity, out SystemAffinity);
 				if (ProcAffinity != Mask && Mask != UIntPtr.Zero)
 				{
-					NativeMethods.SetProcessAffinityMask(prcXmlSerializerPriority.Handle, Mask);
+					NativeMethods.SetProcessAffinityMask(process.Handle, Mask);
 				}
 
-				NativeMethods.GetProcessAffinityMask(prcXmlSerializerPriority.Handle, out ProcAffinity, out SystemAffinity);
+				NativeMethods.GetProcessAffinityMask(process.Handle, out ProcAffinity, out SystemAffinity);
 				Console.WriteLine("Current Affinity: {0} System Mask: {1}", ProcAffinity, SystemAffinity);
 			}
 		}
@@ -76,9 +76,9 @@ namespace Wellenor.Common
 
 			if (Environment.OSVersion.Version.Major >= 6)
 			{
-				using (Process prcXmlSerializerPriority = Process.GetCurrentProcess())
+				using (Process process = Process.GetCurrentProcess())
 				{
-					bReturn = NativeMethods.SetPriorityClass(prcXmlSerializerPriority.Handle, NativeMethods.PriorityClass.PROCESS_MODE_BACKGROUND_END);
+					bReturn = NativeMethods.SetPriorityClass(process.Handle, NativeMethods.PriorityClass.PROCESS_MODE_BACKGROUND_END);
 				}
 			}
 			else
@@ -95,9 +95,9 @@ namespace Wellenor.Common
 
 			if (Environment.OSVersion.Version.Major >= 6)
 			{
-				using (Process prcXmlSerializerPriority = Process.GetCurrentProcess())
+				using (Process process = Process.GetCurrentProcess())
 				{
-					bReturn = NativeMethods.SetPriorityClass(prcXmlSerializerPriority.Handle, NativeMethods.PriorityClass.PROCESS_MODE_BACKGROUND_BEGIN);
+					bReturn = NativeMethods.SetPriorityClass(process.Handle, NativeMethods.PriorityClass.PROCESS_MODE_BACKGROUND_BEGIN);
 				}
 			}
 			else
