@@ -417,10 +417,10 @@ namespace Wellenor.Common
 
 		public static string GetNTAccountName(WellKnownSidType knownSid)
 		{
-			SecurityIdentifier sidBuiltInAdminstrators = new SecurityIdentifier(knownSid, null);
-			NTAccount acctAdmin = (NTAccount)sidBuiltInAdminstrators.Translate(typeof(NTAccount));
+			SecurityIdentifier sid = new SecurityIdentifier(knownSid, null);
+			NTAccount account = (NTAccount)sid.Translate(typeof(NTAccount));
 
-			return acctAdmin.Value;
+			return account.Value;
 		}
 
 		public static void SetEveryonePermission(string pathToFile)
