@@ -321,7 +321,7 @@ namespace Wellenor.Common
 			{
 				if (NativeMethods.RegOpenKeyEx(rootKey, keyPath, 0, KeyAccess.KEY_QUERY_VALUE | KeyAccess.KEY_WOW64_64KEY, out keyHandle) == NativeMethods.ERROR_SUCCESS)
 				{
-					uint lpcbData = (uint)1024;
+					uint lpcbData = 1024;
 					RegValueTypes retType;
 
 					byte[] dataBuff = new byte[lpcbData];
