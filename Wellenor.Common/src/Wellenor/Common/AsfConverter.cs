@@ -142,8 +142,7 @@ namespace Wellenor.Common
                     }
                     else if (!_profileId.Equals(Guid.Empty))
                     {
-                        Guid profileId = _profileId;
-                        hr = filterConfig.ConfigureFilterUsingProfileGuid(profileId);
+                        hr = filterConfig.ConfigureFilterUsingProfileGuid(_profileId);
                         DsError.ThrowExceptionForHR(hr);
                     }
 
