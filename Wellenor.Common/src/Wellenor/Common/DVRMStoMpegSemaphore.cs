@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Threading;
 
 using Microsoft.Win32;
 
@@ -41,8 +42,8 @@ namespace Wellenor.Common
 
 		public override bool WaitOne()
 		{
-			// Passes -1, the infinite-timeout value, so this call blocks until a slot is free.
-			return WaitOne(-1, false);
+			// With an infinite timeout this call blocks until a slot is free.
+			return WaitOne(Timeout.Infinite, false);
 		}
 
 		public override bool WaitOne(int millisecondsTimeout, bool exitContext)
