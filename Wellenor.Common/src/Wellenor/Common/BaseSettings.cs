@@ -443,7 +443,7 @@ namespace Wellenor.Common
 
 		public static void CreateWakeUpEvent(int sec)
 		{
-			long lExpire = sec * -10000000L;
+			long lExpire = sec * -TimeSpan.TicksPerSecond;
 			IntPtr hTimer = NativeMethods.CreateWaitableTimer(IntPtr.Zero, true, @"Wait For a While");
 
 			if (NativeMethods.SetWaitableTimer(hTimer, ref lExpire, 0, IntPtr.Zero, IntPtr.Zero, true))

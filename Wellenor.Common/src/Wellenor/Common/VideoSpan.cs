@@ -36,7 +36,7 @@ namespace Wellenor.Common
         {
             // The cast truncates toward zero, so 1.5 seconds gives 15,000,000 and anything under
             // 0.0000001 seconds gives 0.
-            return (long)(seconds * 10000000);
+            return (long)(seconds * TimeSpan.TicksPerSecond);
         }
     }
 }
