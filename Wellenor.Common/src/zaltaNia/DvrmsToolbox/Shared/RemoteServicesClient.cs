@@ -24,7 +24,7 @@ namespace zaltaNia.DvrmsToolbox.Shared
     {
         private AddinRemoteServices _service;
         [NonSerialized]
-        private IpcChannel _icpChannel = null;
+        private IpcChannel _ipcChannel = null;
         [NonSerialized]
         private TcpChannel _tcpChannel = null;
 
@@ -70,8 +70,8 @@ namespace zaltaNia.DvrmsToolbox.Shared
 
                 if (useIpc)
                 {
-                    _icpChannel = new IpcChannel(Props, _clientProv, _serverProv);
-                    ChannelServices.RegisterChannel(_icpChannel, false);
+                    _ipcChannel = new IpcChannel(Props, _clientProv, _serverProv);
+                    ChannelServices.RegisterChannel(_ipcChannel, false);
                 }
                 else
                 {
@@ -179,9 +179,9 @@ namespace zaltaNia.DvrmsToolbox.Shared
 
                     try
                     {
-                        if (_icpChannel != null)
+                        if (_ipcChannel != null)
                         {
-                            ChannelServices.UnregisterChannel(_icpChannel);
+                            ChannelServices.UnregisterChannel(_ipcChannel);
                         }
                     }
                     catch (Exception)
