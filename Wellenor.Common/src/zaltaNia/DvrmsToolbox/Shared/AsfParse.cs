@@ -331,11 +331,11 @@ namespace zaltaNia.DvrmsToolbox.Shared
                                             {
                                                 System.Guid niId = new Guid(asf.Read(16));
                                                 System.Guid niType = new Guid(asf.Read(16));
-                                                uint theOffset = (uint)BitConverter.ToUInt32(asf.Read(4), 0);
-                                                uint hdrInfoSize = (uint)BitConverter.ToUInt32(asf.Read(4), 0);
-                                                uint tsDiff = (uint)BitConverter.ToUInt32(asf.Read(4), 0);
+                                                uint theOffset = BitConverter.ToUInt32(asf.Read(4), 0);
+                                                uint hdrInfoSize = BitConverter.ToUInt32(asf.Read(4), 0);
+                                                uint tsDiff = BitConverter.ToUInt32(asf.Read(4), 0);
                                                 System.Guid unknownId = new Guid(asf.Read(16));
-                                                uint binaryLength = (uint)BitConverter.ToUInt32(asf.Read(4), 0);
+                                                uint binaryLength = BitConverter.ToUInt32(asf.Read(4), 0);
                                                 asf.Read(binaryLength);
                                             }
                                             else asf.Read(epTDLen);
