@@ -601,9 +601,7 @@ namespace zaltaNia.DvrmsToolbox.Shared
         {
             StringBuilder result = new StringBuilder(valueData.Length);
             for (int i = 0; i < valueData.Length - 2; i+=2) result.Append(Convert.ToString(BitConverter.ToChar(valueData, i)));
-            string desc_ = result.ToString();
-            desc_ = desc_.TrimEnd('\0');
-            return desc_;
+            return result.ToString().TrimEnd('\0');
         }
         protected static object ParseAttributeValue(AsfMetadataItemType itemType, byte[] valueData)
         {
