@@ -276,12 +276,12 @@ namespace zaltaNia.DvrmsToolbox.Shared
                                     // and 2 count as not on AC.
                                     switch (pbo.Data)
                                     {
-                                        case 0x0:
+                                        case (int)SYSTEM_POWER_CONDITION.PoAc:
                                             _onAc = true;
                                             break;
 
-                                        case 0x1:
-                                        case 0x2:
+                                        case (int)SYSTEM_POWER_CONDITION.PoDc:
+                                        case (int)SYSTEM_POWER_CONDITION.PoHot:
                                             _onAc = false;
                                             break;
                                     }
