@@ -55,8 +55,8 @@ namespace zaltaNia.DvrmsToolbox.Shared
 	}
 
 	/// <summary>
-	/// SageTV transport stream muxer. Its class id could not be confirmed from a public source, so
-	/// it is left empty; set it here once it is known.
+	/// SageTV transport stream muxer. Its class id is not known, so it is left empty; set it here
+	/// once it is known.
 	/// </summary>
 	public static class SageTV
 	{

@@ -53,9 +53,9 @@ namespace zaltaNia.DvrmsToolbox.Shared
 	}
 
 	/// <summary>
-	/// The interface ids of the MP3 and AC3 encoders' configuration interfaces could not be confirmed
-	/// from a public source, so these two are plain declarations: a cast of the native filter to them
-	/// gives null, and the callers then keep their own values.
+	/// The interface ids of the MP3 and AC3 encoders' configuration interfaces are not known, so
+	/// these two are plain declarations: a cast of the native filter to them gives null, and the
+	/// callers then keep their own values.
 	/// </summary>
 	public interface IMonogramMP3Encoder
 	{
