@@ -388,7 +388,7 @@ namespace DVRMSToolbox.Tests
 
         /// <summary>
         /// With the decoder's stand-in registered, the codecs reach it on Save and come back on
-        /// opening; both jobs then end at the first commit's Marshal.ReleaseComObject, which Mono
+        /// opening; both jobs then end at the settings window's Marshal.ReleaseComObject, which Mono
         /// refuses for an object that is no COM object (the window closes on opening).
         /// </summary>
         [Fact]
